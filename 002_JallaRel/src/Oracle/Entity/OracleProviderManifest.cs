@@ -1,0 +1,411 @@
+using System;
+using System.Collections.ObjectModel;
+using System.Data.Common;
+using System.Data.Metadata.Edm;
+using System.Reflection;
+using System.Xml;
+namespace JallaRel.Oracle.Entity
+{
+  using JallaRel.Data;
+  using JallaRel.Oracle;
+  using JallaRel.Common.Entity;
+
+  internal class OracleProviderManifest : DbXmlEnabledProviderManifest
+  {
+    public OracleProviderManifest(DbConnection connection)
+      : base(CreateManifestReader(connection))
+    {
+    }
+
+    /// <summary>
+    /// manifestToken is not read. A new OracleConnection is built only so that
+    /// CreateManifestReader's type check passes, so every token yields the same manifest.
+    /// </summary>
+    public OracleProviderManifest(string manifestToken) : base(CreateManifestReader(new OracleConnection()))
+    {
+    }
+
+    /// <summary>
+    /// Only the store schema definition and mapping are served, and any other information type
+    /// throws.
+    /// </summary>
+    protected override XmlReader GetDbInformation(string informationType)
+    {
+      if (informationType == DbProviderManifest.StoreSchemaDefinition)
+      {
+        return GetStoreSchemaDescription();
+      }
+      else if (informationType == DbProviderManifest.StoreSchemaMapping)
+      {
+        return GetStoreSchemaMapping();
+      }
+          else
+          {
+              throw new System.ArgumentException("ProviderReturnedNullForGetDbInformation(informationType)");
+          }
+    }
+
+    public override TypeUsage GetEdmType(TypeUsage storeType)
+    {
+      if (storeType == null)
+      {
+        throw new ArgumentNullException("storeType");
+      }
+      string storeTypeName = storeType.EdmType.Name.ToLowerInvariant();
+      // Lookup is by the lower-cased name, so the dictionary keys must be lower case. A name
+      // missing from the dictionary throws ArgumentException here. A name in the dictionary that
+      // the switch does not handle throws NotSupportedException below.
+      if (!StoreTypeNameToEdmPrimitiveType.ContainsKey(storeTypeName))
+      {
+        throw new ArgumentException("ProviderDoesNotSupportType(key)");
+      }
+      PrimitiveType edmPrimitiveType = StoreTypeNameToEdmPrimitiveType[storeTypeName];
+      int num = 0;
+          bool bIsUnicode = true;
+      bool flag = false;
+      // True here means no length is passed on, so the resulting type usage carries no MaxLength.
+      // False passes num.
+      bool maxLength = true;
+      PrimitiveTypeKind typeKind;
+      switch (storeTypeName)
+      {
+        case "char":
+        case "nchar":
+          typeKind = PrimitiveTypeKind.String;
+          maxLength = false;
+          // TryGetMaxLength reports false for an unbounded or missing MaxLength, so a char or
+          // nchar without a length gets 2000.
+          if (!TypeHelper.TryGetMaxLength(storeType, out num))
+          {
+            num = 2000;
+          }
+          bIsUnicode = true;
+          // flag is the fixed-length argument. It is true for char, nchar, rowid and urowid, and
+          // false for the rest.
+          flag = true;
+                    break;
+
+        case "nvarchar2":
+        case "varchar2":
+          typeKind = PrimitiveTypeKind.String;
+          if (!TypeHelper.TryGetMaxLength(storeType, out num))
+          {
+            num = 4000;
+          }
+          bIsUnicode = true;
+          flag = false;
+                    break;
+
+        case "long":
+        case "nclob":
+        case "clob":
+          typeKind = PrimitiveTypeKind.String;
+          maxLength = true;
+          bIsUnicode = true;
+          flag = false;
+                    break;
+
+        case "date":
+        case "timestamp":
+        case "timestamp with time zone":
+        case "timestamp with local time zone":
+          return TypeUsage.CreateDateTimeTypeUsage(edmPrimitiveType, null);
+
+        case "blob":
+        case "long raw":
+          typeKind = PrimitiveTypeKind.Binary;
+          maxLength = true;
+          flag = false;
+          break;
+
+        case "raw":
+          typeKind = PrimitiveTypeKind.Binary;
+          maxLength = false;
+          if (!TypeHelper.TryGetMaxLength(storeType, out num))
+          {
+            num = 2000;
+          }
+          flag = false;
+                    break;
+
+        case "rowid":
+          typeKind = PrimitiveTypeKind.String;
+          maxLength = false;
+          // rowid and urowid ignore any MaxLength on the store type and always use 18 and 4000.
+          num = 18;
+          bIsUnicode = true;
+          flag = true;
+                    break;
+
+        case "interval year to month":
+        case "interval day to second":
+          typeKind = PrimitiveTypeKind.String;
+          maxLength = false;
+          num = 40;
+          bIsUnicode = true;
+          flag = false;
+                    break;
+
+        case "urowid":
+          typeKind = PrimitiveTypeKind.String;
+          maxLength = false;
+          num = 4000;
+          bIsUnicode = true;
+          flag = true;
+                    break;
+
+        case "float":
+        case "real":
+        case "binary_float":
+        case "binary_double":
+        case "decimal":
+          byte nPrecision;
+          byte nScale;
+          // Precision and scale are applied only when both facets are present. If either is
+          // missing, the decimal type usage takes its defaults.
+          if (TypeHelper.TryGetPrecision(storeType, out nPrecision) && TypeHelper.TryGetScale(storeType, out nScale))
+          {
+            return TypeUsage.CreateDecimalTypeUsage(edmPrimitiveType, nPrecision, nScale);
+          }
+          return TypeUsage.CreateDecimalTypeUsage(edmPrimitiveType);
+
+        case "int":
+        case "double":
+        case "bool":
+          return TypeUsage.CreateDefaultTypeUsage(edmPrimitiveType);
+        default:
+          throw new NotSupportedException("ProviderDoesNotSupportType(key)");
+      }
+      // Only the Binary and String kinds reach here, because every other case above either returns
+      // or throws.
+      switch (typeKind)
+      {
+        case PrimitiveTypeKind.Binary:
+          if (!maxLength)
+          {
+            return TypeUsage.CreateBinaryTypeUsage(edmPrimitiveType, flag, num);
+          }
+          else
+          {
+            return TypeUsage.CreateBinaryTypeUsage(edmPrimitiveType, flag);
+          }
+
+        case PrimitiveTypeKind.String:
+          if (!maxLength)
+          {
+            return TypeUsage.CreateStringTypeUsage(edmPrimitiveType, bIsUnicode, flag, num);
+          }
+          else
+          {
+            return TypeUsage.CreateStringTypeUsage(edmPrimitiveType, bIsUnicode, flag);
+          }
+      }
+      throw new NotSupportedException("ProviderDoesNotSupportType(key)");
+    }
+
+    /// <summary>
+    /// Precondition: connection is non-null and an OracleConnection. If the resource name matches
+    /// no embedded resource, GetManifestResourceStream returns null and XmlReader.Create throws.
+    /// </summary>
+    internal static XmlReader CreateManifestReader(DbConnection connection)
+    {
+      if (connection == null)
+      {
+        throw new ArgumentNullException("connection");
+      }
+      if (!(connection is OracleConnection))
+      {
+        throw new System.ArgumentException("Mapping_Provider_WrongConnectionType(typeof(SqlConnection))");
+      }
+      return XmlReader.Create(typeof(OracleProviderManifest).Assembly.GetManifestResourceStream("JallaRel.Oracle.Entity.ProviderManifest.xml"));
+    }
+
+    public override ReadOnlyCollection<EdmFunction> GetStoreFunctions()
+    {
+      return base.GetStoreFunctions();
+    }
+
+    #region Private Method(s)
+
+    private XmlReader GetStoreSchemaDescription()
+    {
+      return XmlReader.Create(this.GetType().Assembly.GetManifestResourceStream("JallaRel.Oracle.Entity.StoreSchemaDefinition.ssdl"));
+    }
+
+    private XmlReader GetStoreSchemaMapping()
+    {
+      return XmlReader.Create(this.GetType().Assembly.GetManifestResourceStream("JallaRel.Oracle.Entity.StoreSchemaMapping.msl"));
+    }
+
+    public override TypeUsage GetStoreType(TypeUsage edmType)
+    {
+      if (edmType == null)
+      {
+        throw new ArgumentNullException("edmType");
+      }
+      PrimitiveType type = edmType.EdmType as PrimitiveType;
+      if (type == null)
+      {
+        throw new ArgumentException("ProviderDoesNotSupportType(edmType.Identity)");
+      }
+      ReadOnlyMetadataCollection<Facet> facets = edmType.Facets;
+      switch (type.PrimitiveTypeKind)
+      {
+        case PrimitiveTypeKind.Binary:
+        {
+          bool? nullable = (bool?) facets["FixedLength"].Value;
+          Facet facet = facets["MaxLength"];
+          // An unbounded, missing or over 0x7d0 (2000) length maps to blob, and anything else maps
+          // to raw of that length. Example: MaxLength 500 gives raw(500), and 3000 gives blob.
+          bool flag2 = facet.IsUnbounded || (facet.Value == null) || (((int) facet.Value) > 0x7d0);
+          int maxLength = flag2 ? int.MinValue : ((int) facet.Value);
+          TypeUsage useFor;
+          if (flag2)
+          {
+            useFor = TypeUsage.CreateBinaryTypeUsage(base.StoreTypeNameToStorePrimitiveType["blob"], false);
+            return useFor;
+          }
+          else
+          {
+            useFor = TypeUsage.CreateBinaryTypeUsage(base.StoreTypeNameToStorePrimitiveType["raw"], false, maxLength);
+            return useFor;
+          }
+        }
+        case PrimitiveTypeKind.DateTime:
+        {
+          PrimitiveType primitiveType = base.StoreTypeNameToStorePrimitiveType["date"];
+          return TypeUsage.CreateDefaultTypeUsage(primitiveType);
+        }
+        case PrimitiveTypeKind.Decimal:
+        {
+          byte precision;
+          byte scale;
+          if (!TypeHelper.TryGetPrecision(edmType, out precision))
+          {
+            // A missing precision defaults to 0x12 (18) and a missing scale to 0. A positive scale
+            // selects the "float" store type and a zero scale the "int" store type, and precision
+            // and scale are carried to either.
+            precision = 0x12;
+          }
+          if (!TypeHelper.TryGetScale(edmType, out scale))
+          {
+            scale = 0;
+          }
+          PrimitiveType useFor;
+          if (scale > 0)
+          {
+            useFor = base.StoreTypeNameToStorePrimitiveType["float"];
+          }
+          else
+          {
+            useFor = base.StoreTypeNameToStorePrimitiveType["int"];
+          }
+          PrimitiveType primitiveType = useFor;
+          return TypeUsage.CreateDecimalTypeUsage(primitiveType, precision, scale);
+        }
+        case PrimitiveTypeKind.Double:
+        {
+          PrimitiveType primitiveType = base.StoreTypeNameToStorePrimitiveType["double"];
+          return TypeUsage.CreateDefaultTypeUsage(primitiveType);
+        }
+        case PrimitiveTypeKind.Int32:
+        {
+          PrimitiveType primitiveType = base.StoreTypeNameToStorePrimitiveType["int"];
+          return TypeUsage.CreateDefaultTypeUsage(primitiveType);
+        }
+        case PrimitiveTypeKind.String:
+        {
+          bool flag;
+          // A missing Unicode facet counts as Unicode, and a missing FixedLength facet counts as
+          // variable length.
+          bool isUnicode = (facets["Unicode"].Value == null) || ((bool)facets["Unicode"].Value);
+          bool flag2 = (facets["FixedLength"].Value != null) && ((bool)facets["FixedLength"].Value);
+          Facet facet = facets["MaxLength"];
+          // The length limit is 0xfa0 (4000) for Unicode and 0x1f40 (8000) otherwise. A longer,
+          // unbounded or missing length is replaced by that limit. Example: a Unicode MaxLength of
+          // 5000 becomes 4000.
+          bool flag3 = facet.IsUnbounded || (facet.Value == null) || (((int) facet.Value) > (isUnicode ? 0xfa0 : 0x1f40));
+          int num3 = flag3 ? int.MinValue : ((int) facet.Value);
+          if (isUnicode)
+          {
+            if (flag3)
+            {
+              num3 = 0xfa0;
+            }
+            flag = true;
+            // Every Unicode string maps to "nchar", with the FixedLength facet passed through as
+            // the fixed-length flag.
+            return TypeUsage.CreateStringTypeUsage(base.StoreTypeNameToStorePrimitiveType["nchar"], flag, flag2, num3);
+          }
+          else
+          {
+            // A non-Unicode string maps to "char" when it is fixed length, and to "varchar2"
+            // otherwise.
+            if (flag2)
+            {
+              if (flag3)
+              {
+                num3 = 0x1f40;
+              }
+              flag = false;
+              return TypeUsage.CreateStringTypeUsage(base.StoreTypeNameToStorePrimitiveType["char"], flag, true, num3);
+            }
+            else
+            {
+              if (flag3)
+              {
+                num3 = 0x1f40;
+              }
+              flag = false;
+              return TypeUsage.CreateStringTypeUsage(base.StoreTypeNameToStorePrimitiveType["varchar2"], flag, false, num3);
+            }
+          }
+        }
+      }
+      // Kinds with no case above, such as Boolean, Guid or Int64, end here.
+      throw new NotSupportedException("NoStoreTypeForEdmType(edmType.Identity, type.PrimitiveTypeKind)");
+    }
+
+    public override ReadOnlyCollection<PrimitiveType> GetStoreTypes()
+    {
+      return base.GetStoreTypes();
+    }
+
+    public override ReadOnlyCollection<FacetDescription> GetFacetDescriptions(EdmType edmType)
+    {
+      var ret = base.GetFacetDescriptions(edmType);
+      return ret;
+    }
+
+    public string Provider
+    {
+      get
+      {
+            return ProviderInvariantName;
+            }
+    }
+
+    public string Token
+    {
+      get
+      {
+            // Token is always "ORA", whatever token the manifest was built with.
+            return tokenValue;
+      }
+    }
+    public override string NamespaceName 
+    {
+      get { 
+        return NamespaceNameValue;
+      }
+    }
+    #endregion
+
+    #region Private Fields
+
+    string ProviderInvariantName = "JallaRel.Oracle.Entity";
+    string tokenValue = "ORA";
+    string NamespaceNameValue = "JallaRel.Oracle";
+    #endregion
+  }
+}
