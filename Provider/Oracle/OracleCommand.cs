@@ -30,6 +30,7 @@ namespace JallaRel.Oracle
             this.connection = connection;
         }
 
+        [Editor("JallaRel.Oracle.Design.OracleCommandTextEditor, JallaRel.Oracle.Design", typeof(System.Drawing.Design.UITypeEditor))]
         public override string CommandText
         {
             get { return commandText; }
@@ -52,6 +53,7 @@ namespace JallaRel.Oracle
             set { connection = (OracleConnection)value; }
         }
 
+        [Editor("JallaRel.Oracle.Design.OracleCommandParametersEditor, JallaRel.Oracle.Design", typeof(System.Drawing.Design.UITypeEditor))]
         public new OracleParameterCollection Parameters
         {
             get { return parameters; }

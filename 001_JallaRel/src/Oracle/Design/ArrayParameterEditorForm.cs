@@ -12,7 +12,6 @@ namespace JallaRel.Oracle.Design
   using System.Collections.Generic;
 
   using JallaRel.Common;
-  using JallaRel.Common.Web;
   using JallaRel.Common.Design;
 
 	/// <summary>
@@ -234,7 +233,7 @@ namespace JallaRel.Oracle.Design
         OracleValueCell val;
 		    if (Convert.IsDBNull(e.Row[nativeVal])) 
         {
-          val = new OracleValueCell(OracleDbType.Varchar2, "");
+          val = new OracleValueCell(OracleDbType.VarChar, "");
           e.Row[nativeVal] = val;
         } 
         else 
