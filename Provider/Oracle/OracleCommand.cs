@@ -104,7 +104,7 @@ namespace JallaRel.Oracle
             Dictionary<string, object> binds = new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase);
             foreach (OracleParameter parameter in parameters)
                 if (parameter.Direction != ParameterDirection.ReturnValue)
-                    binds[parameter.BindName] = parameter.Value ?? DBNull.Value;
+                    binds[parameter.BindName] = OracleObjectType.ToBind(parameter.Value);
             return binds;
         }
 

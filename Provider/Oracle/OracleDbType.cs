@@ -32,6 +32,7 @@ namespace JallaRel.Oracle
         TimeStampTZ,
         VarChar,
         Xml,
-        AnyData
+        AnyData,
+        Decimal
     }
 }

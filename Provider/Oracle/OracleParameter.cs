@@ -256,7 +256,7 @@ namespace JallaRel.Oracle
                 case OracleDbType.Double: return DbType.Double;
                 case OracleDbType.Float: return DbType.Single;
                 case OracleDbType.Integer: return DbType.Int32;
-                case OracleDbType.Number: return DbType.Decimal;
+                case OracleDbType.Number: case OracleDbType.Decimal: return DbType.Decimal;
                 case OracleDbType.Boolean: return DbType.Boolean;
                 case OracleDbType.Blob: case OracleDbType.Raw: case OracleDbType.LongRaw: case OracleDbType.BFile: return DbType.Binary;
                 case OracleDbType.IntervalDS: return DbType.Time;

@@ -39,6 +39,14 @@ namespace JallaRel.OracleServerStandIn
             "CREATE TABLE ALL_ARGUMENTS (OWNER VARCHAR2(30), PACKAGE_NAME VARCHAR2(30), OBJECT_NAME VARCHAR2(30), ARGUMENT_NAME VARCHAR2(30), POSITION NUMBER, SEQUENCE NUMBER, DATA_LEVEL NUMBER DEFAULT 0, DATA_TYPE VARCHAR2(30), IN_OUT VARCHAR2(9), DATA_LENGTH NUMBER, DATA_PRECISION NUMBER, DATA_SCALE NUMBER, TYPE_OWNER VARCHAR2(30), TYPE_NAME VARCHAR2(30), OVERLOAD VARCHAR2(40))",
             "CREATE TABLE ALL_TYPES (OWNER VARCHAR2(30), TYPE_NAME VARCHAR2(30), TYPECODE VARCHAR2(30), ATTRIBUTES NUMBER, ELEM_TYPE_NAME VARCHAR2(30))",
             "CREATE TABLE ALL_TYPE_ATTRS (OWNER VARCHAR2(30), TYPE_NAME VARCHAR2(30), ATTR_NAME VARCHAR2(30), ATTR_TYPE_OWNER VARCHAR2(30), ATTR_TYPE_NAME VARCHAR2(30), ATTR_NO NUMBER)",
+            // The spatial object types (MDSYS.SDO_GEOMETRY and the types of its attributes).
+            "INSERT INTO ALL_TYPES (OWNER, TYPE_NAME, TYPECODE, ATTRIBUTES, ELEM_TYPE_NAME) VALUES ('MDSYS', 'SDO_POINT_TYPE', 'OBJECT', 3, NULL), " +
+                "('MDSYS', 'SDO_ELEM_INFO_ARRAY', 'COLLECTION', 0, 'NUMBER'), ('MDSYS', 'SDO_ORDINATE_ARRAY', 'COLLECTION', 0, 'NUMBER'), ('MDSYS', 'SDO_GEOMETRY', 'OBJECT', 5, NULL)",
+            "INSERT INTO ALL_TYPE_ATTRS (OWNER, TYPE_NAME, ATTR_NAME, ATTR_TYPE_OWNER, ATTR_TYPE_NAME, ATTR_NO) VALUES " +
+                "('MDSYS', 'SDO_POINT_TYPE', 'X', NULL, 'NUMBER', 1), ('MDSYS', 'SDO_POINT_TYPE', 'Y', NULL, 'NUMBER', 2), ('MDSYS', 'SDO_POINT_TYPE', 'Z', NULL, 'NUMBER', 3), " +
+                "('MDSYS', 'SDO_GEOMETRY', 'SDO_GTYPE', NULL, 'NUMBER', 1), ('MDSYS', 'SDO_GEOMETRY', 'SDO_SRID', NULL, 'NUMBER', 2), " +
+                "('MDSYS', 'SDO_GEOMETRY', 'SDO_POINT', 'MDSYS', 'SDO_POINT_TYPE', 3), ('MDSYS', 'SDO_GEOMETRY', 'SDO_ELEM_INFO', 'MDSYS', 'SDO_ELEM_INFO_ARRAY', 4), " +
+                "('MDSYS', 'SDO_GEOMETRY', 'SDO_ORDINATES', 'MDSYS', 'SDO_ORDINATE_ARRAY', 5)",
         };
 
         public static string DataFolder
@@ -112,7 +120,7 @@ namespace JallaRel.OracleServerStandIn
     }
 
     /// <summary>One logged-on user: runs Oracle SQL on the service's SQLite database.</summary>
-    public class OracleSession : IDisposable
+    public partial class OracleSession : IDisposable
     {
         readonly SqliteConnection connection;
         SqliteTransaction transaction;
@@ -159,6 +167,8 @@ namespace JallaRel.OracleServerStandIn
 
         public int ExecuteNonQuery(string sql, IDictionary<string, object> binds)
         {
+            if (DropType(sql))
+                return 0;
             int rows = Run(sql, binds, c => c.ExecuteNonQuery());
             RecordObject(sql);
             return rows;
