@@ -159,7 +159,7 @@ namespace JallaRel.Oracle
             return name.StartsWith("\"", StringComparison.Ordinal) ? name.Trim('"') : name.ToUpperInvariant();
         }
 
-        static OracleDbType TypeOfName(string dataType)
+        internal static OracleDbType TypeOfName(string dataType)
         {
             switch (dataType)
             {

@@ -1,0 +1,16 @@
+using System.ComponentModel;
+
+namespace JallaRel.Common
+{
+    /// <summary>A component holding a SQL script, edited at design time.</summary>
+    public abstract class DbScript : Component
+    {
+        string scriptText = "";
+
+        public virtual string ScriptText
+        {
+            get { return scriptText; }
+            set { scriptText = value ?? ""; }
+        }
+    }
+}
