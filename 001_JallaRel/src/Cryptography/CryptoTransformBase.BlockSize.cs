@@ -1,0 +1,11 @@
+namespace JallaRel.Cryptography
+{
+  internal abstract partial class CryptoTransformBase
+  {
+    /// <summary>The engine's block size in bytes: the unit every input count must be a multiple of.</summary>
+    protected int c()
+    {
+      return cipherEngine.BlockSize / 8;
+    }
+  }
+}

@@ -1,0 +1,41 @@
+using System;
+using System.Security.Cryptography;
+using JallaRel.Cryptography;
+using Xunit;
+
+namespace JallaRel.Tests
+{
+    public class CryptoTests
+    {
+        static readonly SymmetricAlgorithm Cipher = TripleDES.Create();
+
+        [Fact]
+        public void EachTransformPairTurns16BytesBackIntoTheInput()
+        {
+            byte[] input = new byte[16];
+            new Random(1).NextBytes(input);
+            byte[] ecb = new EncryptBlockTransform(new g(Cipher)).TransformFinalBlock(input, 0, 16);
+            byte[] ofb = new FeedbackTransform(new g(Cipher)).TransformFinalBlock(input, 0, 16);
+            byte[] ctr = new CounterTransform(new g(Cipher)).TransformFinalBlock(input, 0, 16);
+            Assert.NotEqual(input, ecb);
+            Assert.NotEqual(ofb, ctr);
+            Assert.Equal(input, new DecryptBlockTransform(new g(Cipher)).TransformFinalBlock(ecb, 0, 16));
+            Assert.Equal(input, new FeedbackTransform(new g(Cipher)).TransformFinalBlock(ofb, 0, 16));
+            Assert.Equal(input, new CounterTransform(new g(Cipher)).TransformFinalBlock(ctr, 0, 16));
+        }
+
+        [Fact]
+        public void ValidateInputRefusesPartBlocksAndRangesOutsideTheBuffer()
+        {
+            ICryptoTransform transform = new EncryptBlockTransform(new g(Cipher));
+            byte[] buffer = new byte[16];
+            Assert.Equal(8, transform.InputBlockSize);
+            Assert.Throws<ArgumentException>(() => transform.TransformBlock(buffer, 0, 12, buffer, 0));
+            Assert.Throws<ArgumentException>(() => transform.TransformBlock(buffer, 0, 0, buffer, 0));
+            Assert.Throws<ArgumentException>(() => transform.TransformBlock(buffer, 8, 16, buffer, 0));
+            Assert.Throws<ArgumentOutOfRangeException>(() => transform.TransformBlock(buffer, -8, 8, buffer, 0));
+            Assert.Throws<ArgumentNullException>(() => transform.TransformBlock(null, 0, 8, buffer, 0));
+            Assert.Equal(8, transform.TransformBlock(buffer, 8, 8, new byte[8], 0));
+        }
+    }
+}
