@@ -3,7 +3,7 @@ using System.ComponentModel;
 namespace JallaRel.Common
 {
     /// <summary>A component holding a SQL script, edited at design time.</summary>
-    public abstract class DbScript : Component
+    public abstract partial class DbScript : Component
     {
         string scriptText = "";
 

@@ -7,7 +7,11 @@ namespace JallaRel.Oracle
     [Designer("JallaRel.Oracle.Design.OracleScriptDesigner, JallaRel.Oracle.Design")]
     public partial class OracleScript : JallaRel.Common.DbScript
     {
-        public OracleConnection Connection { get; set; }
+        public new OracleConnection Connection
+        {
+            get { return (OracleConnection)base.Connection; }
+            set { base.Connection = value; }
+        }
 
         [Editor("JallaRel.Oracle.Design.OracleScriptTextEditor, JallaRel.Oracle.Design", typeof(UITypeEditor))]
         public override string ScriptText

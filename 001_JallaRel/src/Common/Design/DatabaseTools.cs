@@ -11,7 +11,6 @@ using System.Windows.Forms;
 using JallaRel.Common;
 using JallaRel.Common.Design;
 using JallaRel.DbTools;
-using JallaRel.Common.Design.Web;
 
 namespace JallaRel.Common.Design
 {
