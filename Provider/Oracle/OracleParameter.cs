@@ -308,7 +308,7 @@ namespace JallaRel.Oracle
                 return typeof(DateTime);
             if (type.Contains("DOUBLE") || type.Contains("FLOAT") || type == "REAL")
                 return typeof(double);
-            if (type.Contains("NUMBER") || type.Contains("NUMERIC") || type.Contains("DEC") || type.Contains("INT"))
+            if (type.Contains("NUMBER") || type.Contains("NUMERIC") || type.Contains("DEC") || type.EndsWith("INT", StringComparison.Ordinal) || type.Contains("INTEGER"))
                 return typeof(decimal);
             if (type.Contains("BLOB") || type.Contains("RAW"))
                 return typeof(byte[]);

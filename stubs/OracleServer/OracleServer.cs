@@ -261,7 +261,7 @@ namespace JallaRel.OracleServerStandIn
         /// <summary>CREATE and DROP keep ALL_OBJECTS in step, as Oracle's dictionary is.</summary>
         void RecordObject(string sql)
         {
-            string[] words = OracleSql.Words(sql, 4);
+            string[] words = OracleSql.Words(OracleSql.ToSqlite(sql, User, IsSchema), 4);
             if (words.Length < 3 || (words[0] != "CREATE" && words[0] != "DROP"))
                 return;
             int at = words[1] == "OR" ? 3 : 1;
