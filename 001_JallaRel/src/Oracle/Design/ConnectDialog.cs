@@ -12,7 +12,6 @@ namespace JallaRel.Oracle.Design
   using System.Collections.Generic;
 
   using JallaRel.Common;
-  using JallaRel.Common.Web;
   using JallaRel.Common.Design;
 
   /// <summary>
@@ -321,7 +320,7 @@ namespace JallaRel.Oracle.Design
 
 			try 
 			{
-        Cursor.Current = SqlCursors.WaitCursor;
+        Cursor.Current = Cursors.WaitCursor;
 			  connection.Open();
 			  Cursor.Current = Cursors.Default;
 				DialogResult = DialogResult.OK;
