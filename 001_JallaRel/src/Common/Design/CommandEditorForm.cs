@@ -52,27 +52,35 @@ namespace JallaRel.Common.Design
       btDescribe = new Button();
       btValue = new Button();
       SuspendLayout();
+      tabControl.Name = "tabControl";
       tabControl.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
       tabControl.Location = new Point(8, 8);
       tabControl.Size = new Size(488, 256);
       tabControl.TabPages.AddRange(new TabPage[] { tabText, tabParameters });
+      tabText.Name = "tabText";
       tabText.Text = "Command Text";
+      tabParameters.Name = "tabParameters";
       tabParameters.Text = "Parameters";
+      lbConnection.Name = "lbConnection";
       lbConnection.Location = new Point(8, 11);
       lbConnection.Size = new Size(80, 14);
       lbConnection.Text = "&Connection:";
+      cbConnection.Name = "cbConnection";
       cbConnection.DropDownStyle = ComboBoxStyle.DropDownList;
       cbConnection.Location = new Point(96, 8);
       cbConnection.Size = new Size(140, 21);
       cbConnection.SelectedIndexChanged += new EventHandler(cbConnection_SelectedIndexChanged);
+      lbCommandType.Name = "lbCommandType";
       lbCommandType.Location = new Point(248, 11);
       lbCommandType.Size = new Size(80, 14);
       lbCommandType.Text = "Command &type:";
+      cbCommandType.Name = "cbCommandType";
       cbCommandType.DropDownStyle = ComboBoxStyle.DropDownList;
       cbCommandType.Location = new Point(336, 8);
       cbCommandType.Size = new Size(136, 21);
       cbCommandType.Items.AddRange(new object[] { CommandType.Text, CommandType.StoredProcedure, CommandType.TableDirect });
       cbCommandType.SelectedIndexChanged += new EventHandler(cbCommandType_SelectedIndexChanged);
+      edCommandText.Name = "edCommandText";
       edCommandText.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
       edCommandText.Location = new Point(8, 36);
       edCommandText.Multiline = true;
@@ -80,31 +88,37 @@ namespace JallaRel.Common.Design
       edCommandText.Size = new Size(464, 186);
       edCommandText.TextChanged += new EventHandler(edCommandText_TextChanged);
       tabText.Controls.AddRange(new Control[] { lbConnection, cbConnection, lbCommandType, cbCommandType, edCommandText });
+      lbParameters.Name = "lbParameters";
       lbParameters.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left;
       lbParameters.Location = new Point(8, 8);
       lbParameters.Size = new Size(136, 180);
       lbParameters.SelectedIndexChanged += new EventHandler(lbParameters_SelectedIndexChanged);
+      pgParameter.Name = "pgParameter";
       pgParameter.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
       pgParameter.HelpVisible = false;
       pgParameter.ToolbarVisible = false;
       pgParameter.Location = new Point(152, 8);
       pgParameter.Size = new Size(320, 214);
+      btAdd.Name = "btAdd";
       btAdd.Anchor = AnchorStyles.Bottom | AnchorStyles.Left;
       btAdd.Location = new Point(8, 196);
       btAdd.Size = new Size(64, 23);
       btAdd.Text = "&Add";
       btAdd.Click += new EventHandler(btAdd_Click);
+      btRemove.Name = "btRemove";
       btRemove.Anchor = AnchorStyles.Bottom | AnchorStyles.Left;
       btRemove.Location = new Point(80, 196);
       btRemove.Size = new Size(64, 23);
       btRemove.Text = "&Remove";
       btRemove.Click += new EventHandler(btRemove_Click);
       tabParameters.Controls.AddRange(new Control[] { lbParameters, pgParameter, btAdd, btRemove });
+      btDescribe.Name = "btDescribe";
       btDescribe.Anchor = AnchorStyles.Bottom | AnchorStyles.Left;
       btDescribe.Location = new Point(8, 272);
       btDescribe.Size = new Size(96, 23);
       btDescribe.Text = "&Describe";
       btDescribe.Click += new EventHandler(btDescribe_Click);
+      btValue.Name = "btValue";
       btValue.Anchor = AnchorStyles.Bottom | AnchorStyles.Left;
       btValue.Location = new Point(112, 272);
       btValue.Size = new Size(96, 23);
@@ -181,12 +195,13 @@ namespace JallaRel.Common.Design
       if (helper != null)
         foreach (IDbConnection connection in helper.GetConnections())
           cbConnection.Items.Add(new ConnectionItem(connection));
-      cbConnection.SelectedIndex = 0;
+      int selected = 0;
       for (int i = 1; i < cbConnection.Items.Count; i++)
         if (((ConnectionItem)cbConnection.Items[i]).Connection == command.Connection)
-          cbConnection.SelectedIndex = i;
-      if (command.Connection != null && cbConnection.SelectedIndex == 0)
-        cbConnection.SelectedIndex = cbConnection.Items.Add(new ConnectionItem(command.Connection));
+          selected = i;
+      if (command.Connection != null && selected == 0)
+        selected = cbConnection.Items.Add(new ConnectionItem(command.Connection));
+      cbConnection.SelectedIndex = selected;
     }
 
     private void LoadParameters(int selected)

@@ -63,7 +63,12 @@ namespace JallaRel.Common.Design
       return GetSourceComponent();
     }
 
-    /// <summary>Enables the buttons for the form's state; called when the form loads.</summary>
+    /// <summary>
+    /// Enables the buttons for the form's state; called when the form's window is made, before
+    /// its controls' windows, so that a selection made here outlasts the closed dialog (Mono
+    /// destroys a modal dialog's windows when it closes, and a tree view keeps only the selection
+    /// made before its window).
+    /// </summary>
     protected virtual void UpdateButtonState()
     {
     }
@@ -77,9 +82,9 @@ namespace JallaRel.Common.Design
       return base.GetService(serviceType);
     }
 
-    protected override void OnLoad(EventArgs e)
+    protected override void OnHandleCreated(EventArgs e)
     {
-      base.OnLoad(e);
+      base.OnHandleCreated(e);
       UpdateButtonState();
     }
 

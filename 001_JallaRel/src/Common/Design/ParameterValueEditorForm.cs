@@ -33,6 +33,7 @@ namespace JallaRel.Common.Design
     protected virtual Control CreateEditorControl()
     {
       textBox = new TextBox();
+      textBox.Name = "edValue";
       textBox.Multiline = true;
       textBox.ScrollBars = ScrollBars.Vertical;
       return textBox;

@@ -1,0 +1,182 @@
+using System;
+using System.ComponentModel;
+using System.ComponentModel.Design;
+using System.Data;
+using System.IO;
+using System.Windows.Forms;
+using JallaRel.Common.Design;
+using JallaRel.Oracle;
+
+namespace JallaRel.Example
+{
+    /// <summary>Plays the forms designer and its user for an OracleCommand on a form.</summary>
+    public static class CommandDesignJob
+    {
+        /// <summary>SCOTT's EMP table with two rows, and the procedure RAISE_SALARY as the dictionary lists its arguments.</summary>
+        public static void CreateSchema(OracleConnection connection)
+        {
+            Program.Execute(connection,
+                "CREATE TABLE EMP (EMPNO NUMBER(4) PRIMARY KEY, ENAME VARCHAR2(10), SAL NUMBER(7,2))",
+                "INSERT INTO EMP VALUES (7369, 'SMITH', 800)",
+                "INSERT INTO EMP VALUES (7499, 'ALLEN', 1600)",
+                "INSERT INTO sys.all_objects (OWNER, OBJECT_NAME, OBJECT_TYPE) VALUES ('SCOTT', 'RAISE_SALARY', 'PROCEDURE')");
+            string[][] arguments = {
+                new[] { "EMP_NO", "1", "NUMBER", "IN" },
+                new[] { "PERCENT", "2", "NUMBER", "IN" },
+                new[] { "NEW_SAL", "3", "NUMBER", "OUT" } };
+            foreach (string[] argument in arguments)
+            {
+                OracleCommand insert = new OracleCommand("INSERT INTO sys.all_arguments (OWNER, OBJECT_NAME, ARGUMENT_NAME, POSITION, SEQUENCE, DATA_LEVEL, DATA_TYPE, IN_OUT) " +
+                    "VALUES ('SCOTT', 'RAISE_SALARY', :name, :position, :position, 0, :type, :direction)", connection);
+                insert.Parameters.Add("name", argument[0]);
+                insert.Parameters.Add("position", int.Parse(argument[1]));
+                insert.Parameters.Add("type", argument[2]);
+                insert.Parameters.Add("direction", argument[3]);
+                insert.ExecuteNonQuery();
+            }
+        }
+
+        public static Control Find(Control form, string name)
+        {
+            return form.Controls.Find(name, true)[0];
+        }
+
+        /// <summary>Clicks the button; if that opens a dialog, whileOpen plays the user there.</summary>
+        public static void Click(Control form, string button, Action<Form> whileOpen)
+        {
+            Dialogs.CloseWhenOpen(() => ((Button)Find(form, button)).PerformClick(), whileOpen);
+        }
+
+        public static string Describe(IDataParameterCollection parameters)
+        {
+            string text = "";
+            foreach (OracleParameter parameter in parameters)
+                text += (text.Length > 0 ? ", " : "") + parameter.ParameterName + " " + parameter.OracleDbType + " " + parameter.Direction +
+                    (parameter.Value == null ? "" : " = " + (parameter.ArrayLength > 0 ? "{" + string.Join(", ", (object[])parameter.Value) + "}" : parameter.Value));
+            return text;
+        }
+
+        /// <summary>What a verb's dialog shows: a message box's text, or each result grid's rows.</summary>
+        public static string Shown(Form form)
+        {
+            if (form.GetType().Name == "MessageBoxForm")
+                return "message \"" + FormsDesigner.MessageOf(form) + "\"";
+            DataGridView grid = (DataGridView)Find(form, "dataGrid");
+            DataTable table = (DataTable)grid.DataSource;
+            string text = form.Text + ": " + table.TableName + ",";
+            foreach (DataRow row in table.Rows)
+                text += " (" + string.Join(", ", row.ItemArray) + ")";
+            return text;
+        }
+
+        [Job("designer command")]
+        public static void Run(TextWriter output)
+        {
+            string connectionString = Program.CreateDatabase();
+            using (OracleConnection setup = new OracleConnection(connectionString))
+            {
+                setup.Open();
+                CreateSchema(setup);
+            }
+            using (FormsDesigner designer = new FormsDesigner())
+            {
+                OracleConnection connection = designer.Add<OracleConnection>("oracleConnection1");
+                connection.ConnectionString = connectionString;
+                OracleCommand command = designer.Add<OracleCommand>("oracleCommand1");
+                command.Connection = connection;
+                command.CommandText = "SELECT EMPNO, ENAME FROM EMP";
+                output.WriteLine("Designer of oracleCommand1: " + designer.DesignerOf(command).GetType().Name);
+
+                output.WriteLine("Verbs:");
+                foreach (DesignerVerb verb in designer.DesignerOf(command).Verbs)
+                    output.WriteLine("  " + verb.Text);
+                designer.RunVerb(command, "Edit Command...", form =>
+                {
+                    output.WriteLine("  Edit Command... opens \"" + form.Text + "\"; typed a WHERE clause, OK");
+                    Find(form, "edCommandText").Text = "SELECT EMPNO, ENAME FROM EMP WHERE SAL > :min_sal";
+                    ((Button)Find(form, "btOK")).PerformClick();
+                });
+                output.WriteLine("    CommandText now: " + command.CommandText + "; parameters: " + Describe(command.Parameters));
+                command.CommandText = "SELECT EMPNO, ENAME FROM EMP";
+                designer.RunVerb(command, "Preview Data...", form => output.WriteLine("  Preview Data... shows " + Shown(form)));
+                designer.RunVerb(command, "Fill DataSet...", form => output.WriteLine("  Fill DataSet... shows " + Shown(form)));
+                DataSet dataSet = designer.Add<DataSet>("dataSet1");
+                designer.RunVerb(command, "Fill DataSet...", form =>
+                {
+                    output.WriteLine("  Fill DataSet... (with dataSet1 on the form) opens \"" + form.Text + "\"; table name EMP, Fill");
+                    Find(form, "edTableName").Text = "EMP";
+                    ((Button)Find(form, "btOK")).PerformClick();
+                });
+                foreach (DataRow row in dataSet.Tables["EMP"].Rows)
+                    output.WriteLine("    dataSet1.EMP: " + string.Join(", ", row.ItemArray));
+
+                output.WriteLine("CommandText through its editor (text tab):");
+                designer.EditProperty(command, "CommandText", form =>
+                {
+                    output.WriteLine("  opens \"" + form.Text + "\" on " + ((TabControl)Find(form, "tabControl")).SelectedTab.Text);
+                    Find(form, "edCommandText").Text = "SELECT ENAME, SAL FROM EMP WHERE EMPNO = :empno AND ENAME <> ':not_a_parameter'";
+                    ((Button)Find(form, "btOK")).PerformClick();
+                });
+                output.WriteLine("  CommandText: " + command.CommandText);
+                output.WriteLine("Parameters through their editor (parameters tab): Describe, then a value");
+                designer.EditProperty(command, "Parameters", form =>
+                {
+                    output.WriteLine("  opens on " + ((TabControl)Find(form, "tabControl")).SelectedTab.Text);
+                    Click(form, "btDescribe", null);
+                    Click(form, "btValue", valueForm =>
+                    {
+                        Find(valueForm, "edValue").Text = "7499";
+                        ((Button)Find(valueForm, "btOK")).PerformClick();
+                    });
+                    ((Button)Find(form, "btOK")).PerformClick();
+                });
+                output.WriteLine("  Parameters: " + Describe(command.Parameters));
+                designer.RunVerb(command, "Preview Data...", form => output.WriteLine("  Preview Data... shows " + Shown(form)));
+
+                OracleCommand procedure = designer.Add<OracleCommand>("oracleCommand2");
+                procedure.Connection = connection;
+                procedure.CommandType = CommandType.StoredProcedure;
+                procedure.CommandText = "RAISE_SALARY";
+                output.WriteLine("Describe the stored procedure RAISE_SALARY (oracleCommand2):");
+                designer.EditProperty(procedure, "Parameters", form =>
+                {
+                    Click(form, "btDescribe", null);
+                    ((Button)Find(form, "btOK")).PerformClick();
+                });
+                output.WriteLine("  Parameters: " + Describe(procedure.Parameters));
+
+                OracleCommand update = designer.Add<OracleCommand>("oracleCommand3");
+                update.Connection = connection;
+                update.CommandText = "UPDATE EMP SET SAL = SAL + 1 WHERE 1 = 0";
+                designer.RunVerb(update, "Preview Data...", form => output.WriteLine("Preview of a statement (oracleCommand3) shows " + Shown(form)));
+                update.CommandText = "SELECT * FROM EMP WHERE 1 = 0";
+                designer.RunVerb(update, "Preview Data...", form => output.WriteLine("Preview of a query with no rows shows " + Shown(form)));
+
+                output.WriteLine("Code that serializing oracleCommand1 writes:");
+                output.Write(designer.Serialize(command));
+
+                OracleCommand array = designer.Add<OracleCommand>("oracleCommand4");
+                array.CommandText = "UPDATE EMP SET SAL = SAL * 1.1 WHERE EMPNO = :empnos";
+                OracleParameter empnos = array.Parameters.Add("empnos", OracleDbType.Number);
+                empnos.ArrayLength = 3;
+                empnos.Value = new object[] { 7369m, 7499m, 7521m };
+                output.WriteLine("Array parameter of oracleCommand4: " + Describe(array.Parameters));
+                designer.EditProperty(array, "Parameters", form =>
+                    Click(form, "btValue", valueForm =>
+                    {
+                        DataView rows = (DataView)((DataGrid)((ParameterValueEditorForm)valueForm).EditorControl).DataSource;
+                        rows[2]["String Value"] = "7566";
+                        Dialogs.CloseWhenOpen(() => rows[1]["String Value"] = "ALLEN",
+                            box => output.WriteLine("  element 2 typed as ALLEN: message \"" + FormsDesigner.MessageOf(box) + "\", text kept " + rows[1]["String Value"]));
+                        output.WriteLine("  element 3 typed as 7566; OK");
+                        ((Button)Find(valueForm, "btOK")).PerformClick();
+                        ((Button)Find(form, "btOK")).PerformClick();
+                    }));
+                output.WriteLine("  Parameters: " + Describe(array.Parameters));
+
+                designer.Host.DestroyComponent(connection);
+                output.WriteLine("oracleConnection1 removed from the form: oracleCommand1.Connection is " + (command.Connection == null ? "null" : "kept"));
+            }
+        }
+    }
+}
