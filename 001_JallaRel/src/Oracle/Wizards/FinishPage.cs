@@ -5,9 +5,7 @@ namespace JallaRel.Oracle.Wizards
   using System.Windows.Forms;
 
   using JallaRel.Common.Design.WizardBase;
-  using JallaRel.Data.Design;
   using System.Data;
-  using JallaRel.Data.ProviderBase;  
 
   /// <summary>
   /// Last wizard page. It lets the user choose whether the OraclePackage is added to the form

@@ -6,12 +6,7 @@ namespace JallaRel.Oracle.Wizards
 
   using JallaRel.Common.Design.WizardBase;
   using JallaRel.Common.Design;
-  using JallaRel.Data.Design;
-  using JallaRel.Data;
-  using JallaRel.Data.ProviderBase.Design;
   using System.Resources;
-  using JallaRel.Oracle.Web.UI.WebControls;
-  using JallaRel.Oracle.Web;
 
   /// <summary>
   /// Migration wizard form. It only places and shows the Back, Next and Cancel buttons it inherits

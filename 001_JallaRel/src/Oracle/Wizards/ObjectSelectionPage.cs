@@ -7,7 +7,6 @@ namespace JallaRel.Oracle.Wizards
   using System.ComponentModel;
   using System.Drawing;
   using System.Windows.Forms;
-  using JallaRel.Data;
   using JallaRel.Common.Design.WizardBase;
   using System.Data;
   using System.Runtime.InteropServices;
@@ -522,7 +521,7 @@ ORDER BY 1";
       private const uint TVIF_STATE = 0x8;
       private const uint TVIF_HANDLE = 0x0010;
       private const uint TVIF_CHILDREN = 0x40;
-      private const int TVITEMSIZE = 40;
+      private static readonly int TVITEMSIZE = Marshal.SizeOf(typeof(NativeTreeItem));
       private const uint TVIF_IMAGE = 0x2;
       private const uint TVIS_STATEIMAGEMASK = 61440;
 
@@ -539,7 +538,7 @@ ORDER BY 1";
       }
 
       [DllImport("user32.DLL", EntryPoint = "SendMessage")]
-      private static extern IntPtr SendMessage(IntPtr hWnd, int msg, uint wParam, uint lParam);
+      private static extern IntPtr SendMessage(IntPtr hWnd, int msg, uint wParam, IntPtr lParam);
 
       private struct NativeTreeItem
       {
@@ -581,7 +580,7 @@ ORDER BY 1";
         Marshal.StructureToPtr(tvitem, nativeTVItem, false);
         try
         {
-          SendMessage(item.TreeView.Handle, TVM_SETITEM, 0, (uint)nativeTVItem.ToInt32());
+          SendMessage(item.TreeView.Handle, TVM_SETITEM, 0, nativeTVItem);
         }
         finally
         {
@@ -608,7 +607,7 @@ ORDER BY 1";
         Marshal.StructureToPtr(tvitem, nativeTVItem, false);
         try
         {
-          SendMessage(item.TreeView.Handle, TVM_SETITEM, 0, (uint)nativeTVItem.ToInt32());
+          SendMessage(item.TreeView.Handle, TVM_SETITEM, 0, nativeTVItem);
         }
         finally
         {
@@ -634,7 +633,7 @@ ORDER BY 1";
         Marshal.StructureToPtr(tvitem, nativeTVItem, false);
         try
         {
-          SendMessage(item.TreeView.Handle, TVM_GETITEM, 0, (uint)nativeTVItem.ToInt32());
+          SendMessage(item.TreeView.Handle, TVM_GETITEM, 0, nativeTVItem);
           tvitem = (NativeTreeItem)Marshal.PtrToStructure(nativeTVItem, typeof(NativeTreeItem));
           // Shifts the state image bits back down, so 0x3000 reads as Indeterminate.
           return (NodeCheckState)(tvitem.State >> 12);
@@ -649,7 +648,7 @@ ORDER BY 1";
       {
         // A wParam of 2 (TVSIL_STATE) installs the list as the state image list rather than as the
         // normal node images.
-        SendMessage(tree.Handle, TVM_SETIMAGELIST, 2, (uint)imageList.Handle.ToInt32());
+        SendMessage(tree.Handle, TVM_SETIMAGELIST, 2, imageList.Handle);
       }
     }
   }

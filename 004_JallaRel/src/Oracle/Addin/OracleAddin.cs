@@ -10,7 +10,6 @@ using Microsoft.VisualStudio;
 using Microsoft.VisualStudio.Shell.Interop;
 
 using JallaRel.Data;
-using JallaRel.Data.Design;
 using JallaRel.Oracle;
 using JallaRel.Oracle.Design;
 using JallaRel.Oracle.Wizards;
@@ -184,12 +183,12 @@ namespace JallaRel.Oracle.Addin
 
         private void OpenLicenseDialog()
         {
-            OracleLicenseDialogLauncherService.a(ub);
+            OracleLicenseDialogLauncherService.ShowLicenseDialog(ub);
         }
 
         public override DbToolsProviderHelper GetDbToolsHelper()
         {
-            return OracleDbToolsProviderHelper.h();
+            return OracleDbToolsProviderHelper.Instance;
         }
     }
 }
