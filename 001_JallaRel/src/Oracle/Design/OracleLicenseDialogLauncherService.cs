@@ -3,7 +3,6 @@ using Microsoft.Win32;
 using Microsoft.CSharp;
 using VSLangProj;
 using EnvDTE;
-using JallaRel.Data.Design;
 using JallaRel.Common.Design;
 using System.Windows.Forms;
 

@@ -184,7 +184,7 @@ namespace JallaRel.Oracle.Addin
 
         private void OpenLicenseDialog()
         {
-            OracleLicenseDialogLauncherService.a(ub);
+            OracleLicenseDialogLauncherService.ShowLicenseDialog(ub);
         }
 
         public override DbToolsProviderHelper GetDbToolsHelper()

@@ -1,0 +1,12 @@
+namespace JallaRel.Oracle.Design
+{
+  /// <summary>Opens the Oracle provider's licence information dialog on the IDE's solution.</summary>
+  internal static class LicenseDialogHelper
+  {
+    public static void a(EnvDTE._DTE dte)
+    {
+      using (OracleLicenseDialog dialog = new OracleLicenseDialog())
+        dialog.ShowLicenseInformation(dte);
+    }
+  }
+}
