@@ -29,6 +29,7 @@ namespace JallaRel.Example
         public readonly OleMenuCommandService MenuCommands;
         public readonly ToolboxService Toolbox = new ToolboxService();
         public Package Package;
+        public DesignSurface Designer;
 
         public VisualStudioHost()
         {
@@ -77,11 +78,18 @@ namespace JallaRel.Example
         /// <summary>Form1.cs open in the forms designer, with an OracleConnection on it.</summary>
         public IDesignerHost OpenDesigner(string connectionString)
         {
-            DesignSurface surface = new DesignSurface(typeof(Form));
-            IDesignerHost host = (IDesignerHost)surface.GetService(typeof(IDesignerHost));
+            Designer = new DesignSurface(typeof(Form));
+            IDesignerHost host = (IDesignerHost)Designer.GetService(typeof(IDesignerHost));
             ((OracleConnection)host.CreateComponent(typeof(OracleConnection))).ConnectionString = connectionString;
             Dte.ActiveWindow = new Window(new Document("Form1.cs"), host);
             return host;
+        }
+
+        /// <summary>The text of a message box as the user reads it (Mono's message box form keeps it in msgbox_text).</summary>
+        public static string MessageText(Form box)
+        {
+            FieldInfo text = box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
+            return text == null ? box.Text : (string)text.GetValue(box);
         }
 
         /// <summary>Raises the tree's BeforeExpand for the node, as a click on the expand button that Windows shows does.</summary>

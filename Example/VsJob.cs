@@ -15,18 +15,12 @@ namespace JallaRel.Example
     /// <summary>Plays Visual Studio: loads the package, runs its menu commands and wizards, and the add-in's services.</summary>
     public static class VsJob
     {
-        /// <summary>Two object types of SCOTT on a fresh stand-in database; gives the connection string.</summary>
-        public static string CreateTypes()
+        /// <summary>Two object types of the connection's user.</summary>
+        public static void CreateTypes(OracleConnection connection)
         {
-            string connectionString = Program.CreateDatabase();
-            using (OracleConnection connection = new OracleConnection(connectionString))
-            {
-                connection.Open();
-                Program.Execute(connection,
-                    "CREATE TYPE ADDRESS AS OBJECT (STREET VARCHAR2(40), CITY VARCHAR2(30), ZIP NUMBER(5))",
-                    "CREATE TYPE PERSON AS OBJECT (NAME VARCHAR2(40), BORN DATE)");
-            }
-            return connectionString;
+            Program.Execute(connection,
+                "CREATE TYPE ADDRESS AS OBJECT (STREET VARCHAR2(40), CITY VARCHAR2(30), ZIP NUMBER(5))",
+                "CREATE TYPE PERSON AS OBJECT (NAME VARCHAR2(40), BORN DATE)");
         }
 
         /// <summary>The user at the Objects wizard: lists user's and all types, checks two, drops ZIP from ADDRESS, clicks Next.</summary>
@@ -40,7 +34,8 @@ namespace JallaRel.Example
             foreach (TreeNode node in tree.Nodes)
                 node.Checked = true;
             VisualStudioHost.ClickExpand(tree, tree.Nodes[0]);
-            output.WriteLine("  " + tree.Nodes[0].Text + " expanded: " + NodeTexts(tree.Nodes[0].Nodes) + "; ZIP unchecked");
+            output.WriteLine("  " + tree.Nodes[0].Text + " expanded: " + NodeTexts(tree.Nodes[0].Nodes) + "; ZIP unchecked; " +
+                tree.Nodes[1].Text + " not expanded, so none of its attributes are chosen; Next");
             tree.Nodes[0].Nodes[2].Checked = false;
             Dialogs.Find<Button>(wizard, "btNext").PerformClick();
         }
@@ -56,7 +51,12 @@ namespace JallaRel.Example
         [Job("vs")]
         public static void Run(TextWriter output)
         {
-            string connectionString = CreateTypes();
+            string connectionString = Program.CreateDatabase();
+            using (OracleConnection connection = new OracleConnection(connectionString))
+            {
+                connection.Open();
+                CreateTypes(connection);
+            }
             string folder = Path.Combine(Path.GetTempPath(), "jallarel-vs-example");
             if (Directory.Exists(folder))
                 Directory.Delete(folder, true);
@@ -68,11 +68,11 @@ namespace JallaRel.Example
             ((IVsInstalledProduct)vs.Package).OfficialName(out name);
             output.WriteLine("  " + name + " loaded; the data tools get its factory: " + vs.ProvidedService().GetType().FullName);
             foreach (ToolboxItem item in vs.Toolbox.GetToolboxItems())
-                output.WriteLine("  toolbox: " + item.DisplayName + " (" + item.GetType().Name + ")");
+                output.WriteLine("  toolbox: " + item.TypeName + " (" + item.GetType().Name + ")");
 
             output.WriteLine("Objects wizard with no project selected");
             Dialogs.CloseWhenOpen(() => vs.Invoke(VisualStudioHost.OpenCommandId),
-                box => output.WriteLine("  message box: " + box.Text));
+                box => output.WriteLine("  message box " + box.Text + ": " + VisualStudioHost.MessageText(box)));
 
             output.WriteLine("Objects wizard on a project, with Form1.cs and its OracleConnection in the designer");
             Project project = vs.SelectNewProject(folder);
@@ -93,7 +93,7 @@ namespace JallaRel.Example
                 Dialogs.Find<Button>(wizard, "btNext").PerformClick();
             });
             foreach (IComponent component in designer.Container.Components)
-                output.WriteLine("  on Form1.cs: " + component.Site.Name + " (" + component.GetType().Name + ")");
+                output.WriteLine("  on Form1.cs: " + component.GetType().Name);
             output.WriteLine("Package wizard with no designer");
             vs.Dte.ActiveWindow = null;
             Dialogs.CloseWhenOpen(() => vs.Invoke(VisualStudioHost.ConfigCommandId), wizard =>

@@ -28,7 +28,10 @@ namespace JallaRel.Oracle.Wizards
       AddPage(new ObjectSelectionPage(this));
     }
 
-    /// <summary>The wizard's connection, made from the first OracleConnection on the designer.</summary>
+    /// <summary>
+    /// The wizard's connection, made from the first OracleConnection on the designer; without
+    /// one, the Connect dialog asks for it.
+    /// </summary>
     internal OracleConnection Connection()
     {
       if (connection == null)
@@ -39,8 +42,10 @@ namespace JallaRel.Oracle.Wizards
             if (component is OracleConnection)
             {
               connection.ConnectionString = ((OracleConnection)component).ConnectionString;
-              break;
+              return connection;
             }
+        using (JallaRel.Oracle.Design.ConnectDialog dialog = new JallaRel.Oracle.Design.ConnectDialog(connection))
+          dialog.ShowDialog(this);
       }
       return connection;
     }

@@ -1,0 +1,219 @@
+using System;
+using System.Collections;
+using System.ComponentModel;
+using System.ComponentModel.Design;
+using System.Drawing.Design;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using EnvDTE;
+using JallaRel.Common.Addin;
+using JallaRel.Common.Design.WizardBase;
+using JallaRel.Example;
+using JallaRel.Oracle;
+using JallaRel.Oracle.Addin;
+using JallaRel.Oracle.Design;
+using Xunit;
+
+namespace JallaRel.Tests
+{
+    public class VisualStudioTests
+    {
+        readonly VisualStudioHost vs = new VisualStudioHost();
+        readonly string folder = Path.Combine(Path.GetTempPath(), "jallarel-vs-tests-" + Guid.NewGuid().ToString("N"));
+        string connectionString;
+
+        void OpenProject(bool withDesigner)
+        {
+            using (OracleConnection connection = Database.Open())
+            {
+                VsJob.CreateTypes(connection);
+                connectionString = connection.ConnectionString;
+            }
+            vs.SelectNewProject(folder);
+            if (withDesigner)
+                vs.OpenDesigner(connectionString);
+        }
+
+        /// <summary>Runs the command; gives the text of the message box, or the title of the wizard, that it opened.</summary>
+        string Run(Action command, Action<Form> whileOpen = null)
+        {
+            string shown = null;
+            Dialogs.CloseWhenOpen(command, form =>
+            {
+                shown = form is Wizard || form is WizardForm ? form.Text : VisualStudioHost.MessageText(form);
+                if (whileOpen != null)
+                    whileOpen(form);
+            });
+            return shown;
+        }
+
+        [Fact]
+        public void PackageLoadRegistersFactoryCommandsAndToolboxItems()
+        {
+            vs.LoadPackage();
+            Assert.Equal("JallaRel.Oracle.Vs.DDEX.OracleProviderObjectFactory", vs.ProvidedService().GetType().FullName);
+            Assert.NotNull(vs.MenuCommands.FindCommand(new CommandID(VisualStudioHost.CommandSet, VisualStudioHost.OpenCommandId)));
+            Assert.NotNull(vs.MenuCommands.FindCommand(new CommandID(VisualStudioHost.CommandSet, VisualStudioHost.ConfigCommandId)));
+            ToolboxItem[] items = vs.Toolbox.GetToolboxItems().Cast<ToolboxItem>().ToArray();
+            Assert.Contains(items, i => i is DataLinkToolboxItem && i.TypeName == "JallaRel.Data.DataLink");
+            Assert.Contains(items, i => i.GetType().Name == "DataSetToolboxItem" && i.TypeName == typeof(OracleDataSet).FullName);
+            Assert.Contains(items, i => i.TypeName == typeof(OracleConnection).FullName);
+        }
+
+        [Fact]
+        public void CommandsWithoutProjectSayNoProjectSelected()
+        {
+            vs.LoadPackage();
+            Assert.Equal("Unable to start wizard. No project selected.", Run(() => vs.Invoke(VisualStudioHost.OpenCommandId)));
+            Assert.Equal("Unable to start wizard. No project selected.", Run(() => vs.Invoke(VisualStudioHost.ConfigCommandId)));
+            Assert.Equal("Unable to start wizard. No project selected.", Run(() => new OracleAddin(vs.Dte).LaunchMigrationWizard()));
+        }
+
+        [Fact]
+        public void AddinRebuiltFromShellWhenDteHasNoSolution()
+        {
+            vs.Dte.Solution = null;
+            vs.LoadPackage();
+            VisualStudioHost later = new VisualStudioHost();
+            later.SelectNewProject(folder);
+            vs.Services.RemoveService(typeof(DTE));
+            vs.Services.AddService(typeof(DTE), later.Dte);
+            Assert.Equal("OraDirect .NET OraclePackage Wizard", Run(() => vs.Invoke(VisualStudioHost.ConfigCommandId)));
+        }
+
+        [Fact]
+        public void ObjectsWizardWritesWrappersOfCheckedTypesAndAttributes()
+        {
+            OpenProject(true);
+            vs.LoadPackage();
+            Run(() => vs.Invoke(VisualStudioHost.OpenCommandId), wizard => VsJob.StepObjectsWizard(wizard, TextWriter.Null));
+            string address = File.ReadAllText(Path.Combine(folder, "ADDRESS.cs"));
+            Assert.Contains("public const string OracleTypeName = \"SCOTT.ADDRESS\";", address);
+            Assert.Contains("this.oracleObject[\"CITY\"]", address);
+            Assert.Contains("this.oracleObject[\"STREET\"]", address);
+            Assert.DoesNotContain("ZIP", address);
+            Assert.DoesNotContain("this.oracleObject[", File.ReadAllText(Path.Combine(folder, "PERSON.cs")));
+            Assert.Equal(new[] { "ADDRESS.cs", "PERSON.cs" }, vs.Dte.Solution.Projects.Item(1).ProjectItems.Cast<ProjectItem>().Select(i => i.Name));
+        }
+
+        [Fact]
+        public void ObjectsWizardKeysTypesByOwnerAndQuotesNamesOracleWouldFold()
+        {
+            OpenProject(true);
+            using (OracleConnection connection = new OracleConnection(connectionString))
+            {
+                connection.Open();
+                Program.Execute(connection, "CREATE TYPE \"Point xy\" AS OBJECT (\"x\" NUMBER, Y NUMBER)");
+            }
+            string[] keys = null, attributes = null;
+            Run(() => OracleObjectsWizardLauncher(), wizard =>
+            {
+                TreeView tree = Dialogs.Find<TreeView>(wizard, "tvObjects");
+                keys = tree.Nodes.Cast<TreeNode>().Select(n => n.Text).OrderBy(k => k, StringComparer.Ordinal).ToArray();
+                TreeNode point = tree.Nodes.Cast<TreeNode>().Single(n => n.Text == "SCOTT.\"Point xy\"");
+                VisualStudioHost.ClickExpand(tree, point);
+                attributes = point.Nodes.Cast<TreeNode>().Select(n => n.Text).ToArray();
+            });
+            Assert.Equal(new[] { "SCOTT.\"Point xy\"", "SCOTT.ADDRESS", "SCOTT.PERSON" }, keys);
+            Assert.Equal(new[] { "Y", "\"x\"" }, attributes);
+        }
+
+        void OracleObjectsWizardLauncher()
+        {
+            IDesignerHost designer;
+            JallaRel.Common.Design.IIdeProject project;
+            string fileName;
+            VsIdeProject.GetCurrentProject(vs.Dte, out designer, out project, out fileName);
+            JallaRel.Oracle.Wizards.OracleObjectsWizardLauncherService.ActivateObjectsWizard(designer, project, fileName);
+        }
+
+        [Fact]
+        public void SelectedAttributesAreRebuiltOnEachPass()
+        {
+            OpenProject(true);
+            ArrayList first = null, second = null;
+            Run(() => OracleObjectsWizardLauncher(), wizard =>
+            {
+                TreeView tree = Dialogs.Find<TreeView>(wizard, "tvObjects");
+                Control page = tree.Parent;
+                while (page.GetType().Name != "ObjectSelectionPage")
+                    page = page.Parent;
+                MethodInfo getSelection = page.GetType().GetMethod("GetSelection", BindingFlags.NonPublic | BindingFlags.Instance);
+                tree.Nodes[0].Checked = true;
+                VisualStudioHost.ClickExpand(tree, tree.Nodes[0]);
+                SortedList selection = (SortedList)getSelection.Invoke(page, null);
+                first = new ArrayList(GetAttributes(selection["SCOTT.ADDRESS"]));
+                tree.Nodes[0].Nodes[0].Checked = false;
+                second = GetAttributes(((SortedList)getSelection.Invoke(page, null))["SCOTT.ADDRESS"]);
+            });
+            Assert.Equal(new object[] { "CITY", "STREET", "ZIP" }, first.ToArray());
+            Assert.Equal(new object[] { "STREET", "ZIP" }, second.ToArray());
+        }
+
+        static ArrayList GetAttributes(object tag)
+        {
+            return (ArrayList)tag.GetType().GetField("SelectedAttributes").GetValue(tag);
+        }
+
+        [Fact]
+        public void PackageWizardAddsOraclePackageToDesignerWhenTicked()
+        {
+            OpenProject(true);
+            vs.LoadPackage();
+            IDesignerHost host = (IDesignerHost)vs.Designer.GetService(typeof(IDesignerHost));
+            Run(() => vs.Invoke(VisualStudioHost.ConfigCommandId), wizard => Dialogs.Find<Button>(wizard, "btNext").PerformClick());
+            Assert.DoesNotContain(host.Container.Components.Cast<IComponent>(), c => c is OraclePackage);
+            string comment = null;
+            Run(() => vs.Invoke(VisualStudioHost.ConfigCommandId), wizard =>
+            {
+                comment = Dialogs.Find<Label>(wizard, "lbComment2").Text;
+                Dialogs.Find<CheckBox>(wizard, "cbAddToDesigner").Checked = true;
+                Dialogs.Find<Button>(wizard, "btNext").PerformClick();
+            });
+            Assert.StartsWith("Components on Form1.cs were updated.", comment);
+            Assert.Single(host.Container.Components.Cast<IComponent>(), c => c is OraclePackage);
+        }
+
+        [Fact]
+        public void FinishPageHidesPlacementWithoutDesigner()
+        {
+            OpenProject(false);
+            vs.LoadPackage();
+            bool[] shown = null;
+            string next = null;
+            Run(() => vs.Invoke(VisualStudioHost.ConfigCommandId), wizard =>
+            {
+                shown = new[] { "cbAddToDesigner", "lbDescription", "lbComment2" }.Select(n => Dialogs.Find<Control>(wizard, n).Visible).ToArray();
+                next = Dialogs.Find<Button>(wizard, "btNext").Text;
+            });
+            Assert.Equal(new[] { false, false, false }, shown);
+            Assert.Equal("Finish", next);
+        }
+
+        [Fact]
+        public void MigrationWizardShowsBackNextAndCancel()
+        {
+            OpenProject(false);
+            bool[] shown = null;
+            Assert.Equal("OraDirect .NET Migration Wizard", Run(() => new OracleAddin(vs.Dte).LaunchMigrationWizard(),
+                wizard => shown = new[] { "btBack", "btNext", "btCancel" }.Select(n => Dialogs.Find<Button>(wizard, n).Visible).ToArray()));
+            Assert.Equal(new[] { true, true, true }, shown);
+        }
+
+        [Fact]
+        public void AddinServices()
+        {
+            OracleAddin addin = new OracleAddin(vs.Dte);
+            addin.ShowHelp();
+            Assert.Equal(new[] { "ms-help://JallaRel.Oracle/OraDirect/Overview.html" }, vs.Help.Topics);
+            addin = new OracleAddin(new DTE());
+            addin.ShowHelp();
+            Assert.Same(OracleDbToolsProviderHelper.Instance, addin.GetDbToolsHelper());
+            using (Form form = new OracleAddin(vs.Dte).OpenHostForm())
+                Assert.Same(vs.Dte, ((d)form).Ide.Dte);
+            Assert.Equal("License Information", Run(() => new OracleAddin(vs.Dte).ShowLicenseDialog()));
+        }
+    }
+}
