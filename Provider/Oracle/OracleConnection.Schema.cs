@@ -5,6 +5,11 @@ namespace JallaRel.Oracle
 {
     public partial class OracleConnection
     {
+        public override DataTable GetSchema(string collectionName)
+        {
+            return GetSchema(collectionName, null);
+        }
+
         /// <summary>
         /// The schema collections read from the dictionary: Users, Tables, Columns, IndexColumns and
         /// ForeignKeyColumns. Restrictions are LIKE patterns in the order each query lists them;
