@@ -22,6 +22,7 @@ namespace JallaRel.Oracle
             ConnectionString = connectionString;
         }
 
+        [Editor("JallaRel.Oracle.Design.OracleConnectionStringEditor, JallaRel.Oracle.Design", typeof(System.Drawing.Design.UITypeEditor))]
         public override string ConnectionString
         {
             get { return settings.ConnectionString; }
@@ -40,6 +41,7 @@ namespace JallaRel.Oracle
             set { settings.Password = value; }
         }
 
+        [Editor("JallaRel.Oracle.Design.OracleConnectionServerEditor, JallaRel.Oracle.Design", typeof(System.Drawing.Design.UITypeEditor))]
         public string Server
         {
             get { return settings.Server; }
@@ -64,6 +66,7 @@ namespace JallaRel.Oracle
             set { settings.Direct = value; }
         }
 
+        [Editor("JallaRel.Oracle.Design.OracleConnectionHomeEditor, JallaRel.Oracle.Design", typeof(System.Drawing.Design.UITypeEditor))]
         public string Home
         {
             get { return settings.Home; }

@@ -43,6 +43,7 @@ namespace JallaRel.Oracle
         }
 
         /// <summary>The TNS alias, or the host in Direct mode.</summary>
+        [System.ComponentModel.Editor("JallaRel.Oracle.Design.OracleConnectionServerEditor, JallaRel.Oracle.Design", typeof(System.Drawing.Design.UITypeEditor))]
         public string Server
         {
             get { return Text("Server"); }
@@ -69,6 +70,7 @@ namespace JallaRel.Oracle
         }
 
         /// <summary>The Oracle home whose client and tnsnames.ora the connection uses; empty for the default.</summary>
+        [System.ComponentModel.Editor("JallaRel.Oracle.Design.OracleConnectionHomeEditor, JallaRel.Oracle.Design", typeof(System.Drawing.Design.UITypeEditor))]
         public string Home
         {
             get { return Text("Home"); }
