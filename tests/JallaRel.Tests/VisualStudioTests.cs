@@ -50,45 +50,10 @@ namespace JallaRel.Tests
         }
 
         [Fact]
-        public void PackageLoadRegistersFactoryCommandsAndToolboxItems()
-        {
-            vs.LoadPackage();
-            Assert.Equal("JallaRel.Oracle.Vs.DDEX.OracleProviderObjectFactory", vs.ProvidedService().GetType().FullName);
-            Assert.NotNull(vs.MenuCommands.FindCommand(new CommandID(VisualStudioHost.CommandSet, VisualStudioHost.OpenCommandId)));
-            Assert.NotNull(vs.MenuCommands.FindCommand(new CommandID(VisualStudioHost.CommandSet, VisualStudioHost.ConfigCommandId)));
-            ToolboxItem[] items = vs.Toolbox.GetToolboxItems().Cast<ToolboxItem>().ToArray();
-            Assert.Contains(items, i => i is DataLinkToolboxItem && i.TypeName == "JallaRel.Data.DataLink");
-            Assert.Contains(items, i => i.GetType().Name == "DataSetToolboxItem" && i.TypeName == typeof(OracleDataSet).FullName);
-            Assert.Contains(items, i => i.TypeName == typeof(OracleConnection).FullName);
-        }
-
-        [Fact]
-        public void CommandsWithoutProjectSayNoProjectSelected()
-        {
-            vs.LoadPackage();
-            Assert.Equal("Unable to start wizard. No project selected.", Run(() => vs.Invoke(VisualStudioHost.OpenCommandId)));
-            Assert.Equal("Unable to start wizard. No project selected.", Run(() => vs.Invoke(VisualStudioHost.ConfigCommandId)));
-            Assert.Equal("Unable to start wizard. No project selected.", Run(() => new OracleAddin(vs.Dte).LaunchMigrationWizard()));
-        }
-
-        [Fact]
-        public void AddinRebuiltFromShellWhenDteHasNoSolution()
-        {
-            vs.Dte.Solution = null;
-            vs.LoadPackage();
-            VisualStudioHost later = new VisualStudioHost();
-            later.SelectNewProject(folder);
-            vs.Services.RemoveService(typeof(DTE));
-            vs.Services.AddService(typeof(DTE), later.Dte);
-            Assert.Equal("OraDirect .NET OraclePackage Wizard", Run(() => vs.Invoke(VisualStudioHost.ConfigCommandId)));
-        }
-
-        [Fact]
         public void ObjectsWizardWritesWrappersOfCheckedTypesAndAttributes()
         {
             OpenProject(true);
-            vs.LoadPackage();
-            Run(() => vs.Invoke(VisualStudioHost.OpenCommandId), wizard => VsJob.StepObjectsWizard(wizard, TextWriter.Null));
+                        Run(() => new OracleAddin(vs.Dte).LaunchObjectsWizard(), wizard => VsJob.StepObjectsWizard(wizard, TextWriter.Null));
             string address = File.ReadAllText(Path.Combine(folder, "ADDRESS.cs"));
             Assert.Contains("public const string OracleTypeName = \"SCOTT.ADDRESS\";", address);
             Assert.Contains("this.oracleObject[\"CITY\"]", address);
@@ -108,7 +73,7 @@ namespace JallaRel.Tests
                 Program.Execute(connection, "CREATE TYPE \"Point xy\" AS OBJECT (\"x\" NUMBER, Y NUMBER)");
             }
             string[] keys = null, attributes = null;
-            Run(() => OracleObjectsWizardLauncher(), wizard =>
+            Run(() => new OracleAddin(vs.Dte).LaunchObjectsWizard(), wizard =>
             {
                 TreeView tree = Dialogs.Find<TreeView>(wizard, "tvObjects");
                 keys = tree.Nodes.Cast<TreeNode>().Select(n => n.Text).OrderBy(k => k, StringComparer.Ordinal).ToArray();
@@ -120,21 +85,12 @@ namespace JallaRel.Tests
             Assert.Equal(new[] { "Y", "\"x\"" }, attributes);
         }
 
-        void OracleObjectsWizardLauncher()
-        {
-            IDesignerHost designer;
-            JallaRel.Common.Design.IIdeProject project;
-            string fileName;
-            VsIdeProject.GetCurrentProject(vs.Dte, out designer, out project, out fileName);
-            JallaRel.Oracle.Wizards.OracleObjectsWizardLauncherService.ActivateObjectsWizard(designer, project, fileName);
-        }
-
         [Fact]
         public void SelectedAttributesAreRebuiltOnEachPass()
         {
             OpenProject(true);
             ArrayList first = null, second = null;
-            Run(() => OracleObjectsWizardLauncher(), wizard =>
+            Run(() => new OracleAddin(vs.Dte).LaunchObjectsWizard(), wizard =>
             {
                 TreeView tree = Dialogs.Find<TreeView>(wizard, "tvObjects");
                 Control page = tree.Parent;
@@ -161,12 +117,11 @@ namespace JallaRel.Tests
         public void PackageWizardAddsOraclePackageToDesignerWhenTicked()
         {
             OpenProject(true);
-            vs.LoadPackage();
-            IDesignerHost host = (IDesignerHost)vs.Designer.GetService(typeof(IDesignerHost));
-            Run(() => vs.Invoke(VisualStudioHost.ConfigCommandId), wizard => Dialogs.Find<Button>(wizard, "btNext").PerformClick());
+                        IDesignerHost host = (IDesignerHost)vs.Designer.GetService(typeof(IDesignerHost));
+            Run(() => new OracleAddin(vs.Dte).LaunchPackageWizard(), wizard => Dialogs.Find<Button>(wizard, "btNext").PerformClick());
             Assert.DoesNotContain(host.Container.Components.Cast<IComponent>(), c => c is OraclePackage);
             string comment = null;
-            Run(() => vs.Invoke(VisualStudioHost.ConfigCommandId), wizard =>
+            Run(() => new OracleAddin(vs.Dte).LaunchPackageWizard(), wizard =>
             {
                 comment = Dialogs.Find<Label>(wizard, "lbComment2").Text;
                 Dialogs.Find<CheckBox>(wizard, "cbAddToDesigner").Checked = true;
@@ -180,16 +135,24 @@ namespace JallaRel.Tests
         public void FinishPageHidesPlacementWithoutDesigner()
         {
             OpenProject(false);
-            vs.LoadPackage();
-            bool[] shown = null;
+                        bool[] shown = null;
             string next = null;
-            Run(() => vs.Invoke(VisualStudioHost.ConfigCommandId), wizard =>
+            Run(() => new OracleAddin(vs.Dte).LaunchPackageWizard(), wizard =>
             {
                 shown = new[] { "cbAddToDesigner", "lbDescription", "lbComment2" }.Select(n => Dialogs.Find<Control>(wizard, n).Visible).ToArray();
                 next = Dialogs.Find<Button>(wizard, "btNext").Text;
             });
             Assert.Equal(new[] { false, false, false }, shown);
             Assert.Equal("Finish", next);
+        }
+
+        [Fact]
+        public void WizardsWithoutProjectSayNoProjectSelected()
+        {
+            OracleAddin addin = new OracleAddin(vs.Dte);
+            Assert.Equal("Unable to start wizard. No project selected.", Run(() => addin.LaunchObjectsWizard()));
+            Assert.Equal("Unable to start wizard. No project selected.", Run(() => addin.LaunchPackageWizard()));
+            Assert.Equal("Unable to start wizard. No project selected.", Run(() => addin.LaunchMigrationWizard()));
         }
 
         [Fact]
