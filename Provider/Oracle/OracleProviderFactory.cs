@@ -1,5 +1,6 @@
 using System;
 using System.Data.Common;
+using System.Reflection;
 
 namespace JallaRel.Oracle
 {
@@ -15,10 +16,16 @@ namespace JallaRel.Oracle
         public override DbCommandBuilder CreateCommandBuilder() { return new OracleCommandBuilder(); }
         public override DbConnectionStringBuilder CreateConnectionStringBuilder() { return new OracleConnectionStringBuilder(); }
 
-        /// <summary>Hands out the services that the factory's users ask for by type.</summary>
+        /// <summary>
+        /// Hands out the services that the factory's users ask for by type: the Entity Framework's
+        /// DbProviderServices come from the JallaRel.Oracle.Entity assembly, loaded by name.
+        /// </summary>
         public object GetService(Type serviceType)
         {
-            return null;
+            if (serviceType.FullName != "System.Data.Common.DbProviderServices")
+                return null;
+            Type services = Type.GetType("JallaRel.Oracle.Entity.OracleEntityProviderServices, JallaRel.Oracle.Entity", true);
+            return services.GetField("Instance", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
         }
     }
 }

@@ -6,7 +6,7 @@ namespace JallaRel.Oracle.Entity {
 	using System.Collections;
 	using System.Data;
 
-	internal class OracleCommandAdapter : JallaRel.Common.Entity.EntityCommandBase {
+	internal partial class OracleCommandAdapter : JallaRel.Common.Entity.EntityCommandBase {
 			private class CommandResult : JallaRel.Common.Entity.EntityCommandBase.EntityCommand, ICloneable {
 			#region Constructors
 

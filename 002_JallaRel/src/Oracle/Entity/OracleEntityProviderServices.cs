@@ -42,7 +42,7 @@ namespace JallaRel.Oracle.Entity
     {
       OracleParameter result = new OracleParameter();
       result.ParameterName = p.Key;
-      TypeHelper.SetParameterType(result, p.Value);
+      TypeHelper.SetParameterDbType(result, p.Value);
       return result;
     }
 
@@ -299,7 +299,7 @@ namespace JallaRel.Oracle.Entity
       PrimitiveTypeKind typeKind;
       SqlBuilder result = new SqlBuilder();
 
-      if (!TypeHelper.GetPrimitiveTypeKind(expression.ResultType, out typeKind))
+      if (!TypeHelper.TryGetPrimitiveKind(expression.ResultType, out typeKind))
       {
         throw new NotSupportedException();
       }

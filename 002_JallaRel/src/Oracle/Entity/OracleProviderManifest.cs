@@ -6,7 +6,6 @@ using System.Reflection;
 using System.Xml;
 namespace JallaRel.Oracle.Entity
 {
-  using JallaRel.Data;
   using JallaRel.Oracle;
   using JallaRel.Common.Entity;
 

@@ -1,0 +1,965 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Data.Common;
+using System.Data.Common.CommandTrees;
+using System.Data.Metadata.Edm;
+using System.Globalization;
+using System.Linq;
+using System.Text;
+
+namespace JallaRel.Common.Entity
+{
+  /// <summary>
+  /// The provider's SQL generator: turns a query command tree into one SELECT statement. Each
+  /// relational expression is added to the statement its input built while it still fits there
+  /// (EnsureSqlFragment); otherwise that statement becomes a subquery of a new one. Variables of
+  /// the tree are bound to the symbols (aliases) of the FROM clause in a scoped symbol table.
+  /// The store-specific parts (functions, casts, constants, limits, parameter markers, quoting)
+  /// are left to the provider's subclass.
+  /// </summary>
+  internal abstract class EntityCommandBase : DbExpressionVisitor<SqlFragment>
+  {
+    protected Dictionary<string, string> _canonicalFunctionsMap;
+    protected Dictionary<string, FunctionTranslator> _nonCanonicalFunctionHandlers;
+    protected readonly Dictionary<string, int> _variableNames = new Dictionary<string, int>(StringComparer.OrdinalIgnoreCase);
+    protected readonly SymbolTable _symbolTable = new SymbolTable();
+    protected readonly Stack<SelectStatement> _selectStatementStack = new Stack<SelectStatement>();
+    int aliasCount;
+
+    #region What the store's generator supplies
+
+    protected abstract void InitializeTranslators();
+
+    protected abstract SelectStatement CreateSelectStatement();
+
+    internal abstract string QuoteIdentifier(string name);
+
+    protected abstract void AppendCast(SqlBuilder sql, object value, TypeUsage sourceCspaceType);
+
+    /// <summary>Appends the alias of a FROM input to the statement and, for a new frame, binds the variable to it.</summary>
+    protected abstract void AddFromClause(SelectStatement frame, string variableName, Symbol fragment, bool newFrame);
+
+    protected abstract SqlFragment VisitNewInstance(DbNewInstanceExpression expression);
+
+    public abstract SqlFragment VisitApply(DbApplyExpression expression);
+
+    public abstract SqlFragment VisitParameterReference(DbParameterReferenceExpression expression);
+
+    public abstract SqlFragment VisitLimit(DbLimitExpression expression);
+
+    public abstract SqlFragment VisitSkip(DbSkipExpression expression);
+
+    #endregion
+
+    /// <summary>
+    /// The SQL of a query tree, and the type of each result column as the reader reads it
+    /// ("int", "decimal", "double", "bool", "DATE", ... or the store type's name).
+    /// </summary>
+    internal string CreateCommandText(DbQueryCommandTree tree, out List<string> columnTypes)
+    {
+      InitializeTranslators();
+      _symbolTable.EnterScope();
+      SelectStatement statement = VisitExpressionEnsureSqlStatement(tree.Query, true);
+      if (statement.Select.IsEmpty)
+      {
+        WriteKeyColumnsAndPopulateColumnSource(statement);
+      }
+      _symbolTable.ExitScope();
+
+      columnTypes = new List<string>();
+      foreach (EdmProperty column in TypeHelper.GetUsageProperties(TypeHelper.GetCollectionElementType(tree.Query.ResultType)))
+      {
+        columnTypes.Add(ColumnType(column.TypeUsage));
+      }
+      StringBuilder sql = new StringBuilder();
+      statement.WriteSql(sql, this);
+      return sql.ToString();
+    }
+
+    static string ColumnType(TypeUsage type)
+    {
+      PrimitiveTypeKind kind;
+      if (TypeHelper.TryGetPrimitiveKind(type, out kind))
+      {
+        switch (kind)
+        {
+          case PrimitiveTypeKind.Int32: return "int";
+          case PrimitiveTypeKind.Decimal: return "decimal";
+          case PrimitiveTypeKind.Double: return "double";
+          case PrimitiveTypeKind.Boolean: return "bool";
+          case PrimitiveTypeKind.DateTime: return "DATE";
+        }
+      }
+      return type.EdmType.Name;
+    }
+
+    internal static void ConfigureParameter(DbParameter parameter, KeyValuePair<string, TypeUsage> p)
+    {
+      parameter.ParameterName = p.Key;
+      TypeHelper.SetParameterDbType(parameter, p.Value);
+    }
+
+    /// <summary>The table of a store entity set, or its defining query in parentheses.</summary>
+    internal static string TableName(EntitySetBase entitySet, Func<string, string> quote)
+    {
+      string definingQuery = MetadataValue(entitySet, "DefiningQuery");
+      if (definingQuery != null)
+      {
+        return "(" + definingQuery + ")";
+      }
+      string schema = MetadataValue(entitySet, "Schema");
+      string table = MetadataValue(entitySet, "Table") ?? entitySet.Name;
+      return string.IsNullOrEmpty(schema) ? quote(table) : quote(schema) + "." + quote(table);
+    }
+
+    static string MetadataValue(MetadataItem item, string name)
+    {
+      MetadataProperty property;
+      return item.MetadataProperties.TryGetValue(name, false, out property) ? property.Value as string : null;
+    }
+
+    protected static string QuoteString(string value)
+    {
+      return "'" + value.Replace("'", "''") + "'";
+    }
+
+    protected TypeUsage GetIntegerType()
+    {
+      return TypeUsage.CreateDefaultTypeUsage(PrimitiveType.GetEdmPrimitiveType(PrimitiveTypeKind.Int32));
+    }
+
+    string NewAlias()
+    {
+      string name;
+      do
+      {
+        name = "T" + (++aliasCount).ToString(CultureInfo.InvariantCulture);
+      }
+      while (_variableNames.ContainsKey(name));
+      return name;
+    }
+
+    static SqlBuilder Parenthesize(object fragment)
+    {
+      SqlBuilder result = new SqlBuilder();
+      result.Append("(");
+      result.Append(fragment);
+      result.Append(")");
+      return result;
+    }
+
+    #region Statements
+
+    /// <summary>
+    /// Whether a relational expression of the given kind can be added to the statement as it is;
+    /// if so, the statement records it. When not, the caller wraps the statement into a subquery.
+    /// </summary>
+    protected bool EnsureSqlFragment(SelectStatement statement, DbExpressionKind kind)
+    {
+      bool plain = statement.Select.IsEmpty && !statement.IsDistinct && statement.GroupBy.IsEmpty;
+      bool fits;
+      switch (kind)
+      {
+        case DbExpressionKind.Filter:
+          fits = plain && !statement.Clauses.Contains(DbExpressionKind.Limit);
+          break;
+        case DbExpressionKind.Sort:
+          fits = plain && statement.OrderBy.IsEmpty;
+          break;
+        case DbExpressionKind.Limit:
+          fits = statement.OrderBy.IsEmpty && !statement.IsDistinct && statement.GroupBy.IsEmpty;
+          break;
+        case DbExpressionKind.Element:
+          fits = true;
+          break;
+        default:
+          fits = plain;
+          break;
+      }
+      if (fits)
+      {
+        statement.Clauses.Add(kind);
+      }
+      return fits;
+    }
+
+    /// <summary>
+    /// The statement of an expression. With orderedInPlace false, a statement whose rows come out
+    /// of its ORDER BY is made a subquery, so that a condition added to the WHERE of the result
+    /// applies to the ordered rows.
+    /// </summary>
+    protected SelectStatement VisitExpressionEnsureSqlStatement(DbExpression expression, bool orderedInPlace)
+    {
+      SqlFragment result = expression.Accept(this);
+      SelectStatement statement = result as SelectStatement;
+      TypeUsage elementType = TypeHelper.GetCollectionElementType(expression.ResultType);
+      Symbol symbol;
+      if (statement == null)
+      {
+        statement = CreateSelectStatement();
+        statement.FromExpression.Append(expression.ExpressionKind == DbExpressionKind.Scan ? result : Parenthesize(result));
+        symbol = new Symbol(NewAlias(), elementType);
+        AddFromClause(statement, symbol.Name, symbol, false);
+      }
+      else if (!orderedInPlace && !EnsureSqlFragment(statement, DbExpressionKind.Limit))
+      {
+        statement = VisitInputExpressionEnsureSqlStatement(statement, NewAlias(), elementType, out symbol);
+      }
+      return statement;
+    }
+
+    protected SelectStatement Enframe(DbExpression expression)
+    {
+      return VisitExpressionEnsureSqlStatement(expression, true);
+    }
+
+    /// <summary>
+    /// The statement an input expression goes on in, and the symbol its variable stands for: the
+    /// input's own statement and FROM symbol, or a new statement over the table.
+    /// </summary>
+    protected SelectStatement VisitInputExpression(DbExpression input, string variableName, TypeUsage variableType, out Symbol symbol)
+    {
+      SqlFragment result = input.Accept(this);
+      SelectStatement statement = result as SelectStatement;
+      if (statement != null && statement.FromSymbols.Count == 1)
+      {
+        symbol = statement.FromSymbols[0];
+        return statement;
+      }
+      statement = CreateSelectStatement();
+      statement.FromExpression.Append(input.ExpressionKind == DbExpressionKind.Scan ? result : Parenthesize(result));
+      symbol = new Symbol(variableName, variableType);
+      AddFromClause(statement, variableName, symbol, false);
+      return statement;
+    }
+
+    /// <summary>
+    /// A new statement that reads the given one as a subquery named variableName. A join's inputs
+    /// get their columns listed under unique names, and the new symbol maps them (IsUnnest).
+    /// </summary>
+    protected SelectStatement VisitInputExpressionEnsureSqlStatement(SelectStatement inner, string variableName, TypeUsage variableType, out Symbol symbol)
+    {
+      JoinSymbol join = inner.Select.IsEmpty && inner.FromSymbols.Count == 1 ? inner.FromSymbols[0] as JoinSymbol : null;
+      if (join != null)
+      {
+        List<Symbol> columns = WriteKeyColumnsAndPopulateColumnSource(inner);
+        JoinSymbol unnested = new JoinSymbol(variableName, variableType, join.Column);
+        unnested.IsUnnest = true;
+        unnested.RenameColumn = columns;
+        unnested.OutputColumnsRenameMapping = join.OutputColumnsRenameMapping;
+        symbol = unnested;
+      }
+      else
+      {
+        symbol = new Symbol(variableName, variableType);
+      }
+      SelectStatement statement = CreateSelectStatement();
+      statement.FromExpression.Append(Parenthesize(inner));
+      AddFromClause(statement, variableName, symbol, false);
+      return statement;
+    }
+
+    protected void AddFromSymbol(SelectStatement statement, string variableName, Symbol symbol)
+    {
+      AddFromClause(statement, variableName, symbol, true);
+    }
+
+    /// <summary>
+    /// Lists every column of the statement's FROM inputs in its SELECT, each under a name unique in
+    /// the list; a join's symbol learns which name each of its inputs' columns got.
+    /// </summary>
+    protected List<Symbol> WriteKeyColumnsAndPopulateColumnSource(SelectStatement statement)
+    {
+      List<Symbol> columns = new List<Symbol>();
+      HashSet<string> names = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
+      foreach (Symbol from in statement.FromSymbols)
+      {
+        Dictionary<string, Symbol> mapping = new Dictionary<string, Symbol>();
+        WriteInputColumns(statement, from, "", mapping, columns, names);
+        JoinSymbol join = from as JoinSymbol;
+        if (join != null)
+        {
+          join.OutputColumnsRenameMapping = mapping;
+        }
+      }
+      return columns;
+    }
+
+    void WriteInputColumns(SelectStatement statement, Symbol input, string path, Dictionary<string, Symbol> mapping, List<Symbol> columns, HashSet<string> names)
+    {
+      JoinSymbol join = input as JoinSymbol;
+      if (join == null)
+      {
+        foreach (EdmProperty property in TypeHelper.GetUsageProperties(input.Type))
+        {
+          mapping[path + property.Name] = WriteColumn(statement, input, property.Name, property.TypeUsage, columns, names);
+        }
+      }
+      else if (join.IsUnnest)
+      {
+        foreach (KeyValuePair<string, Symbol> column in join.OutputColumnsRenameMapping.ToList())
+        {
+          mapping[path + column.Key] = WriteColumn(statement, join, column.Value.Name, column.Value.Type, columns, names);
+        }
+      }
+      else
+      {
+        foreach (Symbol joined in join.Column)
+        {
+          WriteInputColumns(statement, joined, path + joined.Name + ".", mapping, columns, names);
+        }
+      }
+    }
+
+    Symbol WriteColumn(SelectStatement statement, Symbol source, string column, TypeUsage type, List<Symbol> columns, HashSet<string> names)
+    {
+      string name = column;
+      for (int i = 1; names.Contains(name); i++)
+      {
+        name = column + i.ToString(CultureInfo.InvariantCulture);
+      }
+      names.Add(name);
+      Symbol symbol = new Symbol(name, type);
+      if (!statement.Select.IsEmpty)
+      {
+        statement.Select.Append(", ");
+      }
+      statement.Select.Append(source);
+      statement.Select.Append("." + QuoteIdentifier(column) + " AS ");
+      statement.Select.Append(symbol);
+      columns.Add(symbol);
+      return symbol;
+    }
+
+    protected void AddSortKeys(SqlBuilder orderBy, IList<DbSortClause> sortKeys)
+    {
+      string separator = "";
+      foreach (DbSortClause key in sortKeys)
+      {
+        orderBy.Append(separator);
+        orderBy.Append(key.Expression.Accept(this));
+        orderBy.Append(key.Ascending ? " ASC" : " DESC");
+        separator = ", ";
+      }
+    }
+
+    /// <summary>Visits one input of a relational expression and binds its variable for the body.</summary>
+    SelectStatement EnterInput(DbExpressionBinding input, DbExpressionKind kind)
+    {
+      Symbol symbol;
+      SelectStatement statement = VisitInputExpression(input.Expression, input.VariableName, input.VariableType, out symbol);
+      if (!EnsureSqlFragment(statement, kind))
+      {
+        statement = VisitInputExpressionEnsureSqlStatement(statement, input.VariableName, input.VariableType, out symbol);
+        statement.Clauses.Add(kind);
+      }
+      _selectStatementStack.Push(statement);
+      _symbolTable.EnterScope();
+      AddFromSymbol(statement, input.VariableName, symbol);
+      return statement;
+    }
+
+    void ExitInput()
+    {
+      _symbolTable.ExitScope();
+      _selectStatementStack.Pop();
+    }
+
+    /// <summary>A condition: a Boolean constant becomes a comparison, as the store has no Boolean values.</summary>
+    SqlFragment VisitPredicate(DbExpression predicate)
+    {
+      DbConstantExpression constant = predicate as DbConstantExpression;
+      if (constant != null && constant.Value is bool)
+      {
+        SqlBuilder result = new SqlBuilder();
+        result.Append((bool)constant.Value ? "1 = 1" : "1 = 0");
+        return result;
+      }
+      return predicate.Accept(this);
+    }
+
+    public override SqlFragment Visit(DbScanExpression expression)
+    {
+      SqlBuilder result = new SqlBuilder();
+      result.Append(TableName(expression.Target, QuoteIdentifier));
+      return result;
+    }
+
+    public override SqlFragment Visit(DbFilterExpression expression)
+    {
+      SelectStatement statement = EnterInput(expression.Input, DbExpressionKind.Filter);
+      if (!statement.Where.IsEmpty)
+      {
+        statement.Where.Append(" AND ");
+      }
+      statement.Where.Append(Parenthesize(VisitPredicate(expression.Predicate)));
+      ExitInput();
+      return statement;
+    }
+
+    public override SqlFragment Visit(DbProjectExpression expression)
+    {
+      SelectStatement statement = EnterInput(expression.Input, DbExpressionKind.Project);
+      DbNewInstanceExpression row = expression.Projection as DbNewInstanceExpression;
+      if (row != null && row.ResultType.EdmType.BuiltInTypeKind == BuiltInTypeKind.RowType)
+      {
+        IList<EdmProperty> columns = TypeHelper.GetUsageProperties(row.ResultType);
+        for (int i = 0; i < row.Arguments.Count; i++)
+        {
+          if (i > 0)
+          {
+            statement.Select.Append(", ");
+          }
+          statement.Select.Append(row.Arguments[i].Accept(this));
+          statement.Select.Append(" AS ");
+          statement.Select.Append(new Symbol(columns[i].Name, columns[i].TypeUsage));
+        }
+      }
+      else
+      {
+        statement.Select.Append(expression.Projection.Accept(this));
+      }
+      ExitInput();
+      return statement;
+    }
+
+    public override SqlFragment Visit(DbSortExpression expression)
+    {
+      SelectStatement statement = EnterInput(expression.Input, DbExpressionKind.Sort);
+      AddSortKeys(statement.OrderBy, expression.SortOrder);
+      ExitInput();
+      return statement;
+    }
+
+    public override SqlFragment Visit(DbJoinExpression expression)
+    {
+      return VisitJoin(expression.ExpressionKind, new[] { expression.Left, expression.Right }, expression.JoinCondition, expression.ResultType);
+    }
+
+    public override SqlFragment Visit(DbCrossJoinExpression expression)
+    {
+      return VisitJoin(expression.ExpressionKind, expression.Inputs, null, expression.ResultType);
+    }
+
+    /// <summary>
+    /// The inputs of a join keep their own aliases in one FROM clause; a join on the left is
+    /// written out in place, any other statement becomes a subquery.
+    /// </summary>
+    SqlFragment VisitJoin(DbExpressionKind kind, IList<DbExpressionBinding> inputs, DbExpression condition, TypeUsage resultType)
+    {
+      SelectStatement statement = CreateSelectStatement();
+      _selectStatementStack.Push(statement);
+      _symbolTable.EnterScope();
+      List<Symbol> symbols = new List<Symbol>();
+      for (int i = 0; i < inputs.Count; i++)
+      {
+        if (i > 0)
+        {
+          statement.FromExpression.AppendLine();
+          statement.FromExpression.Append(JoinKeyword(kind));
+        }
+        Symbol symbol = AddJoinInput(statement, inputs[i], i == 0);
+        symbols.Add(symbol);
+        _symbolTable.Add(inputs[i].VariableName, symbol);
+      }
+      if (condition != null)
+      {
+        statement.FromExpression.Append(" ON ");
+        statement.FromExpression.Append(VisitPredicate(condition));
+      }
+      _symbolTable.ExitScope();
+      _selectStatementStack.Pop();
+      statement.FromSymbols.Add(new JoinSymbol(NewAlias(), TypeHelper.GetCollectionElementType(resultType), symbols));
+      return statement;
+    }
+
+    static string JoinKeyword(DbExpressionKind kind)
+    {
+      switch (kind)
+      {
+        case DbExpressionKind.InnerJoin: return "INNER JOIN ";
+        case DbExpressionKind.LeftOuterJoin: return "LEFT OUTER JOIN ";
+        case DbExpressionKind.FullOuterJoin: return "FULL OUTER JOIN ";
+        default: return "CROSS JOIN ";
+      }
+    }
+
+    Symbol AddJoinInput(SelectStatement statement, DbExpressionBinding input, bool first)
+    {
+      SqlFragment result = input.Expression.Accept(this);
+      SelectStatement inner = result as SelectStatement;
+      Symbol symbol;
+      if (inner == null)
+      {
+        statement.FromExpression.Append(input.Expression.ExpressionKind == DbExpressionKind.Scan ? result : Parenthesize(result));
+        statement.FromExpression.Append(" ");
+        symbol = new Symbol(input.VariableName, input.VariableType);
+        statement.FromExpression.Append(symbol);
+        _variableNames[symbol.Name] = 0;
+        return symbol;
+      }
+      JoinSymbol join = inner.FromSymbols.Count == 1 ? inner.FromSymbols[0] as JoinSymbol : null;
+      if (first && join != null && !join.IsUnnest && inner.Clauses.Count == 0 && inner.Where.IsEmpty && inner.Select.IsEmpty)
+      {
+        statement.FromExpression.Append(inner.FromExpression);
+        return new JoinSymbol(input.VariableName, input.VariableType, join.Column);
+      }
+      SelectStatement wrapper = VisitInputExpressionEnsureSqlStatement(inner, input.VariableName, input.VariableType, out symbol);
+      statement.FromExpression.Append(wrapper.FromExpression);
+      return symbol;
+    }
+
+    #endregion
+
+    #region Scalars
+
+    public override SqlFragment Visit(DbExpression expression)
+    {
+      throw new NotSupportedException(expression.ExpressionKind.ToString());
+    }
+
+    public override SqlFragment Visit(DbVariableReferenceExpression expression)
+    {
+      return _symbolTable.Lookup(expression.VariableName);
+    }
+
+    /// <summary>
+    /// A column of a symbol, or one input of a join: through a join's own symbol the input keeps
+    /// its alias; through an unnested join it is a column of the join's subquery.
+    /// </summary>
+    public override SqlFragment Visit(DbPropertyExpression expression)
+    {
+      SqlFragment instance = expression.Instance.Accept(this);
+      string name = expression.Property.Name;
+      JoinSymbol join = instance as JoinSymbol;
+      if (join != null)
+      {
+        Symbol input = join.Column.First(c => c.Name == name);
+        return join.IsUnnest ? (SqlFragment)new JoinColumnPath(join, input, name) : input;
+      }
+      JoinColumnPath path = instance as JoinColumnPath;
+      SqlBuilder result = new SqlBuilder();
+      if (path != null)
+      {
+        JoinSymbol nested = path.Input as JoinSymbol;
+        if (nested != null)
+        {
+          return new JoinColumnPath(path.Join, nested.Column.First(c => c.Name == name), path.Path + "." + name);
+        }
+        result.Append(path.Join);
+        result.Append(".");
+        result.Append(path.Join.OutputColumnsRenameMapping[path.Path + "." + name]);
+        return result;
+      }
+      result.Append(instance);
+      result.Append("." + QuoteIdentifier(name));
+      return result;
+    }
+
+    public virtual SqlFragment VisitConstant(DbConstantExpression expression)
+    {
+      PrimitiveTypeKind kind;
+      TypeHelper.TryGetPrimitiveKind(expression.ResultType, out kind);
+      object value = expression.Value;
+      SqlBuilder result = new SqlBuilder();
+      switch (kind)
+      {
+        case PrimitiveTypeKind.Boolean:
+          result.Append((bool)value ? "1" : "0");
+          break;
+        case PrimitiveTypeKind.String:
+          result.Append(QuoteString((string)value));
+          break;
+        case PrimitiveTypeKind.Binary:
+          result.Append("HEXTORAW('" + BitConverter.ToString((byte[])value).Replace("-", "") + "')");
+          break;
+        case PrimitiveTypeKind.Double:
+          result.Append(((double)value).ToString("R", CultureInfo.InvariantCulture));
+          break;
+        case PrimitiveTypeKind.Single:
+          result.Append(((float)value).ToString("R", CultureInfo.InvariantCulture));
+          break;
+        case PrimitiveTypeKind.Byte:
+        case PrimitiveTypeKind.SByte:
+        case PrimitiveTypeKind.Int16:
+        case PrimitiveTypeKind.Int32:
+        case PrimitiveTypeKind.Int64:
+        case PrimitiveTypeKind.Decimal:
+          result.Append(Convert.ToString(value, CultureInfo.InvariantCulture));
+          break;
+        default:
+          throw new NotSupportedException(string.Format("Constants of type '{0}' are not supported.", kind));
+      }
+      return result;
+    }
+
+    public override SqlFragment Visit(DbConstantExpression expression)
+    {
+      return VisitConstant(expression);
+    }
+
+    public override SqlFragment Visit(DbParameterReferenceExpression expression)
+    {
+      return VisitParameterReference(expression);
+    }
+
+    public override SqlFragment Visit(DbNullExpression expression)
+    {
+      SqlBuilder result = new SqlBuilder();
+      result.Append("NULL");
+      return result;
+    }
+
+    public override SqlFragment Visit(DbCastExpression expression)
+    {
+      SqlBuilder result = new SqlBuilder();
+      AppendCast(result, expression.Argument.Accept(this), expression.ResultType);
+      return result;
+    }
+
+    SqlBuilder Operation(string before, DbExpression left, string between, DbExpression right, string after)
+    {
+      SqlBuilder result = new SqlBuilder();
+      result.Append(before);
+      result.Append(left.Accept(this));
+      if (right != null)
+      {
+        result.Append(between);
+        result.Append(right.Accept(this));
+      }
+      result.Append(after);
+      return result;
+    }
+
+    public override SqlFragment Visit(DbComparisonExpression expression)
+    {
+      string op;
+      switch (expression.ExpressionKind)
+      {
+        case DbExpressionKind.Equals: op = " = "; break;
+        case DbExpressionKind.NotEquals: op = " <> "; break;
+        case DbExpressionKind.LessThan: op = " < "; break;
+        case DbExpressionKind.LessThanOrEquals: op = " <= "; break;
+        case DbExpressionKind.GreaterThan: op = " > "; break;
+        default: op = " >= "; break;
+      }
+      return Operation("", expression.Left, op, expression.Right, "");
+    }
+
+    public override SqlFragment Visit(DbArithmeticExpression expression)
+    {
+      IList<DbExpression> args = expression.Arguments;
+      switch (expression.ExpressionKind)
+      {
+        case DbExpressionKind.Plus: return Operation("(", args[0], " + ", args[1], ")");
+        case DbExpressionKind.Minus: return Operation("(", args[0], " - ", args[1], ")");
+        case DbExpressionKind.Multiply: return Operation("(", args[0], " * ", args[1], ")");
+        case DbExpressionKind.Divide: return Operation("(", args[0], " / ", args[1], ")");
+        case DbExpressionKind.Modulo: return Operation("MOD(", args[0], ", ", args[1], ")");
+        default: return Operation("-(", args[0], "", null, ")");
+      }
+    }
+
+    public override SqlFragment Visit(DbAndExpression expression)
+    {
+      return Operation("(", expression.Left, " AND ", expression.Right, ")");
+    }
+
+    public override SqlFragment Visit(DbOrExpression expression)
+    {
+      return Operation("(", expression.Left, " OR ", expression.Right, ")");
+    }
+
+    public override SqlFragment Visit(DbNotExpression expression)
+    {
+      return Operation("NOT (", expression.Argument, "", null, ")");
+    }
+
+    public override SqlFragment Visit(DbIsNullExpression expression)
+    {
+      return Operation("", expression.Argument, "", null, " IS NULL");
+    }
+
+    public override SqlFragment Visit(DbLikeExpression expression)
+    {
+      SqlBuilder result = Operation("", expression.Argument, " LIKE ", expression.Pattern, "");
+      if (expression.Escape.ExpressionKind != DbExpressionKind.Null)
+      {
+        result.Append(" ESCAPE ");
+        result.Append(expression.Escape.Accept(this));
+      }
+      return result;
+    }
+
+    public override SqlFragment Visit(DbCaseExpression expression)
+    {
+      SqlBuilder result = new SqlBuilder();
+      result.Append("CASE");
+      for (int i = 0; i < expression.When.Count; i++)
+      {
+        result.Append(" WHEN ");
+        result.Append(VisitPredicate(expression.When[i]));
+        result.Append(" THEN ");
+        result.Append(expression.Then[i].Accept(this));
+      }
+      result.Append(" ELSE ");
+      result.Append(expression.Else.Accept(this));
+      result.Append(" END");
+      return result;
+    }
+
+    /// <summary>
+    /// A canonical function goes to its handler, or under its store name (the map, else its own
+    /// name) with its arguments; a store function is called by its name.
+    /// </summary>
+    public override SqlFragment Visit(DbFunctionExpression expression)
+    {
+      string name = expression.Function.Name;
+      if (expression.Function.NamespaceName == "Edm")
+      {
+        FunctionTranslator handler;
+        if (_nonCanonicalFunctionHandlers.TryGetValue(name.ToLowerInvariant(), out handler))
+        {
+          return handler(this, expression);
+        }
+        string storeName;
+        name = _canonicalFunctionsMap.TryGetValue(name.ToLowerInvariant(), out storeName) ? storeName : name.ToUpperInvariant();
+      }
+      SqlBuilder result = new SqlBuilder();
+      result.Append(name + "(");
+      for (int i = 0; i < expression.Arguments.Count; i++)
+      {
+        result.Append(i > 0 ? ", " : "");
+        result.Append(expression.Arguments[i].Accept(this));
+      }
+      result.Append(")");
+      return result;
+    }
+
+    public override SqlFragment Visit(DbNewInstanceExpression expression)
+    {
+      return VisitNewInstance(expression);
+    }
+
+    public override SqlFragment Visit(DbApplyExpression expression)
+    {
+      return VisitApply(expression);
+    }
+
+    public override SqlFragment Visit(DbLimitExpression expression)
+    {
+      return VisitLimit(expression);
+    }
+
+    public override SqlFragment Visit(DbSkipExpression expression)
+    {
+      return VisitSkip(expression);
+    }
+
+    public override SqlFragment Visit(DbElementExpression expression)
+    {
+      return Parenthesize(Enframe(expression.Argument));
+    }
+
+    public override SqlFragment Visit(DbIsEmptyExpression expression)
+    {
+      SqlBuilder result = new SqlBuilder();
+      result.Append("NOT EXISTS ");
+      result.Append(Parenthesize(Enframe(expression.Argument)));
+      return result;
+    }
+
+    public override SqlFragment Visit(DbDistinctExpression expression) { return Visit((DbExpression)expression); }
+    public override SqlFragment Visit(DbGroupByExpression expression) { return Visit((DbExpression)expression); }
+    public override SqlFragment Visit(DbUnionAllExpression expression) { return Visit((DbExpression)expression); }
+    public override SqlFragment Visit(DbIntersectExpression expression) { return Visit((DbExpression)expression); }
+    public override SqlFragment Visit(DbExceptExpression expression) { return Visit((DbExpression)expression); }
+    public override SqlFragment Visit(DbQuantifierExpression expression) { return Visit((DbExpression)expression); }
+    public override SqlFragment Visit(DbDerefExpression expression) { return Visit((DbExpression)expression); }
+    public override SqlFragment Visit(DbEntityRefExpression expression) { return Visit((DbExpression)expression); }
+    public override SqlFragment Visit(DbRefExpression expression) { return Visit((DbExpression)expression); }
+    public override SqlFragment Visit(DbRefKeyExpression expression) { return Visit((DbExpression)expression); }
+    public override SqlFragment Visit(DbRelationshipNavigationExpression expression) { return Visit((DbExpression)expression); }
+    public override SqlFragment Visit(DbIsOfExpression expression) { return Visit((DbExpression)expression); }
+    public override SqlFragment Visit(DbOfTypeExpression expression) { return Visit((DbExpression)expression); }
+    public override SqlFragment Visit(DbTreatExpression expression) { return Visit((DbExpression)expression); }
+
+    #endregion
+
+    /// <summary>
+    /// The command EF runs: it wraps the provider's command, which does the work, and reads its
+    /// rows through an EntityDataReader that can type each column's values.
+    /// </summary>
+    public class EntityCommand : DbCommand
+    {
+      /// <summary>A marker text the provider looks for in the command text.</summary>
+      protected string magic;
+
+      public EntityCommand(DbCommand command, List<string> parameterPrefixes)
+      {
+        InnerCommand = command;
+        ParameterPrefixes = parameterPrefixes;
+      }
+
+      public DbCommand InnerCommand { get; private set; }
+
+      /// <summary>The type of each result column, as CreateCommandText gave them.</summary>
+      public List<string> ParameterPrefixes { get; private set; }
+
+      public override string CommandText
+      {
+        get { return InnerCommand.CommandText; }
+        set { InnerCommand.CommandText = value; }
+      }
+
+      public override int CommandTimeout
+      {
+        get { return InnerCommand.CommandTimeout; }
+        set { InnerCommand.CommandTimeout = value; }
+      }
+
+      public override CommandType CommandType
+      {
+        get { return InnerCommand.CommandType; }
+        set { InnerCommand.CommandType = value; }
+      }
+
+      public override bool DesignTimeVisible
+      {
+        get { return InnerCommand.DesignTimeVisible; }
+        set { InnerCommand.DesignTimeVisible = value; }
+      }
+
+      public override UpdateRowSource UpdatedRowSource
+      {
+        get { return InnerCommand.UpdatedRowSource; }
+        set { InnerCommand.UpdatedRowSource = value; }
+      }
+
+      protected override DbConnection DbConnection
+      {
+        get { return InnerCommand.Connection; }
+        set { InnerCommand.Connection = value; }
+      }
+
+      protected override DbParameterCollection DbParameterCollection
+      {
+        get { return InnerCommand.Parameters; }
+      }
+
+      protected override DbTransaction DbTransaction
+      {
+        get { return InnerCommand.Transaction; }
+        set { InnerCommand.Transaction = value; }
+      }
+
+      public override void Cancel()
+      {
+        InnerCommand.Cancel();
+      }
+
+      public override void Prepare()
+      {
+        InnerCommand.Prepare();
+      }
+
+      protected override DbParameter CreateDbParameter()
+      {
+        return InnerCommand.CreateParameter();
+      }
+
+      protected virtual EntityDataReader CreateReader(CommandBehavior behavior)
+      {
+        return new EntityDataReader(InnerCommand.ExecuteReader(behavior), ParameterPrefixes);
+      }
+
+      protected override DbDataReader ExecuteDbDataReader(CommandBehavior behavior)
+      {
+        return CreateReader(behavior);
+      }
+
+      public override int ExecuteNonQuery()
+      {
+        return InnerCommand.ExecuteNonQuery();
+      }
+
+      public override object ExecuteScalar()
+      {
+        return InnerCommand.ExecuteScalar();
+      }
+
+      public virtual object Clone()
+      {
+        return new EntityCommand((DbCommand)((ICloneable)InnerCommand).Clone(), ParameterPrefixes);
+      }
+
+      /// <summary>Reads the inner reader's rows; a value that is not null is read by ReadTypedValue.</summary>
+      public class EntityDataReader : DbDataReader
+      {
+        public EntityDataReader(DbDataReader reader, List<string> parameterPrefixes)
+        {
+          InnerReader = reader;
+          Prefix = parameterPrefixes;
+        }
+
+        public DbDataReader InnerReader { get; private set; }
+
+        /// <summary>The type of each column, by ordinal.</summary>
+        public List<string> Prefix { get; private set; }
+
+        protected virtual object ReadTypedValue(int ordinal)
+        {
+          return InnerReader.GetValue(ordinal);
+        }
+
+        public override object GetValue(int ordinal)
+        {
+          return InnerReader.IsDBNull(ordinal) ? DBNull.Value : ReadTypedValue(ordinal);
+        }
+
+        public override int GetValues(object[] values)
+        {
+          int count = Math.Min(values.Length, FieldCount);
+          for (int i = 0; i < count; i++)
+          {
+            values[i] = GetValue(i);
+          }
+          return count;
+        }
+
+        public override object this[int ordinal] { get { return GetValue(ordinal); } }
+        public override object this[string name] { get { return GetValue(GetOrdinal(name)); } }
+        public override int Depth { get { return InnerReader.Depth; } }
+        public override int FieldCount { get { return InnerReader.FieldCount; } }
+        public override bool HasRows { get { return InnerReader.HasRows; } }
+        public override bool IsClosed { get { return InnerReader.IsClosed; } }
+        public override int RecordsAffected { get { return InnerReader.RecordsAffected; } }
+        public override void Close() { InnerReader.Close(); }
+        public override bool Read() { return InnerReader.Read(); }
+        public override bool NextResult() { return InnerReader.NextResult(); }
+        public override string GetName(int ordinal) { return InnerReader.GetName(ordinal); }
+        public override int GetOrdinal(string name) { return InnerReader.GetOrdinal(name); }
+        public override string GetDataTypeName(int ordinal) { return InnerReader.GetDataTypeName(ordinal); }
+        public override Type GetFieldType(int ordinal) { return InnerReader.GetFieldType(ordinal); }
+        public override bool IsDBNull(int ordinal) { return InnerReader.IsDBNull(ordinal); }
+        public override bool GetBoolean(int ordinal) { return Convert.ToBoolean(GetValue(ordinal)); }
+        public override byte GetByte(int ordinal) { return Convert.ToByte(GetValue(ordinal)); }
+        public override char GetChar(int ordinal) { return Convert.ToChar(GetValue(ordinal)); }
+        public override DateTime GetDateTime(int ordinal) { return Convert.ToDateTime(GetValue(ordinal)); }
+        public override decimal GetDecimal(int ordinal) { return Convert.ToDecimal(GetValue(ordinal)); }
+        public override double GetDouble(int ordinal) { return Convert.ToDouble(GetValue(ordinal)); }
+        public override float GetFloat(int ordinal) { return Convert.ToSingle(GetValue(ordinal)); }
+        public override Guid GetGuid(int ordinal) { return InnerReader.GetGuid(ordinal); }
+        public override short GetInt16(int ordinal) { return Convert.ToInt16(GetValue(ordinal)); }
+        public override int GetInt32(int ordinal) { return Convert.ToInt32(GetValue(ordinal)); }
+        public override long GetInt64(int ordinal) { return Convert.ToInt64(GetValue(ordinal)); }
+        public override string GetString(int ordinal) { return Convert.ToString(GetValue(ordinal), CultureInfo.InvariantCulture); }
+        public override long GetBytes(int ordinal, long dataOffset, byte[] buffer, int bufferOffset, int length) { return InnerReader.GetBytes(ordinal, dataOffset, buffer, bufferOffset, length); }
+        public override long GetChars(int ordinal, long dataOffset, char[] buffer, int bufferOffset, int length) { return InnerReader.GetChars(ordinal, dataOffset, buffer, bufferOffset, length); }
+        public override System.Collections.IEnumerator GetEnumerator() { return new DbEnumerator(this); }
+        public override DataTable GetSchemaTable() { return InnerReader.GetSchemaTable(); }
+      }
+    }
+  }
+}
