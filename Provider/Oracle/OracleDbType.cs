@@ -32,6 +32,8 @@ namespace JallaRel.Oracle
         TimeStampTZ,
         VarChar,
         Xml,
-        AnyData
+        AnyData,
+        Decimal,
+        Record
     }
 }
