@@ -1,6 +1,7 @@
 // Part of the Oracle server stand-in: meets Oracle's SQL dialect on SQLite. Unquoted names fold
 // to upper case as Oracle folds them, schema prefixes fall away (SQLite has one schema), the
-// pseudo-columns USER and SYSDATE become values, and Oracle's functions are given to SQLite.
+// pseudo-columns USER, SYSDATE and CURRENT_DATE become values, a ROWNUM limit becomes LIMIT, and
+// Oracle's functions (and EXTRACT's form) are given to SQLite.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -29,20 +30,25 @@ namespace JallaRel.OracleServerStandIn
         {
             List<string> tokens = Tokens(sql);
             StringBuilder result = new StringBuilder();
+            Stack<string> limits = new Stack<string>();
+            limits.Push(null);
             for (int i = 0; i < tokens.Count; i++)
             {
                 string token = tokens[i];
-                bool name = char.IsLetter(token[0]) || token[0] == '_';
+                if (token == "(" || token == ")")
+                    EndQueryLevel(token, result, limits);
+                bool quoted = token[0] == '"';
+                bool name = char.IsLetter(token[0]) || token[0] == '_' || quoted;
                 bool bind = i > 0 && tokens[i - 1] == ":";
                 if (!name || bind)
                 {
                     result.Append(token);
                     continue;
                 }
-                string upper = token.ToUpperInvariant();
+                string upper = quoted ? token : token.ToUpperInvariant();
                 bool qualified = i + 1 < tokens.Count && tokens[i + 1] == ".";
                 bool member = i > 0 && tokens[i - 1] == ".";
-                if (qualified && !member && isSchema(upper))
+                if (qualified && !member && isSchema(quoted ? token.Trim('"') : upper))
                 {
                     i++;
                     continue;
@@ -50,13 +56,76 @@ namespace JallaRel.OracleServerStandIn
                 bool call = i + 1 < tokens.Count && tokens[i + 1] == "(";
                 if (upper == "USER" && !member && !call)
                     result.Append("'").Append(user).Append("'");
-                else if (upper == "SYSDATE" && !member && !call)
+                else if ((upper == "SYSDATE" || upper == "CURRENT_DATE") && !member && !call)
                     result.Append("DATETIME('now', 'localtime')");
+                else if (upper == "ROWNUM" && !member)
+                    i = RownumLimit(tokens, i, result, limits);
+                else if (upper == "EXTRACT" && call)
+                    i = ExtractField(tokens, i, result, limits);
                 else
                     result.Append(upper);
 
             }
+            EndQueryLevel(")", result, limits);
             return result.ToString();
+        }
+
+        /// <summary>
+        /// "ROWNUM &lt;= n" (or "&lt; n") in a WHERE keeps the first n rows of its query: the
+        /// condition becomes true and the query level ends with LIMIT n.
+        /// </summary>
+        static int RownumLimit(List<string> tokens, int i, StringBuilder result, Stack<string> limits)
+        {
+            int at = Skip(tokens, i + 1);
+            bool less = at < tokens.Count && tokens[at] == "<";
+            bool equal = less && at + 1 < tokens.Count && tokens[at + 1] == "=";
+            if (!less)
+                throw new OracleServerException(600, "ROWNUM is only supported in a condition ROWNUM <= n");
+            StringBuilder limit = new StringBuilder("(");
+            int depth = 0;
+            for (at = Skip(tokens, at + (equal ? 2 : 1)); at < tokens.Count; at++)
+            {
+                string token = tokens[at];
+                depth += token == "(" ? 1 : token == ")" ? -1 : 0;
+                string word = token.ToUpperInvariant();
+                if (depth < 0 || (depth == 0 && (word == "AND" || word == "OR" || word == "ORDER" || word == "GROUP")))
+                    break;
+                limit.Append(token);
+            }
+            limits.Pop();
+            limits.Push(limit.Append(equal ? ")" : ") - 1").ToString());
+            result.Append("1 = 1 ");
+            return at - 1;
+        }
+
+        /// <summary>"(" opens a query level, ")" ends one and writes the LIMIT a ROWNUM gave it.</summary>
+        static void EndQueryLevel(string token, StringBuilder result, Stack<string> limits)
+        {
+            if (token == "(")
+            {
+                limits.Push(null);
+                return;
+            }
+            string limit = limits.Pop();
+            if (limit != null)
+                result.Append(" LIMIT ").Append(limit);
+        }
+
+        /// <summary>EXTRACT(DAY FROM x) becomes EXTRACT('DAY', x).</summary>
+        static int ExtractField(List<string> tokens, int i, StringBuilder result, Stack<string> limits)
+        {
+            limits.Push(null);
+            int field = Skip(tokens, i + 2);
+            int from = Skip(tokens, field + 1);
+            result.Append("EXTRACT('").Append(tokens[field].ToUpperInvariant()).Append("', ");
+            return from;
+        }
+
+        static int Skip(List<string> tokens, int i)
+        {
+            while (i < tokens.Count && tokens[i].Trim().Length == 0)
+                i++;
+            return i;
         }
 
         /// <summary>Splits SQL into names, quoted names, string literals, blanks and single signs.</summary>
@@ -174,6 +243,27 @@ namespace JallaRel.OracleServerStandIn
             public override object Invoke(object[] args)
             {
                 return IsNull(args[0]) ? null : (object)double.Parse(Text(args[0]), CultureInfo.InvariantCulture);
+            }
+        }
+
+        /// <summary>EXTRACT(field FROM date), written EXTRACT('field', date) by ToSqlite.</summary>
+        [SqliteFunction(Name = "EXTRACT", Arguments = 2, FuncType = FunctionType.Scalar)]
+        class Extract : SqliteFunction
+        {
+            public override object Invoke(object[] args)
+            {
+                if (IsNull(args[1]))
+                    return null;
+                DateTime date = DateTime.Parse(Text(args[1]), CultureInfo.InvariantCulture);
+                switch (Text(args[0]))
+                {
+                    case "YEAR": return date.Year;
+                    case "MONTH": return date.Month;
+                    case "DAY": return date.Day;
+                    case "HOUR": return date.Hour;
+                    case "MINUTE": return date.Minute;
+                    default: return date.Second;
+                }
             }
         }
 

@@ -516,7 +516,12 @@ namespace JallaRel.Common.Entity
 
     public override SqlFragment Visit(DbExpression expression)
     {
-      throw new NotSupportedException(expression.ExpressionKind.ToString());
+      return expression.Accept(this);
+    }
+
+    static SqlFragment Unsupported(DbExpression expression)
+    {
+      throw new NotSupportedException(string.Format("'{0}' expressions are not supported.", expression.ExpressionKind));
     }
 
     public override SqlFragment Visit(DbVariableReferenceExpression expression)
@@ -770,20 +775,20 @@ namespace JallaRel.Common.Entity
       return result;
     }
 
-    public override SqlFragment Visit(DbDistinctExpression expression) { return Visit((DbExpression)expression); }
-    public override SqlFragment Visit(DbGroupByExpression expression) { return Visit((DbExpression)expression); }
-    public override SqlFragment Visit(DbUnionAllExpression expression) { return Visit((DbExpression)expression); }
-    public override SqlFragment Visit(DbIntersectExpression expression) { return Visit((DbExpression)expression); }
-    public override SqlFragment Visit(DbExceptExpression expression) { return Visit((DbExpression)expression); }
-    public override SqlFragment Visit(DbQuantifierExpression expression) { return Visit((DbExpression)expression); }
-    public override SqlFragment Visit(DbDerefExpression expression) { return Visit((DbExpression)expression); }
-    public override SqlFragment Visit(DbEntityRefExpression expression) { return Visit((DbExpression)expression); }
-    public override SqlFragment Visit(DbRefExpression expression) { return Visit((DbExpression)expression); }
-    public override SqlFragment Visit(DbRefKeyExpression expression) { return Visit((DbExpression)expression); }
-    public override SqlFragment Visit(DbRelationshipNavigationExpression expression) { return Visit((DbExpression)expression); }
-    public override SqlFragment Visit(DbIsOfExpression expression) { return Visit((DbExpression)expression); }
-    public override SqlFragment Visit(DbOfTypeExpression expression) { return Visit((DbExpression)expression); }
-    public override SqlFragment Visit(DbTreatExpression expression) { return Visit((DbExpression)expression); }
+    public override SqlFragment Visit(DbDistinctExpression expression) { return Unsupported(expression); }
+    public override SqlFragment Visit(DbGroupByExpression expression) { return Unsupported(expression); }
+    public override SqlFragment Visit(DbUnionAllExpression expression) { return Unsupported(expression); }
+    public override SqlFragment Visit(DbIntersectExpression expression) { return Unsupported(expression); }
+    public override SqlFragment Visit(DbExceptExpression expression) { return Unsupported(expression); }
+    public override SqlFragment Visit(DbQuantifierExpression expression) { return Unsupported(expression); }
+    public override SqlFragment Visit(DbDerefExpression expression) { return Unsupported(expression); }
+    public override SqlFragment Visit(DbEntityRefExpression expression) { return Unsupported(expression); }
+    public override SqlFragment Visit(DbRefExpression expression) { return Unsupported(expression); }
+    public override SqlFragment Visit(DbRefKeyExpression expression) { return Unsupported(expression); }
+    public override SqlFragment Visit(DbRelationshipNavigationExpression expression) { return Unsupported(expression); }
+    public override SqlFragment Visit(DbIsOfExpression expression) { return Unsupported(expression); }
+    public override SqlFragment Visit(DbOfTypeExpression expression) { return Unsupported(expression); }
+    public override SqlFragment Visit(DbTreatExpression expression) { return Unsupported(expression); }
 
     #endregion
 

@@ -417,7 +417,9 @@ namespace JallaRel.Oracle.Entity
 
       // Add row number over the previous order by expression.
 
-      result.Select.Append(", row_num ");
+      result.Select.Append(", ROW_NUMBER() OVER (ORDER BY ");
+      AddSortKeys(result.Select, expression.SortOrder);
+      result.Select.Append(") ");
       result.Select.Append(" AS ");
       Symbol rnSymbol = new Symbol("row_number", GetIntegerType());
       result.Select.Append(rnSymbol);
