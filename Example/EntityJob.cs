@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.Data.Common;
 using System.Data.EntityClient;
+using System.Data.Mapping;
 using System.Data.Metadata.Edm;
 using System.Data.Objects;
 using System.Globalization;
@@ -73,6 +74,15 @@ namespace JallaRel.Example
                     output.WriteLine("A Guid cast: {0}: {1}", e.InnerException.GetType().Name, e.InnerException.Message);
                 }
             }
+            using (EntityConnection connection = ConnectStoreSchema(connectionString))
+            {
+                connection.Open();
+                Print(output, connection, "SELECT t.SchemaName, t.Name FROM SchemaInformation.Tables AS t ORDER BY t.Name");
+                Print(output, connection, "SELECT c.Parent.Name AS TableName, c.Name, c.ColumnType.TypeName, c.ColumnType.MaxLength, c.IsNullable " +
+                    "FROM SchemaInformation.TableColumns AS c ORDER BY c.Parent.Name, c.Ordinal");
+                Print(output, connection, "SELECT p.Routine.Name AS Procedure, p.Name, p.Ordinal, p.ParameterType.TypeName, p.Mode " +
+                    "FROM SchemaInformation.ProcedureParameters AS p ORDER BY p.Routine.Name, p.Ordinal");
+            }
         }
 
         public static void CreateTable(OracleConnection connection)
@@ -83,7 +93,9 @@ namespace JallaRel.Example
                 "INSERT INTO EMP VALUES (7499, 'ALLEN', 'SALESMAN', TO_DATE('1981-02-20', 'YYYY-MM-DD'), 1600)",
                 "INSERT INTO EMP VALUES (7566, 'JONES', 'MANAGER', TO_DATE('1981-04-02', 'YYYY-MM-DD'), 2975)",
                 "INSERT INTO EMP VALUES (7839, 'KING', 'PRESIDENT', TO_DATE('1981-11-17', 'YYYY-MM-DD'), 5000)",
-                "INSERT INTO EMP VALUES (7900, 'JAMES', 'CLERK', TO_DATE('1981-12-03', 'YYYY-MM-DD'), 950)");
+                "INSERT INTO EMP VALUES (7900, 'JAMES', 'CLERK', TO_DATE('1981-12-03', 'YYYY-MM-DD'), 950)",
+                "CREATE PROCEDURE RAISE_SALARY (P_EMPNO IN NUMBER, P_PERCENT IN NUMBER) IS BEGIN " +
+                    "UPDATE EMP SET SAL = SAL * (1 + P_PERCENT / 100) WHERE EMPNO = P_EMPNO; END;");
         }
 
         /// <summary>An EntityConnection on the example's model over the given Oracle connection string.</summary>
@@ -94,6 +106,32 @@ namespace JallaRel.Example
             builder.Provider = "JallaRel.Oracle";
             builder.ProviderConnectionString = connectionString;
             return new EntityConnection(builder.ConnectionString);
+        }
+
+        /// <summary>The provider's manifest, as the Entity Framework gets it for a connection.</summary>
+        public static DbProviderManifest Manifest(DbConnection store)
+        {
+            DbProviderServices services = DbProviderServices.GetProviderServices(store);
+            return services.GetProviderManifest(services.GetProviderManifestToken(store));
+        }
+
+        /// <summary>
+        /// The model-from-database host's connection: the Entity Framework's store-schema model
+        /// (SchemaInformation) mapped by the provider's manifest onto Oracle's dictionary.
+        /// </summary>
+        public static EntityConnection ConnectStoreSchema(string connectionString)
+        {
+            OracleConnection store = new OracleConnection(connectionString);
+            DbProviderManifest manifest = Manifest(store);
+            EdmItemCollection model;
+            using (Stream csdl = typeof(DbProviderServices).Assembly.GetManifestResourceStream("System.Data.Resources.DbProviderServices.ConceptualSchemaDefinition.csdl"))
+                model = new EdmItemCollection(new[] { XmlReader.Create(csdl) });
+            StoreItemCollection schema = new StoreItemCollection(new[] { manifest.GetInformation(DbProviderManifest.StoreSchemaDefinition) });
+            MetadataWorkspace workspace = new MetadataWorkspace();
+            workspace.RegisterItemCollection(model);
+            workspace.RegisterItemCollection(schema);
+            workspace.RegisterItemCollection(new StorageMappingItemCollection(model, schema, new[] { manifest.GetInformation(DbProviderManifest.StoreSchemaMapping) }));
+            return new EntityConnection(workspace, store);
         }
 
         /// <summary>Runs an Entity SQL query; gives the SQL the provider made of it and the rows.</summary>

@@ -179,7 +179,7 @@ namespace JallaRel.OracleServerStandIn
 
         public int ExecuteNonQuery(string sql, IDictionary<string, object> binds)
         {
-            if (DropType(sql))
+            if (DropType(sql) || CreateRoutine(sql))
                 return 0;
             int rows = Run(sql, binds, c => c.ExecuteNonQuery());
             RecordObject(sql);

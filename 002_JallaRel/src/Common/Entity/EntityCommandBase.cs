@@ -775,9 +775,25 @@ namespace JallaRel.Common.Entity
       return result;
     }
 
+    /// <summary>Both inputs list their columns in the same order, as the result's type has them.</summary>
+    public override SqlFragment Visit(DbUnionAllExpression expression)
+    {
+      SqlBuilder result = new SqlBuilder();
+      foreach (DbExpression input in new[] { expression.Left, expression.Right })
+      {
+        SelectStatement statement = Enframe(input);
+        if (statement.Select.IsEmpty)
+        {
+          WriteKeyColumnsAndPopulateColumnSource(statement);
+        }
+        result.Append(result.IsEmpty ? "" : "\nUNION ALL\n");
+        result.Append(statement);
+      }
+      return result;
+    }
+
     public override SqlFragment Visit(DbDistinctExpression expression) { return Unsupported(expression); }
     public override SqlFragment Visit(DbGroupByExpression expression) { return Unsupported(expression); }
-    public override SqlFragment Visit(DbUnionAllExpression expression) { return Unsupported(expression); }
     public override SqlFragment Visit(DbIntersectExpression expression) { return Unsupported(expression); }
     public override SqlFragment Visit(DbExceptExpression expression) { return Unsupported(expression); }
     public override SqlFragment Visit(DbQuantifierExpression expression) { return Unsupported(expression); }
