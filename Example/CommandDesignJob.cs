@@ -44,7 +44,10 @@ namespace JallaRel.Example
         /// <summary>Clicks the button; if that opens a dialog, whileOpen plays the user there.</summary>
         public static void Click(Control form, string button, Action<Form> whileOpen)
         {
-            Dialogs.CloseWhenOpen(() => ((Button)Find(form, button)).PerformClick(), whileOpen);
+            if (whileOpen == null)
+                ((Button)Find(form, button)).PerformClick();
+            else
+                Dialogs.CloseWhenOpen(() => ((Button)Find(form, button)).PerformClick(), whileOpen);
         }
 
         public static string Describe(IDataParameterCollection parameters)
@@ -110,6 +113,19 @@ namespace JallaRel.Example
                 foreach (DataRow row in dataSet.Tables["EMP"].Rows)
                     output.WriteLine("    dataSet1.EMP: " + string.Join(", ", row.ItemArray));
 
+                OracleDataAdapter adapter = designer.Add<OracleDataAdapter>("oracleDataAdapter1");
+                designer.EditProperty(adapter, "SelectCommand", control =>
+                {
+                    TreeViewControl tree = (TreeViewControl)control;
+                    string nodes = "";
+                    foreach (TreeNode node in tree.Nodes)
+                        nodes += (nodes.Length > 0 ? ", " : "") + node.Text;
+                    output.WriteLine("SelectCommand of oracleDataAdapter1 through its drop-down: " + nodes + "; oracleCommand1 picked");
+                    tree.Pick(tree.Nodes[1]);
+                });
+                output.WriteLine("  SelectCommand: " + adapter.SelectCommand.Site.Name);
+                designer.Host.DestroyComponent(adapter);
+
                 output.WriteLine("CommandText through its editor (text tab):");
                 designer.EditProperty(command, "CommandText", form =>
                 {
@@ -162,16 +178,20 @@ namespace JallaRel.Example
                 empnos.Value = new object[] { 7369m, 7499m, 7521m };
                 output.WriteLine("Array parameter of oracleCommand4: " + Describe(array.Parameters));
                 designer.EditProperty(array, "Parameters", form =>
+                {
                     Click(form, "btValue", valueForm =>
                     {
                         DataView rows = (DataView)((DataGrid)((ParameterValueEditorForm)valueForm).EditorControl).DataSource;
+                        output.WriteLine("  \"" + valueForm.Text + "\" opens with " + rows.Count + " rows");
                         rows[2]["String Value"] = "7566";
+                        output.WriteLine("  element 3 typed as 7566");
                         Dialogs.CloseWhenOpen(() => rows[1]["String Value"] = "ALLEN",
-                            box => output.WriteLine("  element 2 typed as ALLEN: message \"" + FormsDesigner.MessageOf(box) + "\", text kept " + rows[1]["String Value"]));
-                        output.WriteLine("  element 3 typed as 7566; OK");
+                            box => output.Write("  element 2 typed as ALLEN: message \"" + FormsDesigner.MessageOf(box) + "\""));
+                        output.WriteLine(", text kept " + rows[1]["String Value"] + "; OK");
                         ((Button)Find(valueForm, "btOK")).PerformClick();
-                        ((Button)Find(form, "btOK")).PerformClick();
-                    }));
+                    });
+                    ((Button)Find(form, "btOK")).PerformClick();
+                });
                 output.WriteLine("  Parameters: " + Describe(array.Parameters));
 
                 designer.Host.DestroyComponent(connection);

@@ -74,6 +74,10 @@ namespace JallaRel.Example
         public string Serialize(IComponent component)
         {
             DesignerSerializationManager manager = new DesignerSerializationManager(Host);
+            // The generator's serializers for components at large, which a designer loader adds
+            // (Mono's provider is internal to System.Design).
+            ((IDesignerSerializationManager)manager).AddSerializationProvider((IDesignerSerializationProvider)Activator.CreateInstance(
+                typeof(DesignerSerializationManager).Assembly.GetType("System.ComponentModel.Design.Serialization.CodeDomSerializationProvider"), true));
             using (manager.CreateSession())
             {
                 ((IDesignerSerializationManager)manager).Context.Push(new RootContext(new CodeThisReferenceExpression(), Host.RootComponent));
