@@ -1,6 +1,6 @@
 using System;
 using System.IO;
-using System.Reflection;
+using System.Linq;
 using System.Text;
 using System.Windows.Forms;
 using JallaRel.Oracle;
@@ -35,15 +35,10 @@ namespace JallaRel.Example
             Registry.LocalMachine.DeleteSubKeyTree(@"SOFTWARE\ORACLE\KEY_" + name, false);
         }
 
-        public static Control Find(Control form, string name)
-        {
-            return form.Controls.Find(name, true)[0];
-        }
-
         /// <summary>Types into the named field as a user would: the field gets the focus, then the text.</summary>
         public static void Type(ContainerControl form, string field, string text)
         {
-            form.ActiveControl = Find(form, field);
+            form.ActiveControl = Dialogs.Find<Control>(form, field);
             form.ActiveControl.Text = text;
         }
 
@@ -51,8 +46,7 @@ namespace JallaRel.Example
         public static string ClickAndReadMessage(Control form, string button)
         {
             string message = null;
-            Dialogs.CloseWhenOpen(() => ((Button)Find(form, button)).PerformClick(), box =>
-                message = (string)box.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(box));
+            Dialogs.CloseWhenOpen(() => Dialogs.Find<Button>(form, button).PerformClick(), box => message = FormsDesigner.MessageOf(box));
             return message;
         }
 
@@ -67,16 +61,18 @@ namespace JallaRel.Example
             using (ConnectDialog dialog = new ConnectDialog(connection))
                 Dialogs.CloseWhenOpen(() => result = dialog.ShowDialog(), form =>
                 {
+                    ComboBox servers = Dialogs.Find<ComboBox>(form, "edServer");
+                    output.WriteLine("  servers offered: " + string.Join(", ", servers.Items.Cast<string>()));
                     foreach (string attempt in attempts)
                     {
                         string[] parts = attempt.Split('/', '@');
-                        ((CheckBox)Find(form, "cbDirect")).Checked = parts.Length > 3;
+                        Dialogs.Find<CheckBox>(form, "cbDirect").Checked = parts.Length > 3;
                         Type(form, "edUsername", parts[0]);
                         Type(form, "edPassword", parts[1]);
                         Type(form, "edServer", parts[2].Split(':')[0]);
                         if (parts.Length > 3)
                         {
-                            ((NumericUpDown)Find(form, "edPort")).Value = int.Parse(parts[2].Split(':')[1]);
+                            Dialogs.Find<NumericUpDown>(form, "edPort").Value = int.Parse(parts[2].Split(':')[1]);
                             Type(form, "edSid", parts[3]);
                         }
                         string message = ClickAndReadMessage(form, "btConnect");
@@ -94,11 +90,19 @@ namespace JallaRel.Example
         public static void Run(TextWriter output)
         {
             Program.CreateDatabase();
-            OracleConnection connection = new OracleConnection("User Id=" + Program.User + ";Server=" + Program.Service);
-            output.WriteLine("Connect dialog on " + connection.ConnectionString + ":");
-            Connect(output, connection, "SCOTT/wrong@ORCL", "SCOTT/tiger@ORCL");
-            output.WriteLine("  connection " + connection.State);
-            connection.Close();
+            RegisterHome("ExampleHome", "ORCL", "TEST");
+            try
+            {
+                OracleConnection connection = new OracleConnection("User Id=" + Program.User + ";Server=" + Program.Service + ";Home=ExampleHome");
+                output.WriteLine("Connect dialog on " + connection.ConnectionString + ":");
+                Connect(output, connection, "SCOTT/wrong@ORCL", "SCOTT/tiger@ORCL");
+                output.WriteLine("  connection " + connection.State);
+                connection.Close();
+            }
+            finally
+            {
+                UnregisterHome("ExampleHome");
+            }
         }
     }
 }
