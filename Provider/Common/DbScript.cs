@@ -1,8 +1,9 @@
 using System.ComponentModel;
+using System.Data.Common;
 
 namespace JallaRel.Common
 {
-    /// <summary>A component holding a SQL script, edited at design time.</summary>
+    /// <summary>A component holding a SQL script for a connection, edited at design time.</summary>
     public abstract class DbScript : Component
     {
         string scriptText = "";
@@ -12,5 +13,12 @@ namespace JallaRel.Common
             get { return scriptText; }
             set { scriptText = value ?? ""; }
         }
+
+        public DbConnection Connection
+        {
+            get { return DbConnection; }
+        }
+
+        protected abstract DbConnection DbConnection { get; }
     }
 }

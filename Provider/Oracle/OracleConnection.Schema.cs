@@ -5,8 +5,14 @@ namespace JallaRel.Oracle
 {
     public partial class OracleConnection
     {
+        public override DataTable GetSchema(string collectionName)
+        {
+            return GetSchema(collectionName, null);
+        }
+
         /// <summary>
-        /// The schema collections read from the dictionary: Users, Tables, Columns, IndexColumns and
+        /// DataSourceInformation (how parameters are written, which the command builder asks for),
+        /// and the schema collections read from the dictionary: Users, Tables, Columns, IndexColumns and
         /// ForeignKeyColumns. Restrictions are LIKE patterns in the order each query lists them;
         /// a missing or null one matches everything.
         /// </summary>
@@ -15,6 +21,13 @@ namespace JallaRel.Oracle
             string sql;
             switch (collectionName.ToUpperInvariant())
             {
+                case "DATASOURCEINFORMATION":
+                    DataTable information = new DataTable(collectionName);
+                    information.Columns.Add("ParameterMarkerFormat", typeof(string));
+                    information.Columns.Add("ParameterNameMaxLength", typeof(int));
+                    information.Columns.Add("ParameterNamePattern", typeof(string));
+                    information.Rows.Add(":{0}", 30, "^[A-Za-z][A-Za-z0-9_$#]*$");
+                    return information;
                 case "USERS":
                     sql = "SELECT USERNAME \"Name\" FROM USERS WHERE USERNAME LIKE :r0 ORDER BY 1";
                     break;

@@ -7,7 +7,12 @@ namespace JallaRel.Oracle
     [Designer("JallaRel.Oracle.Design.OracleScriptDesigner, JallaRel.Oracle.Design")]
     public partial class OracleScript : JallaRel.Common.DbScript
     {
-        public OracleConnection Connection { get; set; }
+        public new OracleConnection Connection { get; set; }
+
+        protected override System.Data.Common.DbConnection DbConnection
+        {
+            get { return Connection; }
+        }
 
         [Editor("JallaRel.Oracle.Design.OracleScriptTextEditor, JallaRel.Oracle.Design", typeof(UITypeEditor))]
         public override string ScriptText
