@@ -1,10 +1,9 @@
 using System.ComponentModel;
-using System.Data.Common;
 
 namespace JallaRel.Common
 {
-    /// <summary>A component holding a SQL script for a connection, edited at design time.</summary>
-    public abstract class DbScript : Component
+    /// <summary>A component holding a SQL script, edited at design time.</summary>
+    public abstract partial class DbScript : Component
     {
         string scriptText = "";
 
@@ -13,12 +12,5 @@ namespace JallaRel.Common
             get { return scriptText; }
             set { scriptText = value ?? ""; }
         }
-
-        public DbConnection Connection
-        {
-            get { return DbConnection; }
-        }
-
-        protected abstract DbConnection DbConnection { get; }
     }
 }

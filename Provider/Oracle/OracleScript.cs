@@ -7,11 +7,10 @@ namespace JallaRel.Oracle
     [Designer("JallaRel.Oracle.Design.OracleScriptDesigner, JallaRel.Oracle.Design")]
     public partial class OracleScript : JallaRel.Common.DbScript
     {
-        public new OracleConnection Connection { get; set; }
-
-        protected override System.Data.Common.DbConnection DbConnection
+        public new OracleConnection Connection
         {
-            get { return Connection; }
+            get { return (OracleConnection)base.Connection; }
+            set { base.Connection = value; }
         }
 
         [Editor("JallaRel.Oracle.Design.OracleScriptTextEditor, JallaRel.Oracle.Design", typeof(UITypeEditor))]

@@ -51,6 +51,14 @@ namespace JallaRel.OracleServerStandIn
             "CREATE VIEW ALL_CONS_COLUMNS AS SELECT O.OWNER, O.OBJECT_NAME || '_FK' || (F.ID + 1) CONSTRAINT_NAME, O.OBJECT_NAME TABLE_NAME, " +
                 "F.\"from\" COLUMN_NAME, F.SEQ + 1 POSITION FROM ALL_OBJECTS O, PRAGMA_FOREIGN_KEY_LIST(O.OBJECT_NAME) F WHERE O.OBJECT_TYPE = 'TABLE'",
             "CREATE VIEW ALL_CONSTRAINTS AS SELECT DISTINCT OWNER, CONSTRAINT_NAME, 'R' CONSTRAINT_TYPE, TABLE_NAME FROM ALL_CONS_COLUMNS",
+            // The spatial object types (MDSYS.SDO_GEOMETRY and the types of its attributes).
+            "INSERT INTO ALL_TYPES (OWNER, TYPE_NAME, TYPECODE, ATTRIBUTES, ELEM_TYPE_NAME) VALUES ('MDSYS', 'SDO_POINT_TYPE', 'OBJECT', 3, NULL), " +
+                "('MDSYS', 'SDO_ELEM_INFO_ARRAY', 'COLLECTION', 0, 'NUMBER'), ('MDSYS', 'SDO_ORDINATE_ARRAY', 'COLLECTION', 0, 'NUMBER'), ('MDSYS', 'SDO_GEOMETRY', 'OBJECT', 5, NULL)",
+            "INSERT INTO ALL_TYPE_ATTRS (OWNER, TYPE_NAME, ATTR_NAME, ATTR_TYPE_OWNER, ATTR_TYPE_NAME, ATTR_NO) VALUES " +
+                "('MDSYS', 'SDO_POINT_TYPE', 'X', NULL, 'NUMBER', 1), ('MDSYS', 'SDO_POINT_TYPE', 'Y', NULL, 'NUMBER', 2), ('MDSYS', 'SDO_POINT_TYPE', 'Z', NULL, 'NUMBER', 3), " +
+                "('MDSYS', 'SDO_GEOMETRY', 'SDO_GTYPE', NULL, 'NUMBER', 1), ('MDSYS', 'SDO_GEOMETRY', 'SDO_SRID', NULL, 'NUMBER', 2), " +
+                "('MDSYS', 'SDO_GEOMETRY', 'SDO_POINT', 'MDSYS', 'SDO_POINT_TYPE', 3), ('MDSYS', 'SDO_GEOMETRY', 'SDO_ELEM_INFO', 'MDSYS', 'SDO_ELEM_INFO_ARRAY', 4), " +
+                "('MDSYS', 'SDO_GEOMETRY', 'SDO_ORDINATES', 'MDSYS', 'SDO_ORDINATE_ARRAY', 5)",
         };
 
         public static string DataFolder
@@ -124,7 +132,7 @@ namespace JallaRel.OracleServerStandIn
     }
 
     /// <summary>One logged-on user: runs Oracle SQL on the service's SQLite database.</summary>
-    public class OracleSession : IDisposable
+    public partial class OracleSession : IDisposable
     {
         readonly SqliteConnection connection;
         SqliteTransaction transaction;
@@ -171,6 +179,8 @@ namespace JallaRel.OracleServerStandIn
 
         public int ExecuteNonQuery(string sql, IDictionary<string, object> binds)
         {
+            if (DropType(sql))
+                return 0;
             int rows = Run(sql, binds, c => c.ExecuteNonQuery());
             RecordObject(sql);
             return rows;
@@ -251,7 +261,7 @@ namespace JallaRel.OracleServerStandIn
         /// <summary>CREATE and DROP keep ALL_OBJECTS in step, as Oracle's dictionary is.</summary>
         void RecordObject(string sql)
         {
-            string[] words = OracleSql.Words(sql, 4);
+            string[] words = OracleSql.Words(OracleSql.ToSqlite(sql, User, IsSchema), 4);
             if (words.Length < 3 || (words[0] != "CREATE" && words[0] != "DROP"))
                 return;
             int at = words[1] == "OR" ? 3 : 1;
