@@ -33,6 +33,7 @@ namespace JallaRel.Oracle
         VarChar,
         Xml,
         AnyData,
-        Decimal
+        Decimal,
+        Record
     }
 }
