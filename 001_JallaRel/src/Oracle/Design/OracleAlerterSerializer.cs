@@ -10,7 +10,6 @@ namespace JallaRel.Oracle.Design
 	using System.IO.Compression;
 
   using JallaRel.Common;
-  using JallaRel.Common.Web;
   using JallaRel.Common.Design;
 
   public class OracleAlerterSerializer : ReferenceSerializer

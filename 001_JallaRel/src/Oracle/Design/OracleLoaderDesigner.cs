@@ -34,7 +34,7 @@ namespace JallaRel.Oracle.Design
       A_0.Add(new System.ComponentModel.Design.DesignerVerb("Create Columns", new EventHandler(this.OnCreateColumns)));
     }
 
-    protected override void a(object A_0, EventArgs A_1)
+    protected override void OnCreateColumns(object A_0, EventArgs A_1)
     {
       try
       {
@@ -68,7 +68,7 @@ namespace JallaRel.Oracle.Design
 
     public override System.Collections.ArrayList a(bool A_0)
     {
-      return OracleSchemaReader.ir(((OracleLoader)base.Component).Connection, A_0);
+      return OracleSchemaReader.GetTableNames(((OracleLoader)base.Component).Connection, A_0);
     }
 
     protected override object GetService(System.Type serviceType)

@@ -9,7 +9,7 @@ namespace JallaRel.Oracle.Design
   // 
   public class OracleLoaderSerializer : JallaRel.Common.Design.ReferenceSerializer
   {
-    protected override void a()
+    protected override void AddSerializers()
     {
       // Saves the Connection property as a reference to another component on the form.
       this.serializers.Add(new ChildSerializer(this.GetSerializedType().GetProperty("Connection", System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.DeclaredOnly)));
