@@ -44,59 +44,45 @@ namespace JallaRel.Example
                 "INSERT INTO SYS.ALL_ARGUMENTS (OWNER, PACKAGE_NAME, OBJECT_NAME, ARGUMENT_NAME, POSITION, SEQUENCE, DATA_TYPE, IN_OUT) VALUES ('SCOTT', 'EMP_PKG', 'OPEN_EMPS', NULL, 0, 1, 'REF CURSOR', 'OUT')");
         }
 
-        /// <summary>The forms designer with a form to put components on.</summary>
-        public static IDesignerHost NewDesigner()
+        /// <summary>Puts a component on the form as the toolbox does: made on the form, then its designer initializes it as new.</summary>
+        public static T Add<T>(FormsDesigner designer, string name) where T : IComponent
         {
-            DesignSurface surface = new DesignSurface();
-            surface.BeginLoad(typeof(Form));
-            return (IDesignerHost)surface.GetService(typeof(IDesignerHost));
-        }
-
-        /// <summary>Puts a component on the form as the toolbox does: the host makes it, its designer initializes it as new.</summary>
-        public static T Add<T>(IDesignerHost host, string name) where T : IComponent
-        {
-            T component = (T)host.CreateComponent(typeof(T), name);
-            IComponentInitializer initializer = host.GetDesigner(component) as IComponentInitializer;
-            if (initializer != null)
-                initializer.InitializeNewComponent(null);
+            T component = designer.Add<T>(name);
+            ((IComponentInitializer)designer.DesignerOf(component)).InitializeNewComponent(null);
             return component;
         }
 
-        public static DesignerVerbCollection Verbs(IDesignerHost host, IComponent component)
+        /// <summary>Runs the verb, a message box it opens answered Yes; returns the message, if any.</summary>
+        public static string RunVerbAnsweringYes(FormsDesigner designer, IComponent component, string verb)
         {
-            return host.GetDesigner(component).Verbs;
-        }
-
-        /// <summary>Runs the verb of that name as the designer's menu does; a dialog it opens gets atDialog, then closes.</summary>
-        public static void RunVerb(IDesignerHost host, IComponent component, string verb, Action<Form> atDialog)
-        {
-            foreach (DesignerVerb item in Verbs(host, component))
-                if (item.Text == verb)
-                    Dialogs.CloseWhenOpen(() => item.Invoke(), atDialog);
-        }
-
-        /// <summary>The text of a message box (Mono's message box form keeps it in a field).</summary>
-        public static string MessageText(Form box)
-        {
-            FieldInfo field = box.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic);
-            return field == null ? null : ((string)field.GetValue(box)).Replace("\n", " ");
-        }
-
-        /// <summary>Writes the component as the forms designer saves it: the statements its serializer makes, in C#.</summary>
-        public static string Serialize(IDesignerHost host, IComponent component)
-        {
-            DesignerSerializationManager manager = new DesignerSerializationManager(host);
-            StringWriter code = new StringWriter();
-            using (manager.CreateSession())
+            string message = null;
+            designer.RunVerb(component, verb, box =>
             {
-                ((IDesignerSerializationManager)manager).Context.Push(new RootContext(new CodeThisReferenceExpression(), host.RootComponent));
-                CodeDomSerializer serializer = (CodeDomSerializer)manager.GetSerializer(component.GetType(), typeof(CodeDomSerializer));
-                CodeStatementCollection statements = (CodeStatementCollection)serializer.Serialize(manager, component);
-                CSharpCodeProvider provider = new CSharpCodeProvider();
-                foreach (CodeStatement statement in statements)
-                    provider.GenerateCodeFromStatement(statement, code, new CodeGeneratorOptions());
-            }
-            return code.ToString();
+                message = FormsDesigner.MessageOf(box).Replace("\n", " ");
+                box.DialogResult = DialogResult.Yes;
+            });
+            return message;
+        }
+
+        /// <summary>Opens a drop-down property editor and picks the item (none: picks nothing); returns the items listed.</summary>
+        public static List<string> DropDown(FormsDesigner designer, IComponent component, string property, string item)
+        {
+            List<string> items = new List<string>();
+            designer.EditProperty(component, property, control =>
+            {
+                ListBox list = (ListBox)control;
+                foreach (object each in list.Items)
+                    items.Add(each.ToString());
+                if (item != null)
+                    list.SelectedItem = item;
+            });
+            return items;
+        }
+
+        /// <summary>Clicks the named button of an open form.</summary>
+        public static void Click(Control form, string button)
+        {
+            ((Button)form.Controls.Find(button, true)[0]).PerformClick();
         }
 
         static void Print(TextWriter output, string title, IEnumerable<string> lines)
@@ -111,47 +97,75 @@ namespace JallaRel.Example
             return text.TrimEnd().Split(new[] { Environment.NewLine }, StringSplitOptions.None);
         }
 
-        static string VerbList(IDesignerHost host, IComponent component)
+        static string VerbList(FormsDesigner designer, IComponent component)
         {
             List<string> verbs = new List<string>();
-            foreach (DesignerVerb verb in Verbs(host, component))
+            foreach (DesignerVerb verb in designer.DesignerOf(component).Verbs)
                 verbs.Add(verb.Text);
-            return component.Site.Name + " (" + host.GetDesigner(component).GetType().Name + "): " +
+            return component.Site.Name + " (" + designer.DesignerOf(component).GetType().Name + "): " +
                 (verbs.Count == 0 ? "no verbs" : "verbs " + string.Join(", ", verbs));
         }
 
-        /// <summary>Runs the loader's Create Columns verb, answering Yes to its question; returns the message shown, if any.</summary>
-        public static string CreateColumns(IDesignerHost host, OracleLoader loader)
+        static void Loader(TextWriter output, FormsDesigner designer, OracleConnection connection)
         {
-            string message = null;
-            RunVerb(host, loader, "Create Columns", box =>
-            {
-                message = MessageText(box);
-                box.DialogResult = DialogResult.Yes;
-            });
-            return message;
-        }
-
-        static void Loader(TextWriter output, IDesignerHost host, OracleConnection connection)
-        {
-            OracleLoader loader = Add<OracleLoader>(host, "oracleLoader1");
+            OracleLoader loader = Add<OracleLoader>(designer, "oracleLoader1");
             loader.Connection = connection;
-            loader.TableName = "EMP";
-            output.WriteLine(VerbList(host, loader));
-            output.WriteLine("Create Columns on " + loader.TableName + " (no columns yet): " + (CreateColumns(host, loader) ?? "no question"));
-            Print(output, "  columns:", Array.ConvertAll(new List<OracleLoaderColumn>(loader.Columns).ToArray(), c => c.Name + " " + c.OracleDbType + " " + c.Size));
-            output.WriteLine("Create Columns again: " + CreateColumns(host, loader) + " -> Yes, " + loader.Columns.Count + " columns");
-            Print(output, "oracleLoader1 serialized:", Lines(Serialize(host, loader)));
+            output.WriteLine(VerbList(designer, loader));
+            Print(output, "TableName drop-down:", DropDown(designer, loader, "TableName", "EMP"));
+            output.WriteLine("  picked " + loader.TableName + ", connection " + connection.State);
+            output.WriteLine("Create Columns (no columns yet): " + (RunVerbAnsweringYes(designer, loader, "Create Columns") ?? "no question"));
+            foreach (OracleLoaderColumn column in loader.Columns)
+                output.WriteLine("  " + column.Name + " " + column.OracleDbType + " " + column.Size);
+            output.WriteLine("Create Columns again: " + RunVerbAnsweringYes(designer, loader, "Create Columns") + " Yes: " + loader.Columns.Count + " columns");
+            Print(output, "oracleLoader1 serialized:", Lines(designer.Serialize(loader)));
             loader.Connection = null;
-            output.WriteLine("Create Columns without a connection: " + CreateColumns(host, loader));
+            output.WriteLine("Create Columns without a connection: " + RunVerbAnsweringYes(designer, loader, "Create Columns"));
         }
 
-        static void Alerter(TextWriter output, IDesignerHost host, OracleConnection connection)
+        static void Alerter(TextWriter output, FormsDesigner designer, OracleConnection connection)
         {
-            OracleAlerter alerter = Add<OracleAlerter>(host, "oracleAlerter1");
+            OracleAlerter alerter = Add<OracleAlerter>(designer, "oracleAlerter1");
             alerter.Connection = connection;
-            output.WriteLine(VerbList(host, alerter));
-            Print(output, "oracleAlerter1 serialized:", Lines(Serialize(host, alerter)));
+            output.WriteLine(VerbList(designer, alerter));
+            Print(output, "oracleAlerter1 serialized:", Lines(designer.Serialize(alerter)));
+        }
+
+        /// <summary>Types the script and picks the connection in the open script editor, then clicks OK.</summary>
+        public static void EditScript(Control form, string text, string connection)
+        {
+            form.Controls.Find("edScript", true)[0].Text = text;
+            ComboBox connections = (ComboBox)form.Controls.Find("cbConnection", true)[0];
+            foreach (object item in connections.Items)
+                if (item is IComponent && ((IComponent)item).Site.Name == connection)
+                    connections.SelectedItem = item;
+            Click(form, "btOK");
+        }
+
+        static void Script(TextWriter output, FormsDesigner designer)
+        {
+            OracleScript script = Add<OracleScript>(designer, "oracleScript1");
+            output.WriteLine(VerbList(designer, script));
+            designer.RunVerb(script, "Edit Script...", form =>
+            {
+                output.WriteLine("  " + form.Text + ": connections " + ((ComboBox)form.Controls.Find("cbConnection", true)[0]).Items.Count);
+                EditScript(form, "UPDATE EMP SET ENAME = 'KING' WHERE EMPNO = 7839;", "oracleConnection1");
+            });
+            output.WriteLine("  script: " + script.ScriptText + " on " + script.Connection.Name);
+            designer.EditProperty(script, "ScriptText", form => EditScript(form, "DELETE FROM EMP WHERE EMPNO = 7782;", "oracleConnection1"));
+            output.WriteLine("ScriptText editor: " + script.ScriptText);
+        }
+
+        static void Package(TextWriter output, FormsDesigner designer, OracleConnection connection)
+        {
+            OraclePackage package = Add<OraclePackage>(designer, "oraclePackage1");
+            package.Connection = connection;
+            connection.Close();
+            Print(output, "PackageName drop-down (connection closed):", DropDown(designer, package, "PackageName", "SCOTT.EMP_PKG"));
+            output.WriteLine("  picked " + package.PackageName + ", connection " + connection.State);
+            connection.Open();
+            DropDown(designer, package, "PackageName", null);
+            output.WriteLine("  listed again with the connection open: connection " + connection.State);
+            connection.Close();
         }
 
         [Job("designer components")]
@@ -163,11 +177,18 @@ namespace JallaRel.Example
                 setup.Open();
                 CreateObjects(setup);
             }
-            IDesignerHost host = NewDesigner();
-            OracleConnection connection = Add<OracleConnection>(host, "oracleConnection1");
-            connection.ConnectionString = connectionString;
-            Loader(output, host, connection);
-            Alerter(output, host, connection);
+            using (FormsDesigner designer = new FormsDesigner())
+            {
+                OracleConnection connection = designer.Add<OracleConnection>("oracleConnection1");
+                connection.ConnectionString = connectionString;
+                Loader(output, designer, connection);
+                Alerter(output, designer, connection);
+                Script(output, designer);
+                Package(output, designer, connection);
+                OracleCommandBuilder builder = Add<OracleCommandBuilder>(designer, "oracleCommandBuilder1");
+                output.WriteLine(VerbList(designer, builder) + "; a new builder's ConflictOption: " + builder.ConflictOption);
+                output.WriteLine(VerbList(designer, designer.Add<OracleMonitor>("oracleMonitor1")));
+            }
         }
     }
 }

@@ -3,7 +3,7 @@ using System.Data;
 namespace JallaRel.Common
 {
     /// <summary>A DataSet whose tables (DbDataTable) load and save themselves.</summary>
-    public class DbDataSet : DataSet
+    public partial class DbDataSet : DataSet
     {
         /// <summary>Fills every table that has a select command.</summary>
         public void Fill()

@@ -17,6 +17,8 @@ namespace JallaRel.Common.Design
       cbCommandType = new ComboBox();
       edCommandText = new TextBox();
       SuspendLayout();
+      cbCommandType.Name = "cbCommandType";
+      edCommandText.Name = "edCommandText";
       cbCommandType.DropDownStyle = ComboBoxStyle.DropDownList;
       cbCommandType.Location = new Point(8, 8);
       cbCommandType.Size = new Size(160, 21);

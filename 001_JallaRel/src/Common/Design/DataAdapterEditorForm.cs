@@ -48,6 +48,15 @@ namespace JallaRel.Common.Design
       chkQuoteNames = new CheckBox();
       edGenerated = new TextBox();
       SuspendLayout();
+      tabControl.Name = "tabControl";
+      tabSelect.Name = "tabSelect";
+      tabParameters.Name = "tabParameters";
+      tabGenerate.Name = "tabGenerate";
+      btPreview.Name = "btPreview";
+      btDerive.Name = "btDerive";
+      btGenerate.Name = "btGenerate";
+      chkQuoteNames.Name = "chkQuoteNames";
+      edGenerated.Name = "edGenerated";
       tabControl.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
       tabControl.Location = new Point(8, 8);
       tabControl.Size = new Size(489, 299);

@@ -24,6 +24,9 @@ namespace JallaRel.Common.Design
       cbConnection = new ComboBox();
       edScript = new TextBox();
       SuspendLayout();
+      lbConnection.Name = "lbConnection";
+      cbConnection.Name = "cbConnection";
+      edScript.Name = "edScript";
       lbConnection.Location = new Point(8, 11);
       lbConnection.Size = new Size(72, 14);
       lbConnection.Text = "&Connection:";

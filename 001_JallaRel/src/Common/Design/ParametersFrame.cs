@@ -17,6 +17,8 @@ namespace JallaRel.Common.Design
       lbParameters = new ListBox();
       pgParameter = new PropertyGrid();
       SuspendLayout();
+      lbParameters.Name = "lbParameters";
+      pgParameter.Name = "pgParameter";
       lbParameters.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left;
       lbParameters.Location = new Point(8, 8);
       lbParameters.Size = new Size(136, 228);

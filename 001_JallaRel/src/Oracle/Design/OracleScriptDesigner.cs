@@ -11,7 +11,6 @@ using Microsoft.Win32;
 using JallaRel.Common;
 using JallaRel.Common.Design;
 using JallaRel.Oracle;
-using JallaRel.Oracle.Design.Web;
 
 namespace JallaRel.Oracle.Design
 {
