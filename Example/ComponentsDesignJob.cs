@@ -7,9 +7,12 @@ using System.ComponentModel.Design;
 using System.ComponentModel.Design.Serialization;
 using System.Data;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
+using JallaRel.Common.Design.DataSetWizard;
 using JallaRel.Oracle;
+using JallaRel.Oracle.Design;
 using Microsoft.CSharp;
 
 namespace JallaRel.Example
@@ -79,10 +82,14 @@ namespace JallaRel.Example
             return items;
         }
 
-        /// <summary>Clicks the named button of an open form.</summary>
+        /// <summary>Clicks the named button of an open form, bringing its tab to the front first.</summary>
         public static void Click(Control form, string button)
         {
-            ((Button)form.Controls.Find(button, true)[0]).PerformClick();
+            Button control = (Button)form.Controls.Find(button, true)[0];
+            TabPage page = control.Parent as TabPage;
+            if (page != null)
+                ((TabControl)page.Parent).SelectedTab = page;
+            control.PerformClick();
         }
 
         static void Print(TextWriter output, string title, IEnumerable<string> lines)
@@ -168,6 +175,123 @@ namespace JallaRel.Example
             connection.Close();
         }
 
+        static void PrintTable(TextWriter output, string title, DataTable table)
+        {
+            List<string> rows = new List<string>();
+            foreach (DataRow row in table.Rows)
+                rows.Add(string.Join(" | ", Array.ConvertAll(row.ItemArray, Convert.ToString)));
+            Print(output, title, rows);
+        }
+
+        static IEnumerable<string> Commands(IDbDataAdapter adapter)
+        {
+            foreach (IDbCommand command in new[] { adapter.SelectCommand, adapter.InsertCommand, adapter.UpdateCommand, adapter.DeleteCommand })
+                yield return command == null ? "(none)" : command.CommandText + (command.Parameters.Count == 0 ? "" : "  [" + command.Parameters.Count + " parameters]");
+        }
+
+        static void Table(TextWriter output, FormsDesigner designer, OracleConnection connection)
+        {
+            OracleDataTable table = Add<OracleDataTable>(designer, "oracleDataTable1");
+            table.TableName = "EMP";
+            table.Connection = connection;
+            table.SelectCommand.CommandText = "SELECT * FROM EMP";
+            output.WriteLine(VerbList(designer, table));
+            designer.RunVerb(table, "Table Editor...", form =>
+            {
+                output.WriteLine("  " + form.Text);
+                Click(form, "btGenerate");
+                Print(output, "  generated:", Lines(form.Controls.Find("edGenerated", true)[0].Text.Replace(Environment.NewLine + Environment.NewLine, Environment.NewLine)));
+                Click(form, "btOK");
+            });
+            OracleDataAdapter saved = new OracleDataAdapter(table.SelectCommand);
+            saved.InsertCommand = table.InsertCommand;
+            saved.UpdateCommand = table.UpdateCommand;
+            saved.DeleteCommand = table.DeleteCommand;
+            Print(output, "  the table's commands after OK:", Commands(saved));
+        }
+
+        /// <summary>
+        /// Plays the DataSet wizard at its adapter step: the helper's adapter form for EMP, with a
+        /// select text typed in, its parameters derived, a preview, the update commands generated.
+        /// </summary>
+        public static DataSetWizard RunAdapterStep(OracleDswHelperService service, FormsDesigner designer, OracleConnection connection, TextWriter output)
+        {
+            DataSetWizard wizard = new DataSetWizard(service, designer.Host, null);
+            OracleDataSet data = (OracleDataSet)service.CreateDataSet();
+            data.Connection = connection;
+            wizard.DataSet = data;
+            using (Form form = service.CreateDataAdapterEditorForm(wizard, "EMP", false))
+                Dialogs.CloseWhenOpen(() => form.ShowDialog(), open =>
+                {
+                    output.WriteLine("  " + open.Text);
+                    open.Controls.Find("edCommandText", true)[0].Text = "SELECT * FROM EMP WHERE DEPTNO = :deptno";
+                    Click(open, "btDerive");
+                    ListBox parameters = (ListBox)open.Controls.Find("lbParameters", true)[0];
+                    output.WriteLine("  derived parameters: " + parameters.Items[0]);
+                    ((IDataParameter)parameters.Items[0]).Value = 10;
+                    Dialogs.CloseWhenOpen(() => Click(open, "btPreview"), preview =>
+                        output.WriteLine("  " + preview.Text + ": " + ((DataGridView)preview.Controls.Find("dataGrid", true)[0]).Rows.Count + " rows"));
+                    Click(open, "btGenerate");
+                    Click(open, "btOK");
+                });
+            return wizard;
+        }
+
+        static void Wizard(TextWriter output, FormsDesigner designer, OracleConnection connection)
+        {
+            OracleDswHelperService service = new OracleDswHelperService();
+            output.WriteLine("DataSet wizard, adapter step (" + service + "):");
+            DataSetWizard wizard = RunAdapterStep(service, designer, connection, output);
+            List<string> made = new List<string>();
+            foreach (IComponent component in wizard.Container.Components)
+                made.Add(component.Site.Name + ": " + ((IDbCommand)component).CommandText);
+            Print(output, "  commands made in the wizard's container:", made);
+
+            connection.Open();
+            string[] scott = { "SCOTT" };
+            PrintTable(output, "GetSchema Procedures:", service.GetSchema(connection, "Procedures", scott));
+            PrintTable(output, "GetSchema Functions:", service.GetSchema(connection, "Functions", scott));
+            PrintTable(output, "GetSchema IndexColumns (SCOTT, EMP, %):", service.GetSchema(connection, "IndexColumns", new[] { "SCOTT", "EMP", "%" }));
+            PrintTable(output, "GetSchema ForeignKeyColumns (SCOTT, EMP):", service.GetSchema(connection, "ForeignKeyColumns", new[] { "SCOTT", "EMP" }));
+            PrintTable(output, "ExpandConnectionNode:", service.ExpandConnectionNode(connection, false));
+            string database, name;
+            service.ParseName("scott.\"Bonus List\"", "OTHER", out database, out name);
+            output.WriteLine("ParseName scott.\"Bonus List\": " + database + " / " + name);
+            service.ParseName("emp", "SCOTT", out database, out name);
+            output.WriteLine("ParseName emp (default SCOTT): " + database + " / " + name);
+            output.WriteLine("IsDbCurrent scott: " + service.IsDbCurrent(connection, "scott") + ", OTHER: " + service.IsDbCurrent(connection, "OTHER"));
+            output.WriteLine("QuoteName SCOTT.Bonus List: " + service.QuoteName("SCOTT.Bonus List"));
+            output.WriteLine("CompareConnectionStrings with another password and case: " +
+                service.CompareConnectionStrings(connection.ConnectionString, connection.ConnectionString.ToUpperInvariant().Replace("TIGER", "lion")));
+            output.WriteLine("RemovePassword: " + service.RemovePassword(connection.ConnectionString));
+
+            OracleDataAdapter adapter = new OracleDataAdapter("SELECT * FROM DEPT", connection);
+            adapter.DeleteCommand = new OracleCommand("DELETE FROM DEPT WHERE DEPTNO = :DEPTNO", connection);
+            service.GenerateUpdateCommands(adapter, JallaRel.Common.RefreshRowMode.None);
+            Print(output, "GenerateUpdateCommands (a delete command already set):", Commands(adapter));
+
+            OracleCommand procedure = new OracleCommand("GET_EMPS", connection);
+            procedure.CommandType = CommandType.StoredProcedure;
+            service.DeriveParameters(procedure);
+            output.WriteLine("DeriveParameters GET_EMPS: " + procedure.Parameters[0].ParameterName + " " + procedure.Parameters[0].Direction);
+            try
+            {
+                service.DeriveParameters(new OracleCommand("NO_SUCH_PROC", connection) { CommandType = CommandType.StoredProcedure });
+            }
+            catch (Exception e)
+            {
+                output.WriteLine("DeriveParameters NO_SUCH_PROC: " + e.Message);
+            }
+            OracleCommand direct = new OracleCommand("EMP", connection) { CommandType = CommandType.TableDirect };
+            service.ConvertSelectCommand(direct);
+            output.WriteLine("ConvertSelectCommand EMP (TableDirect): " + direct.CommandType + " " + direct.CommandText);
+            output.WriteLine("Create*: " + string.Join(", ", new object[] { service.CreateConnection(), service.CreateCommand("", connection), service.CreateDataAdapter(null),
+                service.CreateCommandBuilder(adapter), service.CreateDataSet(), service.CreateDataTable(), service.CreateConnectionEditorForm() }.Select(o => o.GetType().Name)));
+            output.WriteLine("IsFatalException ORA-03113: " + service.IsFatalException(new OracleException(3113, "end-of-file on communication channel")) +
+                ", ORA-00942: " + service.IsFatalException(new OracleException(942, "table or view does not exist")));
+            connection.Close();
+        }
+
         [Job("designer components")]
         public static void Run(TextWriter output)
         {
@@ -185,6 +309,8 @@ namespace JallaRel.Example
                 Alerter(output, designer, connection);
                 Script(output, designer);
                 Package(output, designer, connection);
+                Table(output, designer, connection);
+                Wizard(output, designer, connection);
                 OracleCommandBuilder builder = Add<OracleCommandBuilder>(designer, "oracleCommandBuilder1");
                 output.WriteLine(VerbList(designer, builder) + "; a new builder's ConflictOption: " + builder.ConflictOption);
                 output.WriteLine(VerbList(designer, designer.Add<OracleMonitor>("oracleMonitor1")));

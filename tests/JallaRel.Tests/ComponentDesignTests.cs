@@ -1,8 +1,14 @@
+using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Data;
+using System.IO;
+using System.Reflection;
 using System.Windows.Forms;
+using JallaRel.Common.Design.DataSetWizard;
 using JallaRel.Example;
 using JallaRel.Oracle;
+using JallaRel.Oracle.Design;
 using Xunit;
 
 namespace JallaRel.Tests
@@ -90,6 +96,126 @@ namespace JallaRel.Tests
             {
                 Assert.Equal(ConflictOption.OverwriteChanges, ComponentsDesignJob.Add<OracleCommandBuilder>(designer, "oracleCommandBuilder1").ConflictOption);
                 Assert.Equal("OracleMonitorDesigner", designer.DesignerOf(designer.Add<OracleMonitor>("oracleMonitor1")).GetType().Name);
+            }
+        }
+
+        [Fact]
+        public void TableEditorGeneratesCommandsQuotedAsCheckedAndWritesThemBackOnOkOnly()
+        {
+            using (FormsDesigner designer = new FormsDesigner())
+            {
+                OracleDataTable table = ComponentsDesignJob.Add<OracleDataTable>(designer, "oracleDataTable1");
+                table.Connection = Setup(designer);
+                table.SelectCommand.CommandText = "SELECT * FROM DEPT";
+                string generated = null;
+                designer.RunVerb(table, "Table Editor...", form =>
+                {
+                    ((CheckBox)form.Controls.Find("chkQuoteNames", true)[0]).Checked = false;
+                    ComponentsDesignJob.Click(form, "btGenerate");
+                    generated = form.Controls.Find("edGenerated", true)[0].Text;
+                });
+                Assert.StartsWith("INSERT INTO DEPT (DEPTNO, DNAME) VALUES (:DEPTNO, :DNAME)", generated);
+                Assert.Null(table.InsertCommand);
+                designer.RunVerb(table, "Table Editor...", form =>
+                {
+                    ComponentsDesignJob.Click(form, "btGenerate");
+                    ComponentsDesignJob.Click(form, "btOK");
+                });
+                Assert.Equal("INSERT INTO \"DEPT\" (\"DEPTNO\", \"DNAME\") VALUES (:DEPTNO, :DNAME)", table.InsertCommand.CommandText);
+                Assert.StartsWith("DELETE FROM \"DEPT\"", table.DeleteCommand.CommandText);
+                Assert.Same(table.Connection, table.UpdateCommand.Connection);
+            }
+        }
+
+        [Fact]
+        public void WizardAdapterStepMakesNamedCommandsWithDerivedParametersAndGeneratedUpdates()
+        {
+            using (FormsDesigner designer = new FormsDesigner())
+            {
+                DataSetWizard wizard = ComponentsDesignJob.RunAdapterStep(new OracleDswHelperService(), designer, Setup(designer), new StringWriter());
+                List<string> names = new List<string>();
+                foreach (IComponent component in wizard.Container.Components)
+                    names.Add(component.Site.Name);
+                Assert.Equal(new[] { "oracleCommand1", "oracleCommandInsert1", "oracleCommandUpdate1", "oracleCommandDelete1" }, names);
+                OracleCommand select = (OracleCommand)wizard.Container.Components[0];
+                Assert.Equal("deptno", select.Parameters[0].ParameterName);
+                OracleCommand insert = (OracleCommand)wizard.Container.Components[1];
+                Assert.StartsWith("INSERT INTO \"EMP\"", insert.CommandText);
+                Assert.Same(select.Connection, insert.Connection);
+            }
+        }
+
+        static List<string> Rows(DataTable table)
+        {
+            List<string> rows = new List<string>();
+            foreach (DataRow row in table.Rows)
+                rows.Add(string.Join("|", Array.ConvertAll(row.ItemArray, Convert.ToString)));
+            return rows;
+        }
+
+        [Fact]
+        public void DswHelperReadsProceduresFunctionsIndexAndForeignKeyColumnsAndUsers()
+        {
+            OracleDswHelperService service = new OracleDswHelperService();
+            using (OracleConnection connection = Database.Open())
+            {
+                ComponentsDesignJob.CreateObjects(connection);
+                string[] scott = { "SCOTT" };
+                Assert.Equal(new[] { "SCOTT|EMP_CURSOR", "SCOTT|EMP_PKG.LIST_EMPS", "SCOTT|GET_EMPS" }, Rows(service.GetSchema(connection, "Procedures", scott)));
+                Assert.Equal(new[] { "SCOTT|EMP_CURSOR", "SCOTT|EMP_PKG.OPEN_EMPS", "SCOTT|GET_EMPS" }, Rows(service.GetSchema(connection, "Functions", scott)));
+                Assert.Equal(new[] { "SCOTT|EMP_ENAME|SCOTT|EMP|ENAME|1" }, Rows(service.GetSchema(connection, "IndexColumns", new[] { "SCOTT", "EMP", "EMP_ENAME" })));
+                DataTable keys = service.GetSchema(connection, "ForeignKeyColumns", new[] { "SCOTT", "EMP" });
+                Assert.Equal(new[] { "ForeignKey", "Name" }, new[] { keys.Columns[0].ColumnName, keys.Columns[1].ColumnName });
+                Assert.Equal(new[] { "EMP_FK1|DEPTNO" }, Rows(keys));
+                Assert.Equal(new[] { "SCOTT" }, Rows(service.ExpandConnectionNode(connection, false)));
+            }
+        }
+
+        [Fact]
+        public void BuildInfoSqlFiltersPackagedObjectsByKindAndPackage()
+        {
+            MethodInfo build = typeof(OracleDswHelperService).GetMethod("BuildInfoSql", BindingFlags.NonPublic | BindingFlags.Static);
+            using (OracleConnection connection = Database.Open())
+            {
+                ComponentsDesignJob.CreateObjects(connection);
+                Func<int, string, List<string>> run = (flags, package) =>
+                {
+                    DataTable table = new DataTable();
+                    new OracleDataAdapter((string)build.Invoke(null, new object[] { flags, "SCOTT", package, "%" }), connection).Fill(table);
+                    return Rows(table);
+                };
+                Assert.Equal(new[] { "SCOTT|EMP_CURSOR", "SCOTT|EMP_PKG.LIST_EMPS", "SCOTT|EMP_PKG.OPEN_EMPS", "SCOTT|GET_EMPS" }, run(3, null));
+                Assert.Equal(new[] { "SCOTT|EMP_CURSOR", "SCOTT|GET_EMPS" }, run(3, ""));
+                Assert.Equal(new[] { "SCOTT|EMP_CURSOR", "SCOTT|EMP_PKG.OPEN_EMPS", "SCOTT|GET_EMPS" }, run(2, "EMP_PKG"));
+                Assert.Equal(new[] { "SCOTT|EMP_CURSOR", "SCOTT|GET_EMPS" }, run(1, "OLD_PKG"));
+            }
+        }
+
+        [Fact]
+        public void DswHelperQuotesEachPartAndComparesConnectionStringsIgnoringCaseAndPassword()
+        {
+            OracleDswHelperService service = new OracleDswHelperService();
+            Assert.Equal("SCOTT.\"Bonus List\".\"lower\"", service.QuoteName("SCOTT.Bonus List.lower"));
+            Assert.Equal("EMP", service.QuoteName("EMP"));
+            Assert.True(service.CompareConnectionStrings("User Id=scott;Password=tiger;Server=orcl", "USER ID=SCOTT;PASSWORD=LION;SERVER=ORCL"));
+            Assert.False(service.CompareConnectionStrings("User Id=scott;Password=tiger;Server=orcl", "User Id=scott;Password=tiger;Server=other"));
+            Assert.Equal("user id=scott;server=orcl", service.RemovePassword("User Id=scott;Password=tiger;Server=orcl"));
+        }
+
+        [Fact]
+        public void GenerateUpdateCommandsKeepsCommandsAlreadySet()
+        {
+            OracleDswHelperService service = new OracleDswHelperService();
+            using (OracleConnection connection = Database.Open())
+            {
+                ComponentsDesignJob.CreateObjects(connection);
+                OracleDataAdapter adapter = new OracleDataAdapter("SELECT * FROM DEPT", connection);
+                OracleCommand update = new OracleCommand("UPDATE DEPT SET DNAME = :DNAME WHERE DEPTNO = :DEPTNO", connection);
+                adapter.UpdateCommand = update;
+                service.GenerateUpdateCommands(adapter, JallaRel.Common.RefreshRowMode.None);
+                Assert.Same(update, adapter.UpdateCommand);
+                Assert.StartsWith("INSERT INTO \"DEPT\"", adapter.InsertCommand.CommandText);
+                Assert.StartsWith("DELETE FROM \"DEPT\"", adapter.DeleteCommand.CommandText);
             }
         }
     }

@@ -10,8 +10,9 @@ namespace JallaRel.Common.Design
   /// <summary>
   /// Edits an adapter's commands: the select command's text and parameters, and the insert,
   /// update and delete commands that the command builder generates from it (the update tab).
-  /// The form works on an adapter of its own (InitDataAdapter); opened for a DataTable, it starts
-  /// from copies of the table's commands and OK writes them back to the table.
+  /// The form works on an adapter of its own, made with the form, whose commands InitDataAdapter
+  /// makes; opened for a DataTable, they start as copies of the table's commands and OK writes
+  /// them back to the table.
   /// </summary>
   public abstract class DataAdapterEditorForm : ComponentEditorForm
   {
@@ -98,6 +99,7 @@ namespace JallaRel.Common.Design
       ResumeLayout(false);
       if (hideUpdateTabs)
         HideUpdateTabs();
+      localDataAdapter = CreateAdapter();
     }
 
     protected DataAdapterEditorForm(DbDataTable dataTable)
@@ -136,10 +138,9 @@ namespace JallaRel.Common.Design
       tabControl.TabPages.Remove(tabGenerate);
     }
 
-    /// <summary>Makes the form's adapter with its four commands, then initializes the form for it.</summary>
+    /// <summary>Gives the form's adapter its four commands, then initializes the form for it.</summary>
     protected void InitDataAdapter()
     {
-      localDataAdapter = CreateAdapter();
       localDataAdapter.SelectCommand = StartCommand("SelectCommand", "");
       localDataAdapter.InsertCommand = StartCommand("InsertCommand", "Insert");
       localDataAdapter.UpdateCommand = StartCommand("UpdateCommand", "Update");
