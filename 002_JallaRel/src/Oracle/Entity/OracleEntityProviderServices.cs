@@ -42,7 +42,7 @@ namespace JallaRel.Oracle.Entity
     {
       OracleParameter result = new OracleParameter();
       result.ParameterName = p.Key;
-      TypeHelper.SetParameterType(result, p.Value);
+      TypeHelper.SetParameterDbType(result, p.Value);
       return result;
     }
 
@@ -299,7 +299,7 @@ namespace JallaRel.Oracle.Entity
       PrimitiveTypeKind typeKind;
       SqlBuilder result = new SqlBuilder();
 
-      if (!TypeHelper.GetPrimitiveTypeKind(expression.ResultType, out typeKind))
+      if (!TypeHelper.TryGetPrimitiveKind(expression.ResultType, out typeKind))
       {
         throw new NotSupportedException();
       }
@@ -417,7 +417,9 @@ namespace JallaRel.Oracle.Entity
 
       // Add row number over the previous order by expression.
 
-      result.Select.Append(", row_num ");
+      result.Select.Append(", ROW_NUMBER() OVER (ORDER BY ");
+      AddSortKeys(result.Select, expression.SortOrder);
+      result.Select.Append(") ");
       result.Select.Append(" AS ");
       Symbol rnSymbol = new Symbol("row_number", GetIntegerType());
       result.Select.Append(rnSymbol);

@@ -10,7 +10,6 @@ using Microsoft.VisualStudio;
 using Microsoft.VisualStudio.Shell.Interop;
 
 using JallaRel.Data;
-using JallaRel.Data.Design;
 using JallaRel.Oracle;
 using JallaRel.Oracle.Design;
 using JallaRel.Oracle.Wizards;
@@ -189,7 +188,7 @@ namespace JallaRel.Oracle.Addin
 
         public override DbToolsProviderHelper GetDbToolsHelper()
         {
-            return OracleDbToolsProviderHelper.h();
+            return OracleDbToolsProviderHelper.Instance;
         }
     }
 }
