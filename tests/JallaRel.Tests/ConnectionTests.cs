@@ -52,10 +52,10 @@ namespace JallaRel.Tests
             string before = connection.ConnectionString;
             Assert.Equal(DialogResult.Cancel, ConnectionDesignJob.Connect(output, connection, "SCOTT/@ORCL", "SCOTT/tiger@NOSUCH", "SCOTT/wrong@ORCL", "SCOTT/tiger@ORCL"));
             string[] lines = output.ToString().Split('\n');
-            Assert.EndsWith("(focus on edPassword)", lines[0].Trim());
-            Assert.EndsWith("(focus on edServer)", lines[1].Trim());
-            Assert.EndsWith("(focus on edPassword)", lines[2].Trim());
-            Assert.StartsWith("  closed with Cancel", lines[3]);
+            Assert.EndsWith("(focus on edPassword)", lines[1].Trim());
+            Assert.EndsWith("(focus on edServer)", lines[2].Trim());
+            Assert.EndsWith("(focus on edPassword)", lines[3].Trim());
+            Assert.StartsWith("  closed with Cancel", lines[4]);
             Assert.Equal(before, connection.ConnectionString);
             Assert.Equal(ConnectionState.Closed, connection.State);
         }
