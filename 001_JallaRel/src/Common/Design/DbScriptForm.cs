@@ -33,6 +33,12 @@ namespace JallaRel.Common.Design
       cbConnection.DropDownStyle = ComboBoxStyle.DropDownList;
       cbConnection.Location = new Point(88, 8);
       cbConnection.Size = new Size(160, 21);
+      cbConnection.Format += delegate (object sender, ListControlConvertEventArgs e)
+      {
+        IComponent item = e.ListItem as IComponent;
+        if (item != null && item.Site != null)
+          e.Value = item.Site.Name;
+      };
       edScript.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
       edScript.Location = new Point(8, 36);
       edScript.Multiline = true;
@@ -75,12 +81,6 @@ namespace JallaRel.Common.Design
         if (script.Connection != null && !cbConnection.Items.Contains(script.Connection))
           cbConnection.Items.Add(script.Connection);
         cbConnection.SelectedItem = script.Connection != null ? (object)script.Connection : NoConnection;
-        cbConnection.Format += delegate (object sender, ListControlConvertEventArgs e)
-        {
-          IComponent item = e.ListItem as IComponent;
-          if (item != null && item.Site != null)
-            e.Value = item.Site.Name;
-        };
         if (value.Site != null)
           Text = Text + ": " + value.Site.Name;
       }
