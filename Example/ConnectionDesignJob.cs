@@ -51,39 +51,71 @@ namespace JallaRel.Example
         }
 
         /// <summary>
-        /// Plays the user at the Connect dialog: each attempt, "user/password@server" or in Direct mode
-        /// "user/password@host:port/sid", is typed in and Connect clicked while the dialog stays open;
-        /// prints each message and where the focus went.
+        /// Plays the user at the open Connect dialog: each attempt, "user/password@server" or in Direct
+        /// mode "user/password@host:port/sid", is typed in and Connect clicked while the dialog stays
+        /// open; prints the servers offered, each message and where the focus went.
         /// </summary>
+        public static void TryConnect(TextWriter output, Form form, params string[] attempts)
+        {
+            ComboBox servers = Dialogs.Find<ComboBox>(form, "edServer");
+            output.WriteLine("  servers offered: " + string.Join(", ", servers.Items.Cast<string>()));
+            foreach (string attempt in attempts)
+            {
+                string[] parts = attempt.Split('/', '@');
+                Dialogs.Find<CheckBox>(form, "cbDirect").Checked = parts.Length > 3;
+                Type(form, "edUsername", parts[0]);
+                Type(form, "edPassword", parts[1]);
+                Type(form, "edServer", parts[2].Split(':')[0]);
+                if (parts.Length > 3)
+                {
+                    Dialogs.Find<NumericUpDown>(form, "edPort").Value = int.Parse(parts[2].Split(':')[1]);
+                    Type(form, "edSid", parts[3]);
+                }
+                string message = ClickAndReadMessage(form, "btConnect");
+                output.WriteLine("  " + attempt + ": " + (message == null ? "connected" :
+                    message + " (focus on " + form.ActiveControl.Name + ")"));
+                if (form.DialogResult != DialogResult.None)
+                    break;
+            }
+        }
+
+        /// <summary>Opens the Connect dialog on the connection and tries the attempts (TryConnect).</summary>
         public static DialogResult Connect(TextWriter output, OracleConnection connection, params string[] attempts)
         {
             DialogResult result = DialogResult.None;
             using (ConnectDialog dialog = new ConnectDialog(connection))
-                Dialogs.CloseWhenOpen(() => result = dialog.ShowDialog(), form =>
-                {
-                    ComboBox servers = Dialogs.Find<ComboBox>(form, "edServer");
-                    output.WriteLine("  servers offered: " + string.Join(", ", servers.Items.Cast<string>()));
-                    foreach (string attempt in attempts)
-                    {
-                        string[] parts = attempt.Split('/', '@');
-                        Dialogs.Find<CheckBox>(form, "cbDirect").Checked = parts.Length > 3;
-                        Type(form, "edUsername", parts[0]);
-                        Type(form, "edPassword", parts[1]);
-                        Type(form, "edServer", parts[2].Split(':')[0]);
-                        if (parts.Length > 3)
-                        {
-                            Dialogs.Find<NumericUpDown>(form, "edPort").Value = int.Parse(parts[2].Split(':')[1]);
-                            Type(form, "edSid", parts[3]);
-                        }
-                        string message = ClickAndReadMessage(form, "btConnect");
-                        output.WriteLine("  " + attempt + ": " + (message == null ? "connected" :
-                            message + " (focus on " + form.ActiveControl.Name + ")"));
-                        if (form.DialogResult != DialogResult.None)
-                            break;
-                    }
-                });
+                Dialogs.CloseWhenOpen(() => result = dialog.ShowDialog(), form => TryConnect(output, form, attempts));
             output.WriteLine("  closed with " + result + ", connection string " + connection.ConnectionString);
             return result;
+        }
+
+        /// <summary>
+        /// Edits the connection string as the property grid does: in the connection editor, Connect
+        /// opens the Connect dialog for the attempts, then the editor closes with the button given.
+        /// </summary>
+        public static string EditConnectionString(TextWriter output, FormsDesigner designer, OracleConnection connection, string button, params string[] attempts)
+        {
+            designer.EditProperty(connection, "ConnectionString", editor =>
+            {
+                output.WriteLine("  " + editor.Text);
+                Dialogs.CloseWhenOpen(() => Dialogs.Find<Button>(editor, "btConnect").PerformClick(), form => TryConnect(output, form, attempts));
+                Dialogs.Find<Button>(editor, button).PerformClick();
+            });
+            output.WriteLine("  editor closed with " + button + ", connection string " + connection.ConnectionString);
+            return connection.ConnectionString;
+        }
+
+        /// <summary>Opens the property's drop-down as the property grid does, prints its list and picks the entry; returns the value set.</summary>
+        public static object Pick(TextWriter output, FormsDesigner designer, OracleConnection connection, string property, string entry)
+        {
+            object value = designer.EditProperty(connection, property, control =>
+            {
+                ListBox list = (ListBox)control;
+                output.WriteLine("  " + property + " list: " + string.Join(", ", list.Items.Cast<string>()));
+                list.SelectedItem = entry;
+            });
+            output.WriteLine("  picked " + (entry ?? "nothing") + ": " + property + " = \"" + value + "\"");
+            return value;
         }
 
         [Job("designer connection")]
@@ -93,11 +125,25 @@ namespace JallaRel.Example
             RegisterHome("ExampleHome", "ORCL", "TEST");
             try
             {
-                OracleConnection connection = new OracleConnection("User Id=" + Program.User + ";Server=" + Program.Service + ";Home=ExampleHome");
-                output.WriteLine("Connect dialog on " + connection.ConnectionString + ":");
-                Connect(output, connection, "SCOTT/wrong@ORCL", "SCOTT/tiger@ORCL");
-                output.WriteLine("  connection " + connection.State);
-                connection.Close();
+                using (FormsDesigner designer = new FormsDesigner())
+                {
+                    OracleConnection component = designer.Add<OracleConnection>("oracleConnection1");
+                    component.ConnectionString = "User Id=" + Program.User + ";Server=" + Program.Service + ";Home=ExampleHome";
+                    output.WriteLine("Connection string editor on oracleConnection1 (" + component.ConnectionString + "), Connect, OK:");
+                    EditConnectionString(output, designer, component, "btOK", "SCOTT/wrong@ORCL", "SCOTT/tiger@ORCL");
+                    output.WriteLine("  connection " + component.State);
+                    output.WriteLine("The same, connected in Direct mode, Cancel:");
+                    EditConnectionString(output, designer, component, "btCancel", "SCOTT/tiger@localhost:1521/ORCL");
+                    component.Close();
+
+                    output.WriteLine("Home and server drop-downs:");
+                    Pick(output, designer, component, "Home", "ExampleHome");
+                    Pick(output, designer, component, "Server", "TEST");
+                    Pick(output, designer, component, "Home", "(Default)");
+                    component.Direct = true;
+                    output.WriteLine("  Direct connection:");
+                    Pick(output, designer, component, "Server", null);
+                }
             }
             finally
             {

@@ -1,6 +1,7 @@
 using System;
 using System.Data;
 using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 using JallaRel.Example;
 using JallaRel.Oracle;
@@ -11,16 +12,28 @@ namespace JallaRel.Tests
     public class ConnectionTests
     {
         [Fact]
-        public void ServerListsComeFromEachHomesTnsnames()
+        public void HomeAndServerDropDownsListEachHomesServices()
         {
             ConnectionDesignJob.RegisterHome("TestHomeA", "ORCL", "TEST");
-            ConnectionDesignJob.RegisterHome("TestHomeB", "SALES");
+            ConnectionDesignJob.RegisterHome("TestHomeB");
             try
             {
-                Assert.Equal(new[] { "TestHomeA", "TestHomeB" }, Array.ConvertAll(OracleConnection.Homes, h => h.Name));
-                Assert.Equal(new[] { "SALES" }, OracleConnection.GetServerList("TestHomeB"));
-                Assert.Equal(new[] { "ORCL", "TEST" }, OracleConnection.GetServerList(""));
-                Assert.Empty(OracleConnection.GetServerList("NoSuchHome"));
+                File.WriteAllText(Path.Combine(OracleConnection.Homes[1].Path, "network", "admin", "tnsnames.ora"),
+                    "# A = (comment)\nSALES, SALES.WORLD =\n  (DESCRIPTION =\n    (ADDRESS = (HOST = h)))\nIFILE = other.ora\nHR=(DESCRIPTION=(ADDRESS=(HOST=h)))\n");
+                using (FormsDesigner designer = new FormsDesigner())
+                {
+                    OracleConnection connection = designer.Add<OracleConnection>("oracleConnection1");
+                    StringWriter output = new StringWriter();
+                    Assert.Equal("TestHomeB", ConnectionDesignJob.Pick(output, designer, connection, "Home", "TestHomeB"));
+                    Assert.Equal("HR", ConnectionDesignJob.Pick(output, designer, connection, "Server", "HR"));
+                    Assert.Equal("", ConnectionDesignJob.Pick(output, designer, connection, "Home", "(Default)"));
+                    ConnectionDesignJob.Pick(output, designer, connection, "Server", null);
+                    connection.Direct = true;
+                    ConnectionDesignJob.Pick(output, designer, connection, "Server", null);
+                    Assert.Equal(new[] { "Home list: (Default), TestHomeA, TestHomeB", "Server list: SALES, SALES.WORLD, HR",
+                        "Home list: (Default), TestHomeA, TestHomeB", "Server list: ORCL, TEST", "Server list:" },
+                        output.ToString().Split('\n').Where(line => line.Contains("list:")).Select(line => line.Trim()));
+                }
             }
             finally
             {
@@ -28,7 +41,26 @@ namespace JallaRel.Tests
                 ConnectionDesignJob.UnregisterHome("TestHomeB");
             }
         }
-    
+
+        [Fact]
+        public void ConnectionStringEditorTakesTheStringOnOkAndPutsItBackOnCancel()
+        {
+            Program.CreateDatabase();
+            using (FormsDesigner designer = new FormsDesigner())
+            {
+                OracleConnection connection = designer.Add<OracleConnection>("oracleConnection1");
+                connection.ConnectionString = "User Id=SCOTT;Server=ORCL";
+                StringWriter output = new StringWriter();
+                string connected = ConnectionDesignJob.EditConnectionString(output, designer, connection, "btOK", "SCOTT/tiger@ORCL");
+                Assert.Equal(new object[] { "tiger", ConnectionState.Open }, new object[] { connection.Password, connection.State });
+                Assert.Contains("Connection Editor: oracleConnection1", output.ToString());
+                ConnectionDesignJob.EditConnectionString(output, designer, connection, "btCancel", "SCOTT/tiger@localhost:1521/ORCL");
+                Assert.Contains("localhost:1521/ORCL: connected", output.ToString());
+                Assert.Equal(connected, connection.ConnectionString);
+                connection.Close();
+            }
+        }
+
         [Fact]
         public void ConnectDialogConnectsAfterAWrongPassword()
         {
