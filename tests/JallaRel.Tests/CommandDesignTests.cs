@@ -44,12 +44,56 @@ namespace JallaRel.Tests
                 designer.RunVerb(command, "Edit Command...", form =>
                 {
                     CommandDesignJob.Find(form, "edCommandText").Text = "SELECT ENAME FROM EMP";
-                    ((Button)CommandDesignJob.Find(form, "btOK")).PerformClick();
+                    Press(form, "btOK");
                 });
                 Assert.Equal("SELECT ENAME FROM EMP", command.CommandText);
                 Assert.NotNull(command.Connection);
                 designer.Host.DestroyComponent(command.Connection);
                 Assert.Null(command.Connection);
+            }
+        }
+
+        static void Press(Control form, string button)
+        {
+            ((Button)CommandDesignJob.Find(form, button)).PerformClick();
+        }
+
+        [Fact]
+        public void EditorsWriteTextParametersAndSelectCommandBackAndCancelKeepsThem()
+        {
+            OracleCommand command;
+            using (FormsDesigner designer = Designer("SELECT 1 FROM DUAL", out command))
+            {
+                const string text = "SELECT ENAME FROM EMP WHERE EMPNO = :empno";
+                designer.EditProperty(command, "CommandText", form =>
+                {
+                    Assert.Equal("Command Text", ((TabControl)CommandDesignJob.Find(form, "tabControl")).SelectedTab.Text);
+                    CommandDesignJob.Find(form, "edCommandText").Text = text;
+                    Press(form, "btOK");
+                });
+                designer.EditProperty(command, "Parameters", form =>
+                {
+                    Assert.Equal("Parameters", ((TabControl)CommandDesignJob.Find(form, "tabControl")).SelectedTab.Text);
+                    Press(form, "btDescribe");
+                    CommandDesignJob.Click(form, "btValue", value =>
+                    {
+                        CommandDesignJob.Find(value, "edValue").Text = "7499";
+                        Press(value, "btOK");
+                    });
+                    Press(form, "btOK");
+                });
+                Assert.Equal(text, command.CommandText);
+                Assert.Equal("empno VarChar Input = 7499", CommandDesignJob.Describe(command.Parameters));
+                designer.EditProperty(command, "CommandText", form =>
+                {
+                    CommandDesignJob.Find(form, "edCommandText").Text = "SELECT 2 FROM DUAL";
+                    Press(form, "btCancel");
+                });
+                Assert.Equal(text, command.CommandText);
+
+                OracleDataAdapter adapter = designer.Add<OracleDataAdapter>("oracleDataAdapter1");
+                designer.EditProperty(adapter, "SelectCommand", tree => ((TreeViewControl)tree).Pick(((TreeViewControl)tree).Nodes[1]));
+                Assert.Same(command, adapter.SelectCommand);
             }
         }
 
