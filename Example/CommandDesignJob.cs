@@ -95,7 +95,12 @@ namespace JallaRel.Example
                     output.WriteLine("  " + verb.Text);
                 designer.RunVerb(command, "Edit Command...", form =>
                 {
-                    output.WriteLine("  Edit Command... opens \"" + form.Text + "\"; typed a WHERE clause, OK");
+                    ComboBox connections = (ComboBox)Find(form, "cbConnection");
+                    string offered = "";
+                    foreach (object item in connections.Items)
+                        offered += (offered.Length > 0 ? ", " : "") + item;
+                    output.WriteLine("  Edit Command... opens \"" + form.Text + "\"; connections offered: " + offered + " (" + connections.Text + " chosen)");
+                    output.WriteLine("    typed a WHERE clause, OK");
                     Find(form, "edCommandText").Text = "SELECT EMPNO, ENAME FROM EMP WHERE SAL > :min_sal";
                     ((Button)Find(form, "btOK")).PerformClick();
                 });
