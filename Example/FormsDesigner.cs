@@ -23,8 +23,14 @@ namespace JallaRel.Example
         readonly DesignSurface surface = new DesignSurface();
 
         public FormsDesigner()
+            : this(typeof(Form))
         {
-            surface.BeginLoad(typeof(Form));
+        }
+
+        /// <summary>A designer whose root is of the given type (a web page: WebDesignJob.Page).</summary>
+        public FormsDesigner(Type rootType)
+        {
+            surface.BeginLoad(rootType);
             Host = (IDesignerHost)surface.GetService(typeof(IDesignerHost));
         }
 

@@ -29,6 +29,9 @@ namespace JallaRel.Common.Design
     protected ParametersFrame selectParametersFrame;
     protected IDbDataAdapter localDataAdapter;
     protected JallaRel.Common.DbCommandBuilder commandBuilder;
+    // A form opened for a component that is not an adapter: its container and name.
+    protected IContainer components;
+    protected string componentName;
     private DbDataTable dataTable;
     private IDesignerHost designerHost;
 
@@ -115,6 +118,18 @@ namespace JallaRel.Common.Design
     {
       get { return designerHost; }
       set { designerHost = value; }
+    }
+
+    /// <summary>The adapter the form edits; setting it shows its select command.</summary>
+    public IDbDataAdapter DataAdapter
+    {
+      get { return localDataAdapter; }
+      set
+      {
+        localDataAdapter = value;
+        selectCommandTextFrame.Command = value.SelectCommand;
+        selectParametersFrame.Command = value.SelectCommand;
+      }
     }
 
     /// <summary>An empty adapter of the provider.</summary>

@@ -43,11 +43,11 @@ namespace JallaRel.Oracle.Design
         componentName = name;
         InitDataAdapter();  
       }
-      protected override IContainer GetContainer()
+      protected override IContainer GetDesignContainer()
       {
         return components;
       }
-      protected override void InitializeEditor()
+      protected override void InitializeWithTableName()
       {
         base.Init();
         this.Text = "OracleDataSource Editor: " + componentName;
