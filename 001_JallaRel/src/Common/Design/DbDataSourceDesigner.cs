@@ -13,7 +13,7 @@ namespace JallaRel.Common.Design
 {
   /// <summary>
   /// Designer of a provider's SqlDataSource. Its "Configure Data Source..." verb edits the data
-  /// source's four commands in the provider's data adapter editor; each command's text is edited
+  /// source's select command in the provider's data adapter editor; each command's text is edited
   /// with DbSqlDataSourceCommandTextEditor. The Create* factories give the provider's objects.
   /// It rests on ComponentDesigner: the web designers of this runtime's System.Design
   /// (ControlDesigner, DataSourceDesigner) cannot be constructed.
