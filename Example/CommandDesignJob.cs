@@ -1,5 +1,4 @@
 using System;
-using System.ComponentModel;
 using System.ComponentModel.Design;
 using System.Data;
 using System.IO;
@@ -12,28 +11,15 @@ namespace JallaRel.Example
     /// <summary>Plays the forms designer and its user for an OracleCommand on a form.</summary>
     public static class CommandDesignJob
     {
-        /// <summary>SCOTT's EMP table with two rows, and the procedure RAISE_SALARY as the dictionary lists its arguments.</summary>
+        /// <summary>SCOTT's EMP table with two rows, and the procedure RAISE_SALARY, whose arguments the dictionary lists.</summary>
         public static void CreateSchema(OracleConnection connection)
         {
             Program.Execute(connection,
                 "CREATE TABLE EMP (EMPNO NUMBER(4) PRIMARY KEY, ENAME VARCHAR2(10), SAL NUMBER(7,2))",
                 "INSERT INTO EMP VALUES (7369, 'SMITH', 800)",
                 "INSERT INTO EMP VALUES (7499, 'ALLEN', 1600)",
-                "INSERT INTO sys.all_objects (OWNER, OBJECT_NAME, OBJECT_TYPE) VALUES ('SCOTT', 'RAISE_SALARY', 'PROCEDURE')");
-            string[][] arguments = {
-                new[] { "EMP_NO", "1", "NUMBER", "IN" },
-                new[] { "PERCENT", "2", "NUMBER", "IN" },
-                new[] { "NEW_SAL", "3", "NUMBER", "OUT" } };
-            foreach (string[] argument in arguments)
-            {
-                OracleCommand insert = new OracleCommand("INSERT INTO sys.all_arguments (OWNER, OBJECT_NAME, ARGUMENT_NAME, POSITION, SEQUENCE, DATA_LEVEL, DATA_TYPE, IN_OUT) " +
-                    "VALUES ('SCOTT', 'RAISE_SALARY', :name, :position, :position, 0, :type, :direction)", connection);
-                insert.Parameters.Add("name", argument[0]);
-                insert.Parameters.Add("position", int.Parse(argument[1]));
-                insert.Parameters.Add("type", argument[2]);
-                insert.Parameters.Add("direction", argument[3]);
-                insert.ExecuteNonQuery();
-            }
+                "CREATE PROCEDURE RAISE_SALARY (EMP_NO IN NUMBER, PERCENT IN NUMBER, NEW_SAL OUT NUMBER) IS BEGIN " +
+                    "UPDATE EMP SET SAL = SAL * (1 + PERCENT / 100) WHERE EMPNO = EMP_NO RETURNING SAL INTO NEW_SAL; END;");
         }
 
         public static Control Find(Control form, string name)

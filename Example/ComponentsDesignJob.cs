@@ -1,19 +1,14 @@
 using System;
-using System.CodeDom;
-using System.CodeDom.Compiler;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.ComponentModel.Design;
-using System.ComponentModel.Design.Serialization;
 using System.Data;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using JallaRel.Common.Design.DataSetWizard;
 using JallaRel.Oracle;
 using JallaRel.Oracle.Design;
-using Microsoft.CSharp;
 
 namespace JallaRel.Example
 {

@@ -104,7 +104,7 @@ namespace JallaRel.Oracle
             else
                 foreach (string name in Placeholders(command.CommandText))
                     if (!command.Parameters.Contains(name))
-                        command.Parameters.Add(new OracleParameter(name, OracleDbType.VarChar));
+                        command.Parameters.Add(new OracleParameter(name, OracleDbType.Varchar2));
         }
 
         static IEnumerable<string> Placeholders(string text)
@@ -172,7 +172,7 @@ namespace JallaRel.Oracle
                 case "REF CURSOR": return OracleDbType.Cursor;
                 case "OBJECT": return OracleDbType.Object;
                 case "TABLE": case "VARRAY": return OracleDbType.Array;
-                default: return dataType.StartsWith("TIMESTAMP", StringComparison.Ordinal) ? OracleDbType.TimeStamp : OracleDbType.VarChar;
+                default: return dataType.StartsWith("TIMESTAMP", StringComparison.Ordinal) ? OracleDbType.TimeStamp : OracleDbType.Varchar2;
             }
         }
     }

@@ -30,7 +30,7 @@ namespace JallaRel.Oracle
         TimeStamp,
         TimeStampLTZ,
         TimeStampTZ,
-        VarChar,
+        Varchar2,
         Xml,
         AnyData,
         Decimal,

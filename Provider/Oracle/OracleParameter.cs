@@ -11,7 +11,7 @@ namespace JallaRel.Oracle
     {
         string parameterName = "";
         string sourceColumn = "";
-        OracleDbType oracleDbType = OracleDbType.VarChar;
+        OracleDbType oracleDbType = OracleDbType.Varchar2;
         bool typeSet;
 
         public OracleParameter()
@@ -47,7 +47,7 @@ namespace JallaRel.Oracle
         public override void ResetDbType()
         {
             typeSet = false;
-            oracleDbType = OracleDbType.VarChar;
+            oracleDbType = OracleDbType.Varchar2;
         }
 
         public override ParameterDirection Direction { get; set; }
@@ -250,7 +250,7 @@ namespace JallaRel.Oracle
             {
                 case OracleDbType.Char: case OracleDbType.NChar: return DbType.StringFixedLength;
                 case OracleDbType.Clob: case OracleDbType.NClob: case OracleDbType.Long:
-                case OracleDbType.NVarChar: case OracleDbType.VarChar: case OracleDbType.RowId: case OracleDbType.Xml: return DbType.String;
+                case OracleDbType.NVarChar: case OracleDbType.Varchar2: case OracleDbType.RowId: case OracleDbType.Xml: return DbType.String;
                 case OracleDbType.Date: case OracleDbType.TimeStamp: case OracleDbType.TimeStampLTZ: return DbType.DateTime;
                 case OracleDbType.TimeStampTZ: return DbType.DateTimeOffset;
                 case OracleDbType.Double: return DbType.Double;
@@ -269,7 +269,7 @@ namespace JallaRel.Oracle
             switch (type)
             {
                 case DbType.AnsiStringFixedLength: case DbType.StringFixedLength: return OracleDbType.Char;
-                case DbType.AnsiString: case DbType.String: case DbType.Xml: return OracleDbType.VarChar;
+                case DbType.AnsiString: case DbType.String: case DbType.Xml: return OracleDbType.Varchar2;
                 case DbType.Date: case DbType.DateTime: case DbType.DateTime2: return OracleDbType.Date;
                 case DbType.DateTimeOffset: return OracleDbType.TimeStampTZ;
                 case DbType.Double: return OracleDbType.Double;

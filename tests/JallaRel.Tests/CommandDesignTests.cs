@@ -83,7 +83,7 @@ namespace JallaRel.Tests
                     Press(form, "btOK");
                 });
                 Assert.Equal(text, command.CommandText);
-                Assert.Equal("empno VarChar Input = 7499", CommandDesignJob.Describe(command.Parameters));
+                Assert.Equal("empno Varchar2 Input = 7499", CommandDesignJob.Describe(command.Parameters));
                 designer.EditProperty(command, "CommandText", form =>
                 {
                     CommandDesignJob.Find(form, "edCommandText").Text = "SELECT 2 FROM DUAL";
@@ -110,7 +110,7 @@ namespace JallaRel.Tests
             }
             OracleCommand text = new OracleCommand("SELECT :b, ':x' FROM DUAL WHERE :a = :b -- :c");
             OracleCommandBuilder.DeriveParameters(text);
-            Assert.Equal("b VarChar Input, a VarChar Input", CommandDesignJob.Describe(text.Parameters));
+            Assert.Equal("b Varchar2 Input, a Varchar2 Input", CommandDesignJob.Describe(text.Parameters));
         }
 
         [Fact]

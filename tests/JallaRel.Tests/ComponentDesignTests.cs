@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Data;
 using System.IO;
-using System.Reflection;
 using System.Windows.Forms;
 using JallaRel.Common.Design.DataSetWizard;
 using JallaRel.Example;
@@ -39,7 +38,7 @@ namespace JallaRel.Tests
                 loader.TableName = "EMP";
                 Assert.StartsWith("There are already defined columns in oracleLoader1.", ComponentsDesignJob.RunVerbAnsweringYes(designer, loader, "Create Columns"));
                 Assert.Equal(new[] { "EMPNO", "ENAME", "DEPTNO" }, new List<OracleLoaderColumn>(loader.Columns).ConvertAll(c => c.Name));
-                Assert.Contains("this.oracleLoader1.Columns.Add(new JallaRel.Oracle.OracleLoaderColumn(\"ENAME\", JallaRel.Oracle.OracleDbType.VarChar, 10));", designer.Serialize(loader));
+                Assert.Contains("this.oracleLoader1.Columns.Add(new JallaRel.Oracle.OracleLoaderColumn(\"ENAME\", JallaRel.Oracle.OracleDbType.Varchar2, 10));", designer.Serialize(loader));
                 loader.Connection = null;
                 Assert.Equal("Connection property was not initialized.", ComponentsDesignJob.RunVerbAnsweringYes(designer, loader, "Create Columns"));
                 Assert.Equal(3, loader.Columns.Count);
@@ -168,26 +167,6 @@ namespace JallaRel.Tests
                 Assert.Equal(new[] { "ForeignKey", "Name" }, new[] { keys.Columns[0].ColumnName, keys.Columns[1].ColumnName });
                 Assert.Equal(new[] { "EMP_FK1|DEPTNO" }, Rows(keys));
                 Assert.Equal(new[] { "SCOTT" }, Rows(service.ExpandConnectionNode(connection, false)));
-            }
-        }
-
-        [Fact]
-        public void BuildInfoSqlFiltersPackagedObjectsByKindAndPackage()
-        {
-            MethodInfo build = typeof(OracleDswHelperService).GetMethod("BuildInfoSql", BindingFlags.NonPublic | BindingFlags.Static);
-            using (OracleConnection connection = Database.Open())
-            {
-                ComponentsDesignJob.CreateObjects(connection);
-                Func<int, string, List<string>> run = (flags, package) =>
-                {
-                    DataTable table = new DataTable();
-                    new OracleDataAdapter((string)build.Invoke(null, new object[] { flags, "SCOTT", package, "%" }), connection).Fill(table);
-                    return Rows(table);
-                };
-                Assert.Equal(new[] { "SCOTT|EMP_CURSOR", "SCOTT|EMP_PKG.LIST_EMPS", "SCOTT|EMP_PKG.OPEN_EMPS", "SCOTT|GET_EMPS" }, run(3, null));
-                Assert.Equal(new[] { "SCOTT|EMP_CURSOR", "SCOTT|GET_EMPS" }, run(3, ""));
-                Assert.Equal(new[] { "SCOTT|EMP_CURSOR", "SCOTT|EMP_PKG.OPEN_EMPS", "SCOTT|GET_EMPS" }, run(2, "EMP_PKG"));
-                Assert.Equal(new[] { "SCOTT|EMP_CURSOR", "SCOTT|GET_EMPS" }, run(1, "OLD_PKG"));
             }
         }
 

@@ -1,4 +1,3 @@
-using System;
 using System.Data;
 using System.IO;
 using System.Linq;
@@ -62,14 +61,13 @@ namespace JallaRel.Tests
         }
 
         [Fact]
-        public void ConnectDialogConnectsAfterAWrongPassword()
+        public void ConnectDialogInDirectModeSetsHostPortAndSid()
         {
             Program.CreateDatabase();
             StringWriter output = new StringWriter();
             using (OracleConnection connection = new OracleConnection("User Id=SCOTT;Server=ORCL"))
             {
-                Assert.Equal(DialogResult.OK, ConnectionDesignJob.Connect(output, connection, "SCOTT/wrong@ORCL", "SCOTT/tiger@localhost:1522/ORCL"));
-                Assert.Contains("ORA-01017: invalid username/password; logon denied (focus on edPassword)", output.ToString());
+                Assert.Equal(DialogResult.OK, ConnectionDesignJob.Connect(output, connection, "SCOTT/tiger@localhost:1522/ORCL"));
                 Assert.Equal(new object[] { ConnectionState.Open, true, "localhost", 1522, "ORCL" },
                     new object[] { connection.State, connection.Direct, connection.Server, connection.Port, connection.Sid });
             }

@@ -213,12 +213,6 @@ namespace JallaRel.Common.Design
       lbParameters_SelectedIndexChanged(this, EventArgs.Empty);
     }
 
-    /// <summary>Selects the parameter of the given index on the parameters tab.</summary>
-    public void SelectParameter(int index)
-    {
-      lbParameters.SelectedIndex = index;
-    }
-
     private void cbConnection_SelectedIndexChanged(object sender, EventArgs e)
     {
       ConnectionItem item = cbConnection.SelectedItem as ConnectionItem;

@@ -13,22 +13,10 @@ namespace JallaRel.Common.Design
   public abstract class ConnectionHelperService
   {
     private readonly IServiceProvider serviceProvider;
-    private readonly IIdeProject project;
 
     protected ConnectionHelperService(IServiceProvider serviceProvider, IIdeProject project)
     {
       this.serviceProvider = serviceProvider;
-      this.project = project;
-    }
-
-    public IServiceProvider ServiceProvider
-    {
-      get { return serviceProvider; }
-    }
-
-    public IIdeProject Project
-    {
-      get { return project; }
     }
 
     /// <summary>The provider's connection class.</summary>

@@ -233,7 +233,7 @@ namespace JallaRel.Oracle.Design
         OracleValueCell val;
 		    if (Convert.IsDBNull(e.Row[nativeVal])) 
         {
-          val = new OracleValueCell(OracleDbType.VarChar, "");
+          val = new OracleValueCell(OracleDbType.Varchar2, "");
           e.Row[nativeVal] = val;
         } 
         else 

@@ -12,6 +12,7 @@ using System.Web.UI.Design;
 using JallaRel.Common;
 using JallaRel.Common.Design;
 using JallaRel.Oracle;
+using JallaRel.Data;
 using JallaRel.Oracle.Design;
 
 namespace JallaRel.Oracle.Design

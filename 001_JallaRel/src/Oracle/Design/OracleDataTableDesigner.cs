@@ -13,6 +13,7 @@ using System.Data.Common;
 using JallaRel.Common;
 using JallaRel.Common.Design;
 using JallaRel.Oracle;
+using JallaRel.Data;
 using JallaRel.Oracle.Design;
 
 namespace JallaRel.Oracle.Design
