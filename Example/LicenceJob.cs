@@ -77,12 +77,12 @@ namespace JallaRel.Example
             dte.SetObject("Help", new Microsoft.VisualStudio.Help.Interop.Help());
 
             Project app = AddProject(dte, folder, "WinApp", 1, ".exe");
-            ((VSProject)app.Object).References.Add(new Reference("JallaRel.Oracle", "4.70.35.0", null));
+            ((VSProject)app.Object).References.Add(new Reference("JallaRel.Oracle", "4.70.35.0"));
             AddLicx(app, GoodLine, 3);
             BuildOutput(app);
 
             Project old = AddProject(dte, folder, "OldApp", 0, ".exe");
-            ((VSProject)old.Object).References.Add(new Reference("JallaRel.Oracle", "4.60.0.0", null));
+            ((VSProject)old.Object).References.Add(new Reference("JallaRel.Oracle", "4.60.0.0"));
             AddLicx(old, GoodLine.Replace("4.70.35.0", "4.60.0.0"), 1);
 
             AddProject(dte, folder, "Library", 2, ".dll");

@@ -34,11 +34,6 @@ namespace Microsoft.ReportingServices.DataExtensions
             connection.Open();
         }
 
-        public virtual void Close()
-        {
-            connection.Close();
-        }
-
         public virtual IDbCommand CreateCommand()
         {
             return new CommandWrapper(connection.CreateCommand());

@@ -16,7 +16,6 @@ namespace Microsoft.ReportingServices.DataProcessing
     {
         string ConnectionString { get; set; }
         void Open();
-        void Close();
         IDbCommand CreateCommand();
     }
 

@@ -64,11 +64,6 @@ namespace Microsoft.VisualStudio.Data.AdoDotNet
 
     public class AdoDotNetConnectionProperties : DataConnectionProperties
     {
-        public AdoDotNetConnectionProperties()
-        {
-            ConnectionStringBuilder = new DbConnectionStringBuilder();
-        }
-
         public AdoDotNetConnectionProperties(string providerInvariantName)
         {
             ConnectionStringBuilder = DbProviderFactories.GetFactory(providerInvariantName).CreateConnectionStringBuilder();

@@ -116,11 +116,6 @@ namespace EnvDTE
         public string Kind { get; set; }
         public string FileName { get; set; }
 
-        public string FullName
-        {
-            get { return FileName; }
-        }
-
         public Properties Properties { get; private set; }
         public ProjectItems ProjectItems { get; private set; }
         public ConfigurationManager ConfigurationManager { get; set; }
@@ -159,13 +154,11 @@ namespace EnvDTE
         public ProjectItem(string name, Project containingProject)
         {
             Name = name;
-            ContainingProject = containingProject;
             Properties = new Properties();
             ProjectItems = new ProjectItems(containingProject);
         }
 
         public string Name { get; set; }
-        public Project ContainingProject { get; private set; }
         public Properties Properties { get; private set; }
         public ProjectItems ProjectItems { get; private set; }
 

@@ -1,8 +1,9 @@
 // Stand-in for the Visual Studio shell (Microsoft.VisualStudio.Shell and .Shell.Interop), which
 // can't be had here. A package is sited on the host's service provider (IVsPackage.SetSite) and
 // then initialized; the services it adds with promote go on to the host's service container, as
-// Visual Studio's proffered services do. The registration attributes are read by the host only.
-// The toolbox service keeps the items added to it by category.
+// Visual Studio's proffered services do. Of the registration attributes, the host reads
+// ProvideService's service type.
+// The toolbox service keeps the items added to it.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -102,50 +103,26 @@ namespace Microsoft.VisualStudio.Shell
         }
     }
 
-    /// <summary>The toolbox: items by category, in the order added.</summary>
+    /// <summary>The toolbox: the items added to it, in order.</summary>
     public class ToolboxService : IToolboxService
     {
-        readonly List<KeyValuePair<string, ToolboxItem>> items = new List<KeyValuePair<string, ToolboxItem>>();
+        readonly List<ToolboxItem> items = new List<ToolboxItem>();
 
         public void AddToolboxItem(ToolboxItem toolboxItem, string category)
         {
-            items.Add(new KeyValuePair<string, ToolboxItem>(category, toolboxItem));
-        }
-
-        public void AddToolboxItem(ToolboxItem toolboxItem)
-        {
-            AddToolboxItem(toolboxItem, SelectedCategory);
-        }
-
-        public ToolboxItemCollection GetToolboxItems(string category)
-        {
-            List<ToolboxItem> found = new List<ToolboxItem>();
-            foreach (KeyValuePair<string, ToolboxItem> item in items)
-                if (category == null || item.Key == category)
-                    found.Add(item.Value);
-            return new ToolboxItemCollection(found.ToArray());
+            items.Add(toolboxItem);
         }
 
         public ToolboxItemCollection GetToolboxItems()
         {
-            return GetToolboxItems((string)null);
+            return new ToolboxItemCollection(items.ToArray());
         }
-
-        public CategoryNameCollection CategoryNames
-        {
-            get
-            {
-                List<string> names = new List<string>();
-                foreach (KeyValuePair<string, ToolboxItem> item in items)
-                    if (!names.Contains(item.Key))
-                        names.Add(item.Key);
-                return new CategoryNameCollection(names.ToArray());
-            }
-        }
-
-        public string SelectedCategory { get; set; }
 
         // What the toolbox's users here never ask of it.
+        CategoryNameCollection IToolboxService.CategoryNames { get { throw new NotSupportedException(); } }
+        string IToolboxService.SelectedCategory { get { throw new NotSupportedException(); } set { throw new NotSupportedException(); } }
+        void IToolboxService.AddToolboxItem(ToolboxItem toolboxItem) { throw new NotSupportedException(); }
+        ToolboxItemCollection IToolboxService.GetToolboxItems(string category) { throw new NotSupportedException(); }
         void IToolboxService.AddCreator(ToolboxItemCreatorCallback creator, string format) { throw new NotSupportedException(); }
         void IToolboxService.AddCreator(ToolboxItemCreatorCallback creator, string format, IDesignerHost host) { throw new NotSupportedException(); }
         void IToolboxService.AddLinkedToolboxItem(ToolboxItem toolboxItem, IDesignerHost host) { throw new NotSupportedException(); }
@@ -182,10 +159,7 @@ namespace Microsoft.VisualStudio.Shell
     {
         public DefaultRegistryRootAttribute(string root)
         {
-            Root = root;
         }
-
-        public string Root { get; private set; }
     }
 
     [AttributeUsage(AttributeTargets.Class)]
@@ -193,18 +167,7 @@ namespace Microsoft.VisualStudio.Shell
     {
         public ProvideLoadKeyAttribute(string minimumEdition, string productVersion, string productName, string companyName, int resourceId)
         {
-            MinimumEdition = minimumEdition;
-            ProductVersion = productVersion;
-            ProductName = productName;
-            CompanyName = companyName;
-            ResourceId = resourceId;
         }
-
-        public string MinimumEdition { get; private set; }
-        public string ProductVersion { get; private set; }
-        public string ProductName { get; private set; }
-        public string CompanyName { get; private set; }
-        public int ResourceId { get; private set; }
     }
 
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
@@ -212,12 +175,7 @@ namespace Microsoft.VisualStudio.Shell
     {
         public ProvideMenuResourceAttribute(int resourceId, int version)
         {
-            ResourceId = resourceId;
-            Version = version;
         }
-
-        public int ResourceId { get; private set; }
-        public int Version { get; private set; }
     }
 
     /// <summary>Names a service the package offers; the host asks the package for it by this type.</summary>

@@ -1,5 +1,5 @@
 // Stand-in for Visual Studio's C#/VB project model (VSLangProj), which can't be had here: a
-// project's references, with the name, version and path of the assembly each one names.
+// project's references, with the name and version of the assembly each one names.
 using EnvDTE;
 
 namespace VSLangProj
@@ -9,12 +9,10 @@ namespace VSLangProj
     {
         public VSProject(Project project)
         {
-            Project = project;
             References = new References();
             project.Object = this;
         }
 
-        public Project Project { get; private set; }
         public References References { get; private set; }
     }
 
@@ -37,16 +35,14 @@ namespace VSLangProj
 
     public class Reference
     {
-        public Reference(string name, string version, string path)
+        public Reference(string name, string version)
         {
             Name = name;
             Version = version;
-            Path = path;
         }
 
         public string Name { get; private set; }
         public string Version { get; private set; }
-        public string Path { get; private set; }
 
         /// <summary>The solution's project this reference points at, or null for an assembly.</summary>
         public Project SourceProject { get; set; }

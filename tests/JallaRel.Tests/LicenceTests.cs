@@ -44,7 +44,7 @@ namespace JallaRel.Tests
         {
             DTE dte = LicenceJob.CreateSolution(Folder("job"));
             string[] findings = Scan(dte, dialog => LicenceJob.Repair(dialog, "Build Action"));
-            Assert.Contains("Error: OraDirect .NET is not installed or installed not correctly.", findings);
+            Assert.Contains("Error: JallaRel.Oracle is not installed or installed not correctly.", findings);
             Assert.Contains("Information: WinApp: The project has correct licenses.licx file.", findings);
             Assert.Contains(findings, f => f.StartsWith("Error: WinApp: Error in the compiled module: License is not valid in "));
             Assert.Contains("Error: OldApp: Wrong JallaRel.Oracle version in licenses.licx file.", findings);
@@ -73,7 +73,7 @@ namespace JallaRel.Tests
             {
                 Project project = LicenceJob.AddProject(dte, folder, "App" + i, 0, ".exe");
                 if (i < 4)
-                    ((VSProject)project.Object).References.Add(new Reference("JallaRel.Oracle", "4.70.35.0", null));
+                    ((VSProject)project.Object).References.Add(new Reference("JallaRel.Oracle", "4.70.35.0"));
                 LicenceJob.AddLicx(project, lines[i], 3);
             }
             string[] findings = Scan(dte, null);

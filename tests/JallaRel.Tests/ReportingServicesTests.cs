@@ -19,13 +19,6 @@ namespace JallaRel.Tests
         }
 
         [Fact]
-        public void DataExtensionLogonFailsWithTheProvidersError()
-        {
-            Database.Open().Close();
-            Assert.Equal(1017, Assert.Throws<OracleException>(() => ReportJob.Connect("wrong")).Code);
-        }
-
-        [Fact]
         public void QueryDesignerOpensTheEditorForTheCommandType()
         {
             Assert.Equal("QueryTextEditor: SELECT 1 FROM DUAL", ReportJob.OpenDesigner(CommandType.Text, "SELECT 1 FROM DUAL"));

@@ -27,19 +27,12 @@ namespace JallaRel.Tests
         {
             vs.LoadPackage();
             Assert.Equal("JallaRel.Oracle.Vs.DDEX.OracleProviderObjectFactory", vs.ProvidedService().GetType().FullName);
-            Assert.NotNull(vs.MenuCommands.FindCommand(new CommandID(VisualStudioHost.CommandSet, VisualStudioHost.OpenCommandId)));
+            Assert.Equal("Unable to start wizard. No project selected.", Run(() => vs.Invoke(VisualStudioHost.OpenCommandId)));
             Assert.NotNull(vs.MenuCommands.FindCommand(new CommandID(VisualStudioHost.CommandSet, VisualStudioHost.ConfigCommandId)));
             ToolboxItem[] items = vs.Toolbox.GetToolboxItems().Cast<ToolboxItem>().ToArray();
             Assert.Contains(items, i => i is DataLinkToolboxItem && i.TypeName == "JallaRel.Data.DataLink");
             Assert.Contains(items, i => i.GetType().Name == "DataSetToolboxItem" && i.TypeName == typeof(OracleDataSet).FullName);
             Assert.Contains(items, i => i.TypeName == typeof(OracleConnection).FullName);
-        }
-
-        [Fact]
-        public void OpenCommandWithoutProjectSaysNoProjectSelected()
-        {
-            vs.LoadPackage();
-            Assert.Equal("Unable to start wizard. No project selected.", Run(() => vs.Invoke(VisualStudioHost.OpenCommandId)));
         }
 
         [Fact]
@@ -51,7 +44,7 @@ namespace JallaRel.Tests
             later.SelectNewProject(System.IO.Path.Combine(System.IO.Path.GetTempPath(), "jallarel-vs-package-tests"));
             vs.Services.RemoveService(typeof(DTE));
             vs.Services.AddService(typeof(DTE), later.Dte);
-            Assert.Equal("OraDirect .NET OraclePackage Wizard", Run(() => vs.Invoke(VisualStudioHost.ConfigCommandId)));
+            Assert.Equal("OraclePackage Wizard", Run(() => vs.Invoke(VisualStudioHost.ConfigCommandId)));
         }
     }
 }

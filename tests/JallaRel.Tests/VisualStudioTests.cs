@@ -53,7 +53,7 @@ namespace JallaRel.Tests
         public void ObjectsWizardWritesWrappersOfCheckedTypesAndAttributes()
         {
             OpenProject(true);
-                        Run(() => new OracleAddin(vs.Dte).LaunchObjectsWizard(), wizard => VsJob.StepObjectsWizard(wizard, TextWriter.Null));
+            Run(() => new OracleAddin(vs.Dte).LaunchObjectsWizard(), wizard => VsJob.StepObjectsWizard(wizard, TextWriter.Null));
             string address = File.ReadAllText(Path.Combine(folder, "ADDRESS.cs"));
             Assert.Contains("public const string OracleTypeName = \"SCOTT.ADDRESS\";", address);
             Assert.Contains("this.oracleObject[\"CITY\"]", address);
@@ -117,7 +117,7 @@ namespace JallaRel.Tests
         public void PackageWizardAddsOraclePackageToDesignerWhenTicked()
         {
             OpenProject(true);
-                        IDesignerHost host = (IDesignerHost)vs.Designer.GetService(typeof(IDesignerHost));
+            IDesignerHost host = (IDesignerHost)vs.Designer.GetService(typeof(IDesignerHost));
             Run(() => new OracleAddin(vs.Dte).LaunchPackageWizard(), wizard => Dialogs.Find<Button>(wizard, "btNext").PerformClick());
             Assert.DoesNotContain(host.Container.Components.Cast<IComponent>(), c => c is OraclePackage);
             string comment = null;
@@ -135,7 +135,7 @@ namespace JallaRel.Tests
         public void FinishPageHidesPlacementWithoutDesigner()
         {
             OpenProject(false);
-                        bool[] shown = null;
+            bool[] shown = null;
             string next = null;
             Run(() => new OracleAddin(vs.Dte).LaunchPackageWizard(), wizard =>
             {

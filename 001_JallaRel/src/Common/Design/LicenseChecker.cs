@@ -56,8 +56,6 @@ namespace JallaRel.Common.Design
           return "There is no license information for " + name + ".";
         case 2:
           return "License is not valid for " + name + ".";
-        case 3:
-          return "License is expired for " + name + ".";
         default:
           return "License check failed (" + result + ") for " + name + ".";
       }

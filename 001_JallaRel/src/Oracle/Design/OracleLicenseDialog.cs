@@ -7,7 +7,7 @@ namespace JallaRel.Oracle.Design
   {
     public OracleLicenseDialog()
     {
-      ProductName = "OraDirect .NET";
+      ProductName = "JallaRel.Oracle";
       ProductShortName = "Oracle";
       ComponentName = "Oracle";
       ExpectedVersion = "4.70.35.0";
@@ -17,7 +17,7 @@ namespace JallaRel.Oracle.Design
 
     protected override string HelpTopicUrl
     {
-      get { return "ms-help://JallaRel.Oracle/OraDirect/Licensing.html"; }
+      get { return "ms-help://JallaRel.Oracle/Licensing.html"; }
     }
   }
 }

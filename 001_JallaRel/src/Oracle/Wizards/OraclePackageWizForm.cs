@@ -11,7 +11,7 @@ namespace JallaRel.Oracle.Wizards
     public OraclePackageWizForm(IDesignerHost designerHost, string documentName)
       : base(designerHost, documentName)
     {
-      Text = "OraDirect .NET OraclePackage Wizard";
+      Text = "OraclePackage Wizard";
       AddPage(new FinishPage(this));
     }
 

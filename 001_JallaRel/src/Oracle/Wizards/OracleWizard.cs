@@ -24,7 +24,7 @@ namespace JallaRel.Oracle.Wizards
       : base(designerHost, documentName)
     {
       this.project = project;
-      Text = "OraDirect .NET Objects Wizard";
+      Text = "Objects Wizard";
       AddPage(new ObjectSelectionPage(this));
     }
 
