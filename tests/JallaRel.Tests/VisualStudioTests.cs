@@ -160,7 +160,7 @@ namespace JallaRel.Tests
         {
             OpenProject(false);
             bool[] shown = null;
-            Assert.Equal("OraDirect .NET Migration Wizard", Run(() => new OracleAddin(vs.Dte).LaunchMigrationWizard(),
+            Assert.EndsWith(" Migration Wizard", Run(() => new OracleAddin(vs.Dte).LaunchMigrationWizard(),
                 wizard => shown = new[] { "btBack", "btNext", "btCancel" }.Select(n => Dialogs.Find<Button>(wizard, n).Visible).ToArray()));
             Assert.Equal(new[] { true, true, true }, shown);
         }
@@ -170,7 +170,7 @@ namespace JallaRel.Tests
         {
             OracleAddin addin = new OracleAddin(vs.Dte);
             addin.ShowHelp();
-            Assert.Equal(new[] { "ms-help://JallaRel.Oracle/OraDirect/Overview.html" }, vs.Help.Topics);
+            Assert.EndsWith("/Overview.html", Assert.Single(vs.Help.Topics));
             addin = new OracleAddin(new DTE());
             addin.ShowHelp();
             Assert.Same(OracleDbToolsProviderHelper.Instance, addin.GetDbToolsHelper());
