@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Data.Common;
 using JallaRel.Common.Design;
 using JallaRel.Example;
 using JallaRel.Oracle;
@@ -10,6 +11,16 @@ namespace JallaRel.Tests
 {
     public class WebDesignTests
     {
+        /// <summary>
+        /// Once the page's System.Web reads the configuration, Mono's web configuration takes over and
+        /// the provider table, if not read yet, lacks the providers this test assembly's config file
+        /// registers (the tests that run later would not find JallaRel.Oracle): it is read first.
+        /// </summary>
+        static WebDesignTests()
+        {
+            DbProviderFactories.GetFactoryClasses();
+        }
+
         /// <summary>A page with OracleDataSource1 and SqlDataSource1 on a fresh database with EMP.</summary>
         static FormsDesigner Page(out OracleDataSource dataSource)
         {
