@@ -21,7 +21,7 @@ namespace JallaRel.Example
                 "\"Country\" VARCHAR2(20), \"Phone\" VARCHAR2(25), \"Fax\" VARCHAR2(20))",
                 "CREATE TABLE \"Products\" (\"ProductID\" NUMBER PRIMARY KEY, \"ProductName\" VARCHAR2(40) NOT NULL, \"CategoryID\" NUMBER, " +
                 "\"UnitName\" VARCHAR2(20), \"UnitScale\" NUMBER(10), \"InStock\" NUMBER, \"Price\" NUMBER, \"DiscontinuedPrice\" NUMBER)",
-                "INSERT INTO \"Company\" (\"CompanyID\", \"CompanyName\", \"City\") VALUES (1, 'Borland', 'Scotts Valley')",
+                "INSERT INTO \"Company\" (\"CompanyID\", \"CompanyName\", \"City\") VALUES (1, 'Acme', 'Springfield')",
                 "INSERT INTO \"PersonContact\" (\"ContactID\", \"FirstName\", \"LastName\", \"CompanyID\", \"City\") VALUES (1, 'Ann', 'Lee', 1, 'A')",
                 "INSERT INTO \"PersonContact\" (\"ContactID\", \"FirstName\", \"LastName\", \"City\") VALUES (2, 'Bob', 'Kay', 'B')",
                 "INSERT INTO \"Products\" (\"ProductID\", \"ProductName\", \"UnitScale\", \"Price\") VALUES (1, 'Chair', 1, 25.5)");

@@ -1,4 +1,3 @@
-using System;
 using System.IO;
 using JallaRel.Oracle;
 using Samples.Geometry;

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Reflection;
 using JallaRel.Oracle;
 using JallaRel.OracleServerStandIn;

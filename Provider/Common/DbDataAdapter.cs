@@ -1,5 +1,3 @@
-using System.ComponentModel;
-
 namespace JallaRel.Common
 {
     /// <summary>The provider's adapter base: the framework's adapter, for the provider's commands.</summary>

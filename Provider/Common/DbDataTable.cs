@@ -20,8 +20,6 @@ namespace JallaRel.Common
 
         protected abstract DbCommand GetCommand(StatementType type);
 
-        protected abstract void SetCommand(StatementType type, DbCommand command);
-
         System.Data.Common.DbDataAdapter Adapter()
         {
             System.Data.Common.DbDataAdapter adapter = CreateDataAdapter();

@@ -124,9 +124,9 @@ namespace JallaRel.Oracle
                 "SELECT ARGUMENT_NAME, DATA_TYPE, IN_OUT, POSITION, DATA_LENGTH FROM sys.all_arguments " +
                 "WHERE OBJECT_NAME = :name AND DATA_LEVEL = 0 AND (PACKAGE_NAME = :package OR (:package IS NULL AND PACKAGE_NAME IS NULL)) " +
                 "AND (OWNER = :owner OR (:owner IS NULL AND OWNER = :user)) ORDER BY OVERLOAD, SEQUENCE", command.Connection);
-            query.Parameters.Add("name", Unquote(name));
-            query.Parameters.Add("package", package == null ? (object)DBNull.Value : Unquote(package));
-            query.Parameters.Add("owner", owner == null ? (object)DBNull.Value : Unquote(owner));
+            query.Parameters.Add("name", OracleSchemaReader.Unquote(name));
+            query.Parameters.Add("package", package == null ? (object)DBNull.Value : OracleSchemaReader.Unquote(package));
+            query.Parameters.Add("owner", owner == null ? (object)DBNull.Value : OracleSchemaReader.Unquote(owner));
             query.Parameters.Add("user", (command.Connection.UserId ?? "").ToUpperInvariant());
             bool found = false;
             using (OracleDataReader reader = query.ExecuteReader())
@@ -152,11 +152,6 @@ namespace JallaRel.Oracle
                 }
             if (!found)
                 throw new OracleException(4043, "object " + command.CommandText + " does not exist");
-        }
-
-        static string Unquote(string name)
-        {
-            return name.StartsWith("\"", StringComparison.Ordinal) ? name.Trim('"') : name.ToUpperInvariant();
         }
 
         internal static OracleDbType TypeOfName(string dataType)

@@ -1,4 +1,3 @@
-using System.ComponentModel;
 using System.Data;
 using System.Data.Common;
 
@@ -11,11 +10,6 @@ namespace JallaRel.Oracle
 
         public OracleDataTable()
         {
-        }
-
-        public OracleDataTable(string tableName)
-        {
-            TableName = tableName;
         }
 
         public OracleConnection Connection
@@ -51,17 +45,6 @@ namespace JallaRel.Oracle
                 case StatementType.Insert: return InsertCommand;
                 case StatementType.Update: return UpdateCommand;
                 default: return DeleteCommand;
-            }
-        }
-
-        protected override void SetCommand(StatementType type, DbCommand command)
-        {
-            switch (type)
-            {
-                case StatementType.Select: SelectCommand = (OracleCommand)command; break;
-                case StatementType.Insert: InsertCommand = (OracleCommand)command; break;
-                case StatementType.Update: UpdateCommand = (OracleCommand)command; break;
-                default: DeleteCommand = (OracleCommand)command; break;
             }
         }
     }

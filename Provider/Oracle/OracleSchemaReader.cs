@@ -47,7 +47,7 @@ namespace JallaRel.Oracle
             name = Unquote(match.Groups[2].Value);
         }
 
-        static string Unquote(string part)
+        internal static string Unquote(string part)
         {
             part = part.Trim();
             return part.StartsWith("\"", StringComparison.Ordinal) ? part.Trim('"') : part.ToUpperInvariant();

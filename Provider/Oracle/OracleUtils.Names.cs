@@ -1,5 +1,3 @@
-using System.Text.RegularExpressions;
-
 namespace JallaRel.Oracle
 {
     public static partial class OracleUtils
@@ -10,7 +8,7 @@ namespace JallaRel.Oracle
         /// </summary>
         public static string QuoteIfNeed(string name)
         {
-            if (string.IsNullOrEmpty(name) || Regex.IsMatch(name, "^[A-Z][A-Z0-9_$#]*$"))
+            if (string.IsNullOrEmpty(name) || !OracleSchemaReader.ShouldBeQuoted(name))
                 return name;
             return "\"" + name.Replace("\"", "\"\"") + "\"";
         }

@@ -5,11 +5,9 @@
 // reads, and gives SQLite the Oracle functions that SQL calls.
 using System;
 using System.Collections.Generic;
-using System.Data;
 using System.Data.Common;
 using System.Globalization;
 using System.IO;
-using System.Text;
 using Mono.Data.Sqlite;
 
 namespace JallaRel.OracleServerStandIn
@@ -90,7 +88,7 @@ namespace JallaRel.OracleServerStandIn
 
         public static void CreateUser(string service, string user, string password)
         {
-            using (OracleSession session = new OracleSession(service, OpenService(service), "SYS"))
+            using (OracleSession session = new OracleSession(OpenService(service), "SYS"))
                 session.ExecuteNonQuery("INSERT INTO USERS (USERNAME, PASSWORD) VALUES (:u, :p)",
                     new Dictionary<string, object> { { "u", user.ToUpperInvariant() }, { "p", password } });
         }
@@ -103,7 +101,7 @@ namespace JallaRel.OracleServerStandIn
             if (string.IsNullOrEmpty(password))
                 throw new OracleServerException(1005, "null password given; logon denied");
             SqliteConnection connection = OpenService(service);
-            OracleSession session = new OracleSession(service, connection, user.ToUpperInvariant());
+            OracleSession session = new OracleSession(connection, user.ToUpperInvariant());
             object stored = session.ExecuteScalar("SELECT PASSWORD FROM USERS WHERE USERNAME = :u",
                 new Dictionary<string, object> { { "u", session.User } });
             if (!password.Equals(stored as string))
@@ -137,14 +135,12 @@ namespace JallaRel.OracleServerStandIn
         readonly SqliteConnection connection;
         SqliteTransaction transaction;
 
-        internal OracleSession(string service, SqliteConnection connection, string user)
+        internal OracleSession(SqliteConnection connection, string user)
         {
-            Service = service;
             this.connection = connection;
             User = user;
         }
 
-        public string Service { get; private set; }
         public string User { get; private set; }
 
         public void Dispose()
@@ -189,16 +185,6 @@ namespace JallaRel.OracleServerStandIn
         public object ExecuteScalar(string sql, IDictionary<string, object> binds)
         {
             return Run(sql, binds, c => c.ExecuteScalar());
-        }
-
-        /// <summary>The declared column types of a table, as its CREATE TABLE wrote them.</summary>
-        public IList<KeyValuePair<string, string>> DescribeTable(string table)
-        {
-            List<KeyValuePair<string, string>> columns = new List<KeyValuePair<string, string>>();
-            using (DbDataReader reader = Run("PRAGMA table_info(\"" + table.Replace("\"", "") + "\")", null, c => c.ExecuteReader()))
-                while (reader.Read())
-                    columns.Add(new KeyValuePair<string, string>(reader.GetString(1), reader.GetString(2)));
-            return columns;
         }
 
         T Run<T>(string sql, IDictionary<string, object> binds, Func<SqliteCommand, T> action)

@@ -1,6 +1,6 @@
 // Part of the Oracle server stand-in: meets Oracle's SQL dialect on SQLite. Unquoted names fold
 // to upper case as Oracle folds them, schema prefixes fall away (SQLite has one schema), the
-// pseudo-columns USER, SYSDATE and CURRENT_DATE become values, a ROWNUM limit becomes LIMIT, and
+// pseudo-columns USER and CURRENT_DATE become values, a ROWNUM limit becomes LIMIT, and
 // Oracle's functions (and EXTRACT's form) are given to SQLite.
 using System;
 using System.Collections.Generic;
@@ -56,7 +56,7 @@ namespace JallaRel.OracleServerStandIn
                 bool call = i + 1 < tokens.Count && tokens[i + 1] == "(";
                 if (upper == "USER" && !member && !call)
                     result.Append("'").Append(user).Append("'");
-                else if ((upper == "SYSDATE" || upper == "CURRENT_DATE") && !member && !call)
+                else if (upper == "CURRENT_DATE" && !member && !call)
                     result.Append("DATETIME('now', 'localtime')");
                 else if (upper == "ROWNUM" && !member)
                     i = RownumLimit(tokens, i, result, limits);
@@ -228,24 +228,6 @@ namespace JallaRel.OracleServerStandIn
             }
         }
 
-        [SqliteFunction(Name = "TO_CHAR", Arguments = -1, FuncType = FunctionType.Scalar)]
-        class ToChar : SqliteFunction
-        {
-            public override object Invoke(object[] args)
-            {
-                return IsNull(args[0]) ? null : Text(args[0]);
-            }
-        }
-
-        [SqliteFunction(Name = "TO_NUMBER", Arguments = 1, FuncType = FunctionType.Scalar)]
-        class ToNumber : SqliteFunction
-        {
-            public override object Invoke(object[] args)
-            {
-                return IsNull(args[0]) ? null : (object)double.Parse(Text(args[0]), CultureInfo.InvariantCulture);
-            }
-        }
-
         /// <summary>EXTRACT(field FROM date), written EXTRACT('field', date) by ToSqlite.</summary>
         [SqliteFunction(Name = "EXTRACT", Arguments = 2, FuncType = FunctionType.Scalar)]
         class Extract : SqliteFunction
@@ -264,15 +246,6 @@ namespace JallaRel.OracleServerStandIn
                     case "MINUTE": return date.Minute;
                     default: return date.Second;
                 }
-            }
-        }
-
-        [SqliteFunction(Name = "INSTR", Arguments = 2, FuncType = FunctionType.Scalar)]
-        class Instr : SqliteFunction
-        {
-            public override object Invoke(object[] args)
-            {
-                return IsNull(args[0]) || IsNull(args[1]) ? null : (object)(Text(args[0]).IndexOf(Text(args[1]), StringComparison.Ordinal) + 1);
             }
         }
     }

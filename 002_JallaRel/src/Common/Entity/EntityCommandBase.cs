@@ -157,7 +157,7 @@ namespace JallaRel.Common.Entity
     /// </summary>
     protected bool EnsureSqlFragment(SelectStatement statement, DbExpressionKind kind)
     {
-      bool plain = statement.Select.IsEmpty && !statement.IsDistinct && statement.GroupBy.IsEmpty;
+      bool plain = statement.Select.IsEmpty;
       bool fits;
       switch (kind)
       {
@@ -168,7 +168,7 @@ namespace JallaRel.Common.Entity
           fits = plain && statement.OrderBy.IsEmpty;
           break;
         case DbExpressionKind.Limit:
-          fits = statement.OrderBy.IsEmpty && !statement.IsDistinct && statement.GroupBy.IsEmpty;
+          fits = statement.OrderBy.IsEmpty;
           break;
         case DbExpressionKind.Element:
           fits = true;

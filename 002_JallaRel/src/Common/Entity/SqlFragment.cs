@@ -62,9 +62,7 @@ namespace JallaRel.Common.Entity
     public readonly SqlBuilder FromExpression = new SqlBuilder();
     public readonly List<Symbol> FromSymbols = new List<Symbol>();
     public readonly SqlBuilder Where = new SqlBuilder();
-    public readonly SqlBuilder GroupBy = new SqlBuilder();
     public readonly SqlBuilder OrderBy = new SqlBuilder();
-    public bool IsDistinct;
 
     /// <summary>The relational expressions already applied to this statement.</summary>
     public readonly List<DbExpressionKind> Clauses = new List<DbExpressionKind>();
@@ -72,15 +70,12 @@ namespace JallaRel.Common.Entity
     internal override void WriteSql(StringBuilder sql, EntityCommandBase generator)
     {
       sql.Append("SELECT ");
-      if (IsDistinct)
-        sql.Append("DISTINCT ");
       if (Select.IsEmpty)
         sql.Append("*");
       else
         Select.WriteSql(sql, generator);
       WriteClause(sql, generator, "FROM", FromExpression);
       WriteClause(sql, generator, "WHERE", Where);
-      WriteClause(sql, generator, "GROUP BY", GroupBy);
       WriteClause(sql, generator, "ORDER BY", OrderBy);
     }
 

@@ -7,6 +7,7 @@ using System.Data.Common;
 
 namespace JallaRel.Common.Entity
 {
+  using JallaRel.Data;
   using JallaRel.Oracle;
   using JallaRel.Oracle.Entity;
 

@@ -6,6 +6,7 @@ using System.Reflection;
 using System.Xml;
 namespace JallaRel.Oracle.Entity
 {
+  using JallaRel.Data;
   using JallaRel.Oracle;
   using JallaRel.Common.Entity;
 
