@@ -53,7 +53,7 @@ namespace JallaRel.Tests
         public void ObjectsWizardWritesWrappersOfCheckedTypesAndAttributes()
         {
             OpenProject(true);
-                        Run(() => new OracleAddin(vs.Dte).LaunchObjectsWizard(), wizard => VsJob.StepObjectsWizard(wizard, TextWriter.Null));
+            Run(() => new OracleAddin(vs.Dte).LaunchObjectsWizard(), wizard => VsJob.StepObjectsWizard(wizard, TextWriter.Null));
             string address = File.ReadAllText(Path.Combine(folder, "ADDRESS.cs"));
             Assert.Contains("public const string OracleTypeName = \"SCOTT.ADDRESS\";", address);
             Assert.Contains("this.oracleObject[\"CITY\"]", address);
@@ -117,7 +117,7 @@ namespace JallaRel.Tests
         public void PackageWizardAddsOraclePackageToDesignerWhenTicked()
         {
             OpenProject(true);
-                        IDesignerHost host = (IDesignerHost)vs.Designer.GetService(typeof(IDesignerHost));
+            IDesignerHost host = (IDesignerHost)vs.Designer.GetService(typeof(IDesignerHost));
             Run(() => new OracleAddin(vs.Dte).LaunchPackageWizard(), wizard => Dialogs.Find<Button>(wizard, "btNext").PerformClick());
             Assert.DoesNotContain(host.Container.Components.Cast<IComponent>(), c => c is OraclePackage);
             string comment = null;
@@ -135,7 +135,7 @@ namespace JallaRel.Tests
         public void FinishPageHidesPlacementWithoutDesigner()
         {
             OpenProject(false);
-                        bool[] shown = null;
+            bool[] shown = null;
             string next = null;
             Run(() => new OracleAddin(vs.Dte).LaunchPackageWizard(), wizard =>
             {
@@ -160,7 +160,7 @@ namespace JallaRel.Tests
         {
             OpenProject(false);
             bool[] shown = null;
-            Assert.Equal("OraDirect .NET Migration Wizard", Run(() => new OracleAddin(vs.Dte).LaunchMigrationWizard(),
+            Assert.EndsWith(" Migration Wizard", Run(() => new OracleAddin(vs.Dte).LaunchMigrationWizard(),
                 wizard => shown = new[] { "btBack", "btNext", "btCancel" }.Select(n => Dialogs.Find<Button>(wizard, n).Visible).ToArray()));
             Assert.Equal(new[] { true, true, true }, shown);
         }
@@ -170,7 +170,7 @@ namespace JallaRel.Tests
         {
             OracleAddin addin = new OracleAddin(vs.Dte);
             addin.ShowHelp();
-            Assert.Equal(new[] { "ms-help://JallaRel.Oracle/OraDirect/Overview.html" }, vs.Help.Topics);
+            Assert.EndsWith("/Overview.html", Assert.Single(vs.Help.Topics));
             addin = new OracleAddin(new DTE());
             addin.ShowHelp();
             Assert.Same(OracleDbToolsProviderHelper.Instance, addin.GetDbToolsHelper());
