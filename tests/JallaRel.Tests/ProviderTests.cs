@@ -1,3 +1,4 @@
+using System;
 using System.Data;
 using CrmDemo;
 using JallaRel.Example;
@@ -46,6 +47,41 @@ namespace JallaRel.Tests
                 bob.Delete();
                 Assert.Equal(1, data.PersonContact.Update());
             }
+        }
+
+        [Fact]
+        public void ConnectionStringKeysAreReadAndWritten()
+        {
+            OracleConnection connection = new OracleConnection("user id=scott;PASSWORD=tiger;Server=orcl;Direct=true;Port=1522;Sid=XE;Home=OraHome");
+            Assert.Equal(new object[] { "scott", "tiger", "orcl", true, 1522, "XE", "OraHome" },
+                new object[] { connection.UserId, connection.Password, connection.Server, connection.Direct, connection.Port, connection.Sid, connection.Home });
+            connection.Direct = false;
+            connection.Port = 1521;
+            Assert.Equal("user id=scott;password=tiger;server=orcl;sid=XE;home=OraHome", connection.ConnectionString);
+        }
+
+        [Fact]
+        public void ParametersBindByNameNotByPosition()
+        {
+            using (OracleConnection connection = Database.Open())
+            {
+                OracleCommand command = new OracleCommand("SELECT :b || :a || :b FROM DUAL", connection);
+                command.Parameters.Add(new OracleParameter("a", "1"));
+                command.Parameters.Add(new OracleParameter(":b", "2"));
+                Assert.Equal("212", command.ExecuteScalar());
+                Assert.Equal("SCOTT", new OracleCommand("SELECT USER FROM DUAL", connection).ExecuteScalar());
+            }
+        }
+
+        [Fact]
+        public void LogonErrorsCarryOraclesCodes()
+        {
+            Database.Open().Close();
+            Func<string, int> code = cs => Assert.Throws<OracleException>(() => new OracleConnection(cs).Open()).Code;
+            Assert.Equal(1017, code("User Id=scott;Password=wrong;Server=orcl"));
+            Assert.Equal(1017, code("User Id=nobody;Password=tiger;Server=orcl"));
+            Assert.Equal(1005, code("User Id=scott;Server=orcl"));
+            Assert.Equal(12154, code("User Id=scott;Password=tiger;Server=nowhere"));
         }
     }
 }
