@@ -20,7 +20,6 @@ namespace JallaRel.Common.Entity
 
     internal void GenerateInsertSql(DbInsertCommandTree tree, DbCommand command)
     {
-      CheckNoReturning(tree.Returning);
       StringBuilder columns = new StringBuilder();
       StringBuilder values = new StringBuilder();
       foreach (DbSetClause clause in tree.SetClauses)
@@ -34,7 +33,6 @@ namespace JallaRel.Common.Entity
 
     internal void GenerateUpdateSql(DbUpdateCommandTree tree, DbCommand command)
     {
-      CheckNoReturning(tree.Returning);
       StringBuilder sets = new StringBuilder();
       foreach (DbSetClause clause in tree.SetClauses)
       {
@@ -46,12 +44,6 @@ namespace JallaRel.Common.Entity
     internal void GenerateDeleteSql(DbDeleteCommandTree tree, DbCommand command)
     {
       command.CommandText = "DELETE FROM " + Target(tree.Target) + " WHERE " + Sql(tree.Predicate, command);
-    }
-
-    static void CheckNoReturning(DbExpression returning)
-    {
-      if (returning != null)
-        throw new NotSupportedException("Store-generated values are not supported.");
     }
 
     string Target(DbExpressionBinding target)
@@ -77,13 +69,6 @@ namespace JallaRel.Common.Entity
         case DbExpressionKind.Equals:
           DbComparisonExpression comparison = (DbComparisonExpression)expression;
           return Sql(comparison.Left, command) + " = " + Sql(comparison.Right, command);
-        case DbExpressionKind.And:
-          DbAndExpression and = (DbAndExpression)expression;
-          return "(" + Sql(and.Left, command) + " AND " + Sql(and.Right, command) + ")";
-        case DbExpressionKind.IsNull:
-          return Sql(((DbIsNullExpression)expression).Argument, command) + " IS NULL";
-        case DbExpressionKind.Not:
-          return "NOT (" + Sql(((DbNotExpression)expression).Argument, command) + ")";
         default:
           throw new NotSupportedException(expression.ExpressionKind.ToString());
       }

@@ -54,17 +54,13 @@ namespace JallaRel.Common.Entity
 
     /// <summary>
     /// The SQL of a query tree, and the type of each result column as the reader reads it
-    /// ("int", "decimal", "double", "bool", "DATE", ... or the store type's name).
+    /// ("int", "decimal", "bool", "DATE", or the type's own name).
     /// </summary>
     internal string CreateCommandText(DbQueryCommandTree tree, out List<string> columnTypes)
     {
       InitializeTranslators();
       _symbolTable.EnterScope();
       SelectStatement statement = VisitExpressionEnsureSqlStatement(tree.Query, true);
-      if (statement.Select.IsEmpty)
-      {
-        WriteKeyColumnsAndPopulateColumnSource(statement);
-      }
       _symbolTable.ExitScope();
 
       columnTypes = new List<string>();
@@ -86,7 +82,6 @@ namespace JallaRel.Common.Entity
         {
           case PrimitiveTypeKind.Int32: return "int";
           case PrimitiveTypeKind.Decimal: return "decimal";
-          case PrimitiveTypeKind.Double: return "double";
           case PrimitiveTypeKind.Boolean: return "bool";
           case PrimitiveTypeKind.DateTime: return "DATE";
         }
@@ -108,9 +103,7 @@ namespace JallaRel.Common.Entity
       {
         return "(" + definingQuery + ")";
       }
-      string schema = MetadataValue(entitySet, "Schema");
-      string table = MetadataValue(entitySet, "Table") ?? entitySet.Name;
-      return string.IsNullOrEmpty(schema) ? quote(table) : quote(schema) + "." + quote(table);
+      return quote(MetadataValue(entitySet, "Schema")) + "." + quote(MetadataValue(entitySet, "Table") ?? entitySet.Name);
     }
 
     static string MetadataValue(MetadataItem item, string name)
@@ -131,13 +124,7 @@ namespace JallaRel.Common.Entity
 
     string NewAlias()
     {
-      string name;
-      do
-      {
-        name = "T" + (++aliasCount).ToString(CultureInfo.InvariantCulture);
-      }
-      while (_variableNames.ContainsKey(name));
-      return name;
+      return "T" + (++aliasCount).ToString(CultureInfo.InvariantCulture);
     }
 
     static SqlBuilder Parenthesize(object fragment)
@@ -170,9 +157,6 @@ namespace JallaRel.Common.Entity
         case DbExpressionKind.Limit:
           fits = statement.OrderBy.IsEmpty;
           break;
-        case DbExpressionKind.Element:
-          fits = true;
-          break;
         default:
           fits = plain;
           break;
@@ -191,20 +175,11 @@ namespace JallaRel.Common.Entity
     /// </summary>
     protected SelectStatement VisitExpressionEnsureSqlStatement(DbExpression expression, bool orderedInPlace)
     {
-      SqlFragment result = expression.Accept(this);
-      SelectStatement statement = result as SelectStatement;
-      TypeUsage elementType = TypeHelper.GetCollectionElementType(expression.ResultType);
-      Symbol symbol;
-      if (statement == null)
+      SelectStatement statement = (SelectStatement)expression.Accept(this);
+      if (!orderedInPlace && !EnsureSqlFragment(statement, DbExpressionKind.Limit))
       {
-        statement = CreateSelectStatement();
-        statement.FromExpression.Append(expression.ExpressionKind == DbExpressionKind.Scan ? result : Parenthesize(result));
-        symbol = new Symbol(NewAlias(), elementType);
-        AddFromClause(statement, symbol.Name, symbol, false);
-      }
-      else if (!orderedInPlace && !EnsureSqlFragment(statement, DbExpressionKind.Limit))
-      {
-        statement = VisitInputExpressionEnsureSqlStatement(statement, NewAlias(), elementType, out symbol);
+        Symbol symbol;
+        statement = VisitInputExpressionEnsureSqlStatement(statement, NewAlias(), TypeHelper.GetCollectionElementType(expression.ResultType), out symbol);
       }
       return statement;
     }
@@ -234,26 +209,10 @@ namespace JallaRel.Common.Entity
       return statement;
     }
 
-    /// <summary>
-    /// A new statement that reads the given one as a subquery named variableName. A join's inputs
-    /// get their columns listed under unique names, and the new symbol maps them (IsUnnest).
-    /// </summary>
+    /// <summary>A new statement that reads the given one as a subquery named variableName.</summary>
     protected SelectStatement VisitInputExpressionEnsureSqlStatement(SelectStatement inner, string variableName, TypeUsage variableType, out Symbol symbol)
     {
-      JoinSymbol join = inner.Select.IsEmpty && inner.FromSymbols.Count == 1 ? inner.FromSymbols[0] as JoinSymbol : null;
-      if (join != null)
-      {
-        List<Symbol> columns = WriteKeyColumnsAndPopulateColumnSource(inner);
-        JoinSymbol unnested = new JoinSymbol(variableName, variableType, join.Column);
-        unnested.IsUnnest = true;
-        unnested.RenameColumn = columns;
-        unnested.OutputColumnsRenameMapping = join.OutputColumnsRenameMapping;
-        symbol = unnested;
-      }
-      else
-      {
-        symbol = new Symbol(variableName, variableType);
-      }
+      symbol = new Symbol(variableName, variableType);
       SelectStatement statement = CreateSelectStatement();
       statement.FromExpression.Append(Parenthesize(inner));
       AddFromClause(statement, variableName, symbol, false);
@@ -265,71 +224,26 @@ namespace JallaRel.Common.Entity
       AddFromClause(statement, variableName, symbol, true);
     }
 
-    /// <summary>
-    /// Lists every column of the statement's FROM inputs in its SELECT, each under a name unique in
-    /// the list; a join's symbol learns which name each of its inputs' columns got.
-    /// </summary>
+    /// <summary>Lists every column of the statement's FROM inputs in its SELECT.</summary>
     protected List<Symbol> WriteKeyColumnsAndPopulateColumnSource(SelectStatement statement)
     {
       List<Symbol> columns = new List<Symbol>();
-      HashSet<string> names = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
       foreach (Symbol from in statement.FromSymbols)
       {
-        Dictionary<string, Symbol> mapping = new Dictionary<string, Symbol>();
-        WriteInputColumns(statement, from, "", mapping, columns, names);
-        JoinSymbol join = from as JoinSymbol;
-        if (join != null)
+        foreach (EdmProperty property in TypeHelper.GetUsageProperties(from.Type))
         {
-          join.OutputColumnsRenameMapping = mapping;
+          Symbol symbol = new Symbol(property.Name, property.TypeUsage);
+          if (!statement.Select.IsEmpty)
+          {
+            statement.Select.Append(", ");
+          }
+          statement.Select.Append(from);
+          statement.Select.Append("." + QuoteIdentifier(property.Name) + " AS ");
+          statement.Select.Append(symbol);
+          columns.Add(symbol);
         }
       }
       return columns;
-    }
-
-    void WriteInputColumns(SelectStatement statement, Symbol input, string path, Dictionary<string, Symbol> mapping, List<Symbol> columns, HashSet<string> names)
-    {
-      JoinSymbol join = input as JoinSymbol;
-      if (join == null)
-      {
-        foreach (EdmProperty property in TypeHelper.GetUsageProperties(input.Type))
-        {
-          mapping[path + property.Name] = WriteColumn(statement, input, property.Name, property.TypeUsage, columns, names);
-        }
-      }
-      else if (join.IsUnnest)
-      {
-        foreach (KeyValuePair<string, Symbol> column in join.OutputColumnsRenameMapping.ToList())
-        {
-          mapping[path + column.Key] = WriteColumn(statement, join, column.Value.Name, column.Value.Type, columns, names);
-        }
-      }
-      else
-      {
-        foreach (Symbol joined in join.Column)
-        {
-          WriteInputColumns(statement, joined, path + joined.Name + ".", mapping, columns, names);
-        }
-      }
-    }
-
-    Symbol WriteColumn(SelectStatement statement, Symbol source, string column, TypeUsage type, List<Symbol> columns, HashSet<string> names)
-    {
-      string name = column;
-      for (int i = 1; names.Contains(name); i++)
-      {
-        name = column + i.ToString(CultureInfo.InvariantCulture);
-      }
-      names.Add(name);
-      Symbol symbol = new Symbol(name, type);
-      if (!statement.Select.IsEmpty)
-      {
-        statement.Select.Append(", ");
-      }
-      statement.Select.Append(source);
-      statement.Select.Append("." + QuoteIdentifier(column) + " AS ");
-      statement.Select.Append(symbol);
-      columns.Add(symbol);
-      return symbol;
     }
 
     protected void AddSortKeys(SqlBuilder orderBy, IList<DbSortClause> sortKeys)
@@ -354,7 +268,6 @@ namespace JallaRel.Common.Entity
         statement = VisitInputExpressionEnsureSqlStatement(statement, input.VariableName, input.VariableType, out symbol);
         statement.Clauses.Add(kind);
       }
-      _selectStatementStack.Push(statement);
       _symbolTable.EnterScope();
       AddFromSymbol(statement, input.VariableName, symbol);
       return statement;
@@ -363,20 +276,6 @@ namespace JallaRel.Common.Entity
     void ExitInput()
     {
       _symbolTable.ExitScope();
-      _selectStatementStack.Pop();
-    }
-
-    /// <summary>A condition: a Boolean constant becomes a comparison, as the store has no Boolean values.</summary>
-    SqlFragment VisitPredicate(DbExpression predicate)
-    {
-      DbConstantExpression constant = predicate as DbConstantExpression;
-      if (constant != null && constant.Value is bool)
-      {
-        SqlBuilder result = new SqlBuilder();
-        result.Append((bool)constant.Value ? "1 = 1" : "1 = 0");
-        return result;
-      }
-      return predicate.Accept(this);
     }
 
     public override SqlFragment Visit(DbScanExpression expression)
@@ -389,11 +288,7 @@ namespace JallaRel.Common.Entity
     public override SqlFragment Visit(DbFilterExpression expression)
     {
       SelectStatement statement = EnterInput(expression.Input, DbExpressionKind.Filter);
-      if (!statement.Where.IsEmpty)
-      {
-        statement.Where.Append(" AND ");
-      }
-      statement.Where.Append(Parenthesize(VisitPredicate(expression.Predicate)));
+      statement.Where.Append(Parenthesize(expression.Predicate.Accept(this)));
       ExitInput();
       return statement;
     }
@@ -401,24 +296,17 @@ namespace JallaRel.Common.Entity
     public override SqlFragment Visit(DbProjectExpression expression)
     {
       SelectStatement statement = EnterInput(expression.Input, DbExpressionKind.Project);
-      DbNewInstanceExpression row = expression.Projection as DbNewInstanceExpression;
-      if (row != null && row.ResultType.EdmType.BuiltInTypeKind == BuiltInTypeKind.RowType)
+      DbNewInstanceExpression row = (DbNewInstanceExpression)expression.Projection;
+      IList<EdmProperty> columns = TypeHelper.GetUsageProperties(row.ResultType);
+      for (int i = 0; i < row.Arguments.Count; i++)
       {
-        IList<EdmProperty> columns = TypeHelper.GetUsageProperties(row.ResultType);
-        for (int i = 0; i < row.Arguments.Count; i++)
+        if (i > 0)
         {
-          if (i > 0)
-          {
-            statement.Select.Append(", ");
-          }
-          statement.Select.Append(row.Arguments[i].Accept(this));
-          statement.Select.Append(" AS ");
-          statement.Select.Append(new Symbol(columns[i].Name, columns[i].TypeUsage));
+          statement.Select.Append(", ");
         }
-      }
-      else
-      {
-        statement.Select.Append(expression.Projection.Accept(this));
+        statement.Select.Append(row.Arguments[i].Accept(this));
+        statement.Select.Append(" AS ");
+        statement.Select.Append(new Symbol(columns[i].Name, columns[i].TypeUsage));
       }
       ExitInput();
       return statement;
@@ -432,45 +320,31 @@ namespace JallaRel.Common.Entity
       return statement;
     }
 
-    public override SqlFragment Visit(DbJoinExpression expression)
-    {
-      return VisitJoin(expression.ExpressionKind, new[] { expression.Left, expression.Right }, expression.JoinCondition, expression.ResultType);
-    }
-
-    public override SqlFragment Visit(DbCrossJoinExpression expression)
-    {
-      return VisitJoin(expression.ExpressionKind, expression.Inputs, null, expression.ResultType);
-    }
-
     /// <summary>
     /// The inputs of a join keep their own aliases in one FROM clause; a join on the left is
     /// written out in place, any other statement becomes a subquery.
     /// </summary>
-    SqlFragment VisitJoin(DbExpressionKind kind, IList<DbExpressionBinding> inputs, DbExpression condition, TypeUsage resultType)
+    public override SqlFragment Visit(DbJoinExpression expression)
     {
+      DbExpressionBinding[] inputs = { expression.Left, expression.Right };
       SelectStatement statement = CreateSelectStatement();
-      _selectStatementStack.Push(statement);
       _symbolTable.EnterScope();
       List<Symbol> symbols = new List<Symbol>();
-      for (int i = 0; i < inputs.Count; i++)
+      for (int i = 0; i < inputs.Length; i++)
       {
         if (i > 0)
         {
           statement.FromExpression.AppendLine();
-          statement.FromExpression.Append(JoinKeyword(kind));
+          statement.FromExpression.Append(JoinKeyword(expression.ExpressionKind));
         }
         Symbol symbol = AddJoinInput(statement, inputs[i], i == 0);
         symbols.Add(symbol);
         _symbolTable.Add(inputs[i].VariableName, symbol);
       }
-      if (condition != null)
-      {
-        statement.FromExpression.Append(" ON ");
-        statement.FromExpression.Append(VisitPredicate(condition));
-      }
+      statement.FromExpression.Append(" ON ");
+      statement.FromExpression.Append(expression.JoinCondition.Accept(this));
       _symbolTable.ExitScope();
-      _selectStatementStack.Pop();
-      statement.FromSymbols.Add(new JoinSymbol(NewAlias(), TypeHelper.GetCollectionElementType(resultType), symbols));
+      statement.FromSymbols.Add(new JoinSymbol(NewAlias(), TypeHelper.GetCollectionElementType(expression.ResultType), symbols));
       return statement;
     }
 
@@ -480,8 +354,7 @@ namespace JallaRel.Common.Entity
       {
         case DbExpressionKind.InnerJoin: return "INNER JOIN ";
         case DbExpressionKind.LeftOuterJoin: return "LEFT OUTER JOIN ";
-        case DbExpressionKind.FullOuterJoin: return "FULL OUTER JOIN ";
-        default: return "CROSS JOIN ";
+        default: return "FULL OUTER JOIN ";
       }
     }
 
@@ -496,11 +369,10 @@ namespace JallaRel.Common.Entity
         statement.FromExpression.Append(" ");
         symbol = new Symbol(input.VariableName, input.VariableType);
         statement.FromExpression.Append(symbol);
-        _variableNames[symbol.Name] = 0;
         return symbol;
       }
       JoinSymbol join = inner.FromSymbols.Count == 1 ? inner.FromSymbols[0] as JoinSymbol : null;
-      if (first && join != null && !join.IsUnnest && inner.Clauses.Count == 0 && inner.Where.IsEmpty && inner.Select.IsEmpty)
+      if (first && join != null && inner.Clauses.Count == 0 && inner.Where.IsEmpty && inner.Select.IsEmpty)
       {
         statement.FromExpression.Append(inner.FromExpression);
         return new JoinSymbol(input.VariableName, input.VariableType, join.Column);
@@ -529,10 +401,7 @@ namespace JallaRel.Common.Entity
       return _symbolTable.Lookup(expression.VariableName);
     }
 
-    /// <summary>
-    /// A column of a symbol, or one input of a join: through a join's own symbol the input keeps
-    /// its alias; through an unnested join it is a column of the join's subquery.
-    /// </summary>
+    /// <summary>A column of a symbol, or one input of a join, which keeps its own alias.</summary>
     public override SqlFragment Visit(DbPropertyExpression expression)
     {
       SqlFragment instance = expression.Instance.Accept(this);
@@ -540,23 +409,9 @@ namespace JallaRel.Common.Entity
       JoinSymbol join = instance as JoinSymbol;
       if (join != null)
       {
-        Symbol input = join.Column.First(c => c.Name == name);
-        return join.IsUnnest ? (SqlFragment)new JoinColumnPath(join, input, name) : input;
+        return join.Column.First(c => c.Name == name);
       }
-      JoinColumnPath path = instance as JoinColumnPath;
       SqlBuilder result = new SqlBuilder();
-      if (path != null)
-      {
-        JoinSymbol nested = path.Input as JoinSymbol;
-        if (nested != null)
-        {
-          return new JoinColumnPath(path.Join, nested.Column.First(c => c.Name == name), path.Path + "." + name);
-        }
-        result.Append(path.Join);
-        result.Append(".");
-        result.Append(path.Join.OutputColumnsRenameMapping[path.Path + "." + name]);
-        return result;
-      }
       result.Append(instance);
       result.Append("." + QuoteIdentifier(name));
       return result;
@@ -570,20 +425,8 @@ namespace JallaRel.Common.Entity
       SqlBuilder result = new SqlBuilder();
       switch (kind)
       {
-        case PrimitiveTypeKind.Boolean:
-          result.Append((bool)value ? "1" : "0");
-          break;
         case PrimitiveTypeKind.String:
           result.Append(QuoteString((string)value));
-          break;
-        case PrimitiveTypeKind.Binary:
-          result.Append("HEXTORAW('" + BitConverter.ToString((byte[])value).Replace("-", "") + "')");
-          break;
-        case PrimitiveTypeKind.Double:
-          result.Append(((double)value).ToString("R", CultureInfo.InvariantCulture));
-          break;
-        case PrimitiveTypeKind.Single:
-          result.Append(((float)value).ToString("R", CultureInfo.InvariantCulture));
           break;
         case PrimitiveTypeKind.Byte:
         case PrimitiveTypeKind.SByte:
@@ -607,13 +450,6 @@ namespace JallaRel.Common.Entity
     public override SqlFragment Visit(DbParameterReferenceExpression expression)
     {
       return VisitParameterReference(expression);
-    }
-
-    public override SqlFragment Visit(DbNullExpression expression)
-    {
-      SqlBuilder result = new SqlBuilder();
-      result.Append("NULL");
-      return result;
     }
 
     public override SqlFragment Visit(DbCastExpression expression)
@@ -652,20 +488,6 @@ namespace JallaRel.Common.Entity
       return Operation("", expression.Left, op, expression.Right, "");
     }
 
-    public override SqlFragment Visit(DbArithmeticExpression expression)
-    {
-      IList<DbExpression> args = expression.Arguments;
-      switch (expression.ExpressionKind)
-      {
-        case DbExpressionKind.Plus: return Operation("(", args[0], " + ", args[1], ")");
-        case DbExpressionKind.Minus: return Operation("(", args[0], " - ", args[1], ")");
-        case DbExpressionKind.Multiply: return Operation("(", args[0], " * ", args[1], ")");
-        case DbExpressionKind.Divide: return Operation("(", args[0], " / ", args[1], ")");
-        case DbExpressionKind.Modulo: return Operation("MOD(", args[0], ", ", args[1], ")");
-        default: return Operation("-(", args[0], "", null, ")");
-      }
-    }
-
     public override SqlFragment Visit(DbAndExpression expression)
     {
       return Operation("(", expression.Left, " AND ", expression.Right, ")");
@@ -679,39 +501,6 @@ namespace JallaRel.Common.Entity
     public override SqlFragment Visit(DbNotExpression expression)
     {
       return Operation("NOT (", expression.Argument, "", null, ")");
-    }
-
-    public override SqlFragment Visit(DbIsNullExpression expression)
-    {
-      return Operation("", expression.Argument, "", null, " IS NULL");
-    }
-
-    public override SqlFragment Visit(DbLikeExpression expression)
-    {
-      SqlBuilder result = Operation("", expression.Argument, " LIKE ", expression.Pattern, "");
-      if (expression.Escape.ExpressionKind != DbExpressionKind.Null)
-      {
-        result.Append(" ESCAPE ");
-        result.Append(expression.Escape.Accept(this));
-      }
-      return result;
-    }
-
-    public override SqlFragment Visit(DbCaseExpression expression)
-    {
-      SqlBuilder result = new SqlBuilder();
-      result.Append("CASE");
-      for (int i = 0; i < expression.When.Count; i++)
-      {
-        result.Append(" WHEN ");
-        result.Append(VisitPredicate(expression.When[i]));
-        result.Append(" THEN ");
-        result.Append(expression.Then[i].Accept(this));
-      }
-      result.Append(" ELSE ");
-      result.Append(expression.Else.Accept(this));
-      result.Append(" END");
-      return result;
     }
 
     /// <summary>
@@ -762,19 +551,6 @@ namespace JallaRel.Common.Entity
       return VisitSkip(expression);
     }
 
-    public override SqlFragment Visit(DbElementExpression expression)
-    {
-      return Parenthesize(Enframe(expression.Argument));
-    }
-
-    public override SqlFragment Visit(DbIsEmptyExpression expression)
-    {
-      SqlBuilder result = new SqlBuilder();
-      result.Append("NOT EXISTS ");
-      result.Append(Parenthesize(Enframe(expression.Argument)));
-      return result;
-    }
-
     /// <summary>Both inputs list their columns in the same order, as the result's type has them.</summary>
     public override SqlFragment Visit(DbUnionAllExpression expression)
     {
@@ -782,16 +558,20 @@ namespace JallaRel.Common.Entity
       foreach (DbExpression input in new[] { expression.Left, expression.Right })
       {
         SelectStatement statement = Enframe(input);
-        if (statement.Select.IsEmpty)
-        {
-          WriteKeyColumnsAndPopulateColumnSource(statement);
-        }
         result.Append(result.IsEmpty ? "" : "\nUNION ALL\n");
         result.Append(statement);
       }
       return result;
     }
 
+    public override SqlFragment Visit(DbNullExpression expression) { return Unsupported(expression); }
+    public override SqlFragment Visit(DbArithmeticExpression expression) { return Unsupported(expression); }
+    public override SqlFragment Visit(DbIsNullExpression expression) { return Unsupported(expression); }
+    public override SqlFragment Visit(DbLikeExpression expression) { return Unsupported(expression); }
+    public override SqlFragment Visit(DbCaseExpression expression) { return Unsupported(expression); }
+    public override SqlFragment Visit(DbElementExpression expression) { return Unsupported(expression); }
+    public override SqlFragment Visit(DbIsEmptyExpression expression) { return Unsupported(expression); }
+    public override SqlFragment Visit(DbCrossJoinExpression expression) { return Unsupported(expression); }
     public override SqlFragment Visit(DbDistinctExpression expression) { return Unsupported(expression); }
     public override SqlFragment Visit(DbGroupByExpression expression) { return Unsupported(expression); }
     public override SqlFragment Visit(DbIntersectExpression expression) { return Unsupported(expression); }
@@ -812,7 +592,7 @@ namespace JallaRel.Common.Entity
     /// The command EF runs: it wraps the provider's command, which does the work, and reads its
     /// rows through an EntityDataReader that can type each column's values.
     /// </summary>
-    public class EntityCommand : DbCommand
+    public abstract class EntityCommand : DbCommand
     {
       /// <summary>A marker text the provider looks for in the command text.</summary>
       protected string magic;
@@ -890,33 +670,12 @@ namespace JallaRel.Common.Entity
         return InnerCommand.CreateParameter();
       }
 
-      protected virtual EntityDataReader CreateReader(CommandBehavior behavior)
-      {
-        return new EntityDataReader(InnerCommand.ExecuteReader(behavior), ParameterPrefixes);
-      }
+      protected abstract EntityDataReader CreateReader(CommandBehavior behavior);
 
-      protected override DbDataReader ExecuteDbDataReader(CommandBehavior behavior)
-      {
-        return CreateReader(behavior);
-      }
-
-      public override int ExecuteNonQuery()
-      {
-        return InnerCommand.ExecuteNonQuery();
-      }
-
-      public override object ExecuteScalar()
-      {
-        return InnerCommand.ExecuteScalar();
-      }
-
-      public virtual object Clone()
-      {
-        return new EntityCommand((DbCommand)((ICloneable)InnerCommand).Clone(), ParameterPrefixes);
-      }
+      public abstract object Clone();
 
       /// <summary>Reads the inner reader's rows; a value that is not null is read by ReadTypedValue.</summary>
-      public class EntityDataReader : DbDataReader
+      public abstract class EntityDataReader : DbDataReader
       {
         public EntityDataReader(DbDataReader reader, List<string> parameterPrefixes)
         {
@@ -929,10 +688,7 @@ namespace JallaRel.Common.Entity
         /// <summary>The type of each column, by ordinal.</summary>
         public List<string> Prefix { get; private set; }
 
-        protected virtual object ReadTypedValue(int ordinal)
-        {
-          return InnerReader.GetValue(ordinal);
-        }
+        protected abstract object ReadTypedValue(int ordinal);
 
         public override object GetValue(int ordinal)
         {

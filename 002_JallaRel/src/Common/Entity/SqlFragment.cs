@@ -109,9 +109,8 @@ namespace JallaRel.Common.Entity
 
   /// <summary>
   /// The symbol of a join: its inputs keep their own aliases (Column), so a property of the join
-  /// names one of them. Once the join is wrapped into a subquery (IsUnnest), its inputs' columns are
-  /// reached through the subquery's alias under the names OutputColumnsRenameMapping gives them
-  /// ("input.column" to the output column), which are the columns of RenameColumn.
+  /// names one of them. The provider marks a join it wraps into a subquery (IsUnnest) with the
+  /// columns listed there (RenameColumn, OutputColumnsRenameMapping).
   /// </summary>
   internal class JoinSymbol : Symbol
   {
@@ -129,28 +128,6 @@ namespace JallaRel.Common.Entity
     public List<Symbol> RenameColumn { get; set; }
 
     public Dictionary<string, Symbol> OutputColumnsRenameMapping { get; set; }
-  }
-
-  /// <summary>A column of an input of an unnested join: the join's alias and the input's path.</summary>
-  internal class JoinColumnPath : SqlFragment
-  {
-    public JoinColumnPath(JoinSymbol join, Symbol input, string path)
-    {
-      Join = join;
-      Input = input;
-      Path = path;
-    }
-
-    public JoinSymbol Join { get; private set; }
-
-    public Symbol Input { get; private set; }
-
-    public string Path { get; private set; }
-
-    internal override void WriteSql(StringBuilder sql, EntityCommandBase generator)
-    {
-      Join.WriteSql(sql, generator);
-    }
   }
 
   /// <summary>The variables of the tree bound to symbols, one scope per statement being built.</summary>
