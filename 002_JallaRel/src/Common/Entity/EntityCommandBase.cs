@@ -103,7 +103,9 @@ namespace JallaRel.Common.Entity
       {
         return "(" + definingQuery + ")";
       }
-      return quote(MetadataValue(entitySet, "Schema")) + "." + quote(MetadataValue(entitySet, "Table") ?? entitySet.Name);
+      string schema = MetadataValue(entitySet, "Schema");
+      string table = MetadataValue(entitySet, "Table") ?? entitySet.Name;
+      return string.IsNullOrEmpty(schema) ? quote(table) : quote(schema) + "." + quote(table);
     }
 
     static string MetadataValue(MetadataItem item, string name)
