@@ -1,6 +1,7 @@
 using System;
 using System.ComponentModel;
 using System.ComponentModel.Design;
+using System.Windows.Forms;
 
 namespace JallaRel.Common.Design
 {
@@ -18,6 +19,18 @@ namespace JallaRel.Common.Design
     {
       base.Initialize(component);
       ccs = (IComponentChangeService)GetService(typeof(IComponentChangeService));
+    }
+
+    /// <summary>Shows an editor form on the component, modally, and disposes of it.</summary>
+    protected void ShowEditor(Form form)
+    {
+      using (form)
+      {
+        ComponentEditorForm editor = form as ComponentEditorForm;
+        if (editor != null)
+          editor.Component = Component;
+        form.ShowDialog();
+      }
     }
 
     object IServiceProvider.GetService(Type serviceType)

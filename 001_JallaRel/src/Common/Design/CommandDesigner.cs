@@ -59,13 +59,7 @@ namespace JallaRel.Common.Design
 
     private void OnEditCommand(object sender, EventArgs e)
     {
-      using (Form form = CreateForm())
-      {
-        ComponentEditorForm editor = form as ComponentEditorForm;
-        if (editor != null)
-          editor.Component = Component;
-        form.ShowDialog();
-      }
+      ShowEditor(CreateForm());
     }
 
     private void OnPreviewData(object sender, EventArgs e)

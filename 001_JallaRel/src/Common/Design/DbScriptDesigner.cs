@@ -32,13 +32,7 @@ namespace JallaRel.Common.Design
 
     private void OnEditScript(object sender, EventArgs e)
     {
-      using (Form form = CreateForm())
-      {
-        ComponentEditorForm editor = form as ComponentEditorForm;
-        if (editor != null)
-          editor.Component = Component;
-        form.ShowDialog();
-      }
+      ShowEditor(CreateForm());
     }
   }
 }
