@@ -160,8 +160,8 @@ namespace JallaRel.Tests
             {
                 ComponentsDesignJob.CreateObjects(connection);
                 string[] scott = { "SCOTT" };
-                Assert.Equal(new[] { "SCOTT|EMP_CURSOR", "SCOTT|EMP_PKG.LIST_EMPS", "SCOTT|GET_EMPS" }, Rows(service.GetSchema(connection, "Procedures", scott)));
-                Assert.Equal(new[] { "SCOTT|EMP_CURSOR", "SCOTT|EMP_PKG.OPEN_EMPS", "SCOTT|GET_EMPS" }, Rows(service.GetSchema(connection, "Functions", scott)));
+                Assert.Equal(new[] { "SCOTT|EMP_PKG.LIST_EMPS", "SCOTT|GET_EMPS" }, Rows(service.GetSchema(connection, "Procedures", scott)));
+                Assert.Equal(new[] { "SCOTT|EMP_CURSOR", "SCOTT|EMP_PKG.OPEN_EMPS" }, Rows(service.GetSchema(connection, "Functions", scott)));
                 Assert.Equal(new[] { "SCOTT|EMP_ENAME|SCOTT|EMP|ENAME|1" }, Rows(service.GetSchema(connection, "IndexColumns", new[] { "SCOTT", "EMP", "EMP_ENAME" })));
                 DataTable keys = service.GetSchema(connection, "ForeignKeyColumns", new[] { "SCOTT", "EMP" });
                 Assert.Equal(new[] { "ForeignKey", "Name" }, new[] { keys.Columns[0].ColumnName, keys.Columns[1].ColumnName });

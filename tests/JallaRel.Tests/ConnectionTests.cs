@@ -4,6 +4,7 @@ using System.Linq;
 using System.Windows.Forms;
 using JallaRel.Example;
 using JallaRel.Oracle;
+using JallaRel.Oracle.Design;
 using Xunit;
 
 namespace JallaRel.Tests
@@ -70,6 +71,8 @@ namespace JallaRel.Tests
                 Assert.Equal(DialogResult.OK, ConnectionDesignJob.Connect(output, connection, "SCOTT/tiger@localhost:1522/ORCL"));
                 Assert.Equal(new object[] { ConnectionState.Open, true, "localhost", 1522, "ORCL" },
                     new object[] { connection.State, connection.Direct, connection.Server, connection.Port, connection.Sid });
+                using (ConnectDialog dialog = new ConnectDialog(connection))
+                    Assert.Equal("Host", Dialogs.Find<Label>(dialog, "lbServer").Text);
             }
         }
 

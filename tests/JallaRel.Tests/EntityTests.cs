@@ -55,6 +55,8 @@ namespace JallaRel.Tests
             Assert.Equal("raw(500)", store(TypeUsage.CreateBinaryTypeUsage(bytes, false, 500)));
             Assert.Equal("blob", store(TypeUsage.CreateBinaryTypeUsage(bytes, false, 3000)));
             Assert.Equal("float", store(TypeUsage.CreateDecimalTypeUsage(PrimitiveType.GetEdmPrimitiveType(PrimitiveTypeKind.Decimal), 7, 2)));
+            Assert.Equal("decimal", store(TypeUsage.CreateDecimalTypeUsage(PrimitiveType.GetEdmPrimitiveType(PrimitiveTypeKind.Decimal), 10, 0)));
+            Assert.Equal(100, manifest.GetEdmType(manifest.GetStoreType(TypeUsage.CreateStringTypeUsage(text, false, false, 100))).Facets["MaxLength"].Value);
             Assert.Throws<NotSupportedException>(() => store(TypeUsage.CreateDefaultTypeUsage(PrimitiveType.GetEdmPrimitiveType(PrimitiveTypeKind.Boolean))));
 
             Func<string, TypeUsage> edm = name => manifest.GetEdmType(TypeUsage.CreateDefaultTypeUsage(manifest.GetStoreTypes().First(p => p.Name == name)));

@@ -591,7 +591,7 @@ namespace JallaRel.Common.Design
 						switch (n)
 						{
 							case 1:
-								strMsg = ProductName+"App_Licenses.dll file has no information about "+ ProductName +".";
+								strMsg = "App_Licenses.dll file has no information about "+ ProductName +".";
 								break;
 							case 2:
 								strMsg = "License is not valid in App_Licenses.dll file." ;
@@ -726,12 +726,11 @@ namespace JallaRel.Common.Design
 					if (configEntries != null)
 					{
 						// The usage list is wrapped in ", " on both sides so that IndexOf finds
-						// whole entries; however, a configured name that is a substring of an
-						// existing entry is still treated as present.
+						// whole entries.
 						string upperUsedBy = ", " + usedByText.ToUpper(System.Globalization.CultureInfo.InvariantCulture) + ", ";
 						for (int k = 0 ; k < configEntries.Length ; k++)
 						{
-							if (upperUsedBy.IndexOf(configEntries[k].ToUpper(System.Globalization.CultureInfo.InvariantCulture)) < 0)
+							if (upperUsedBy.IndexOf(", " + configEntries[k].ToUpper(System.Globalization.CultureInfo.InvariantCulture) + ", ") < 0)
 							{
 								if (usedByText != "")
 									usedByText += ", ";

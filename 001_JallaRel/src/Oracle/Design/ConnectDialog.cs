@@ -138,7 +138,7 @@ namespace JallaRel.Oracle.Design
       this.lbServer.Location = new System.Drawing.Point(12, 80);
       this.lbServer.Name = "lbServer";
       this.lbServer.TabIndex = 2;
-      this.lbServer.Text = "Server";
+      this.lbServer.Text = "Host";
       this.lbServer.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
       // 
       // lbUsername

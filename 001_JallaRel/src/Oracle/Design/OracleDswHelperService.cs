@@ -289,15 +289,15 @@ namespace JallaRel.Oracle.Design
 		// sys.all_arguments
 		private static string BuildInfoSql(int flags, string schema, string package, string name)
 		{
-			// {0} receives the owner/name filter and is repeated in both halves of the UNION. {1}
-			// receives the HAVING clause, which attaches only to the packaged half that ends in
-			// GROUP BY. A sample result: schema SCOTT with name "%" gives " AND OWNER='SCOTT' AND
-			// object_name LIKE '%'".
+			// {0} receives the owner/name filter and {1} the HAVING clause; both are repeated in
+			// both halves of the UNION, each of which ends in GROUP BY. A sample result: schema
+			// SCOTT with name "%" gives " AND OWNER='SCOTT' AND object_name LIKE '%'".
 			string query = 
 					// procedures
 					  "  SELECT OWNER \"Schema\", OBJECT_NAME \"Name\"" +
 					  "  FROM sys.all_arguments" +
 					  "  WHERE DATA_TYPE='REF CURSOR' AND PACKAGE_NAME IS NULL {0} " +
+					"  GROUP BY OWNER, OBJECT_NAME, PACKAGE_NAME, OVERLOAD {1} " +
 					"  UNION" +
 					// packages
 					  "  SELECT OWNER \"Schema\", PACKAGE_NAME || '.' || OBJECT_NAME \"Name\"" +

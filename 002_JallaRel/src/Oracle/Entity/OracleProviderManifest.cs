@@ -88,6 +88,7 @@ namespace JallaRel.Oracle.Entity
         case "nvarchar2":
         case "varchar2":
           typeKind = PrimitiveTypeKind.String;
+          maxLength = false;
           if (!TypeHelper.TryGetMaxLength(storeType, out num))
           {
             num = 4000;
@@ -283,7 +284,7 @@ namespace JallaRel.Oracle.Entity
           if (!TypeHelper.TryGetPrecision(edmType, out precision))
           {
             // A missing precision defaults to 0x12 (18) and a missing scale to 0. A positive scale
-            // selects the "float" store type and a zero scale the "int" store type, and precision
+            // selects the "float" store type and a zero scale the "decimal" store type, and precision
             // and scale are carried to either.
             precision = 0x12;
           }
@@ -298,7 +299,7 @@ namespace JallaRel.Oracle.Entity
           }
           else
           {
-            useFor = base.StoreTypeNameToStorePrimitiveType["int"];
+            useFor = base.StoreTypeNameToStorePrimitiveType["decimal"];
           }
           PrimitiveType primitiveType = useFor;
           return TypeUsage.CreateDecimalTypeUsage(primitiveType, precision, scale);
