@@ -131,7 +131,8 @@ namespace JallaRel.Tests
         {
             using (FormsDesigner designer = new FormsDesigner())
             {
-                DataSetWizard wizard = ComponentsDesignJob.RunAdapterStep(new OracleDswHelperService(), designer, Setup(designer), new StringWriter());
+                OracleDswHelperService service = new OracleDswHelperService();
+                DataSetWizard wizard = ComponentsDesignJob.RunAdapterStep(service, designer, Setup(designer), new StringWriter());
                 List<string> names = new List<string>();
                 foreach (IComponent component in wizard.Container.Components)
                     names.Add(component.Site.Name);
@@ -141,6 +142,11 @@ namespace JallaRel.Tests
                 OracleCommand insert = (OracleCommand)wizard.Container.Components[1];
                 Assert.StartsWith("INSERT INTO \"EMP\"", insert.CommandText);
                 Assert.Same(select.Connection, insert.Connection);
+
+                // A name past the wizard's is taken on the form: the next select command skips it too.
+                designer.Add<OracleCommand>("oracleCommand2");
+                service.CreateDataAdapterEditorForm(wizard, "EMP", false).Dispose();
+                Assert.NotNull(wizard.Container.Components["oracleCommand3"]);
             }
         }
 

@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Security.Cryptography;
 using JallaRel.Cryptography;
 using Xunit;
@@ -22,6 +23,12 @@ namespace JallaRel.Tests
             Assert.Equal(input, new DecryptBlockTransform(new g(Cipher)).TransformFinalBlock(ecb, 0, 16));
             Assert.Equal(input, new FeedbackTransform(new g(Cipher)).TransformFinalBlock(ofb, 0, 16));
             Assert.Equal(input, new CounterTransform(new g(Cipher)).TransformFinalBlock(ctr, 0, 16));
+
+            // A stream of whole blocks ends with an empty final block.
+            MemoryStream encrypted = new MemoryStream();
+            using (CryptoStream stream = new CryptoStream(encrypted, new EncryptBlockTransform(new g(Cipher)), CryptoStreamMode.Write))
+                stream.Write(input, 0, 16);
+            Assert.Equal(ecb, encrypted.ToArray());
         }
 
         [Fact]

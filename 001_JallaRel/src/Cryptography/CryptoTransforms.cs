@@ -23,9 +23,10 @@ namespace JallaRel.Cryptography
     public virtual byte[] TransformFinalBlock(byte[] inputBuffer, int inputOffset, int inputCount)
     {
       // Output is as long as the input, so the final block must already be a whole number of
-      // blocks; nothing is padded.
+      // blocks; nothing is padded. An empty final block gives an empty output.
       byte[] output = new byte[inputCount];
-      TransformBlock(inputBuffer, inputOffset, inputCount, output, 0);
+      if (inputCount > 0)
+        TransformBlock(inputBuffer, inputOffset, inputCount, output, 0);
       return output;
     }
 

@@ -117,42 +117,44 @@ namespace JallaRel.Common.Design
     /// </summary>
     public static DataSet FillDataSet(IDbDataAdapter adapter, object component)
     {
-      DataSetFillForm form = new DataSetFillForm(component);
-      // The adapter must be a Component; its container is where datasets are searched for.
-      form.m_container = ((System.ComponentModel.Component)adapter).Container;
-
-      // try to list all datasets that currently exist on the form
-      form.Init();
-
-      // An empty tree means Init found no dataset, so the dialog would have nothing to select.
-      if(form.treeView.Nodes.Count == 0)
+      using (DataSetFillForm form = new DataSetFillForm(component))
       {
-        MessageBox.Show("There are no datasets on the form to fill."
-          , form.Text
-          , MessageBoxButtons.OK
-          , MessageBoxIcon.Information);
-        return null;
+        // The adapter must be a Component; its container is where datasets are searched for.
+        form.m_container = ((System.ComponentModel.Component)adapter).Container;
+
+        // try to list all datasets that currently exist on the form
+        form.Init();
+
+        // An empty tree means Init found no dataset, so the dialog would have nothing to select.
+        if(form.treeView.Nodes.Count == 0)
+        {
+          MessageBox.Show("There are no datasets on the form to fill."
+            , form.Text
+            , MessageBoxButtons.OK
+            , MessageBoxIcon.Information);
+          return null;
+        }
+
+        DataSet ds = null;
+
+        // show fill form
+        if(form.ShowDialog() == DialogResult.OK)
+        {
+          // A selected table node fills its parent dataset; the typed table name then decides the
+          // target table.
+          if(form.treeView.SelectedNode.Tag is DataTable)
+            ds = (DataSet)form.treeView.SelectedNode.Parent.Tag;
+          else
+            ds = (DataSet)form.treeView.SelectedNode.Tag;
+
+          // fill dataset
+          if(adapter is DbDataAdapter)
+            ((DbDataAdapter)adapter).Fill(ds, form.edTableName.Text);
+          else
+            adapter.Fill(ds);
+        }
+        return ds;
       }
-
-      DataSet ds = null;
-
-      // show fill form
-      if(form.ShowDialog() == DialogResult.OK)
-      {
-        // A selected table node fills its parent dataset; the typed table name then decides the
-        // target table.
-        if(form.treeView.SelectedNode.Tag is DataTable)
-          ds = (DataSet)form.treeView.SelectedNode.Parent.Tag;
-        else
-          ds = (DataSet)form.treeView.SelectedNode.Tag;
-
-        // fill dataset
-        if(adapter is DbDataAdapter)
-          ((DbDataAdapter)adapter).Fill(ds, form.edTableName.Text);
-        else
-          adapter.Fill(ds);
-      }
-      return ds;
     }
 
     /// <summary>

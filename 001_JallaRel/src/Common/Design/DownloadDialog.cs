@@ -93,6 +93,7 @@ namespace JallaRel.Common.Design
 			{
 				parentKey = Registry.CurrentUser.CreateSubKey(showDialogKeyName);
 				parentKey.SetValue(productPage, 0);
+				parentKey.Close();
 
 				return false;
 			}
@@ -129,6 +130,7 @@ namespace JallaRel.Common.Design
 			{
 				parentKey = Registry.CurrentUser.CreateSubKey(regKeyName);
 				parentKey.SetValue(productPage, 0);
+				parentKey.Close();
 
 				return false;
 			}
@@ -159,6 +161,7 @@ namespace JallaRel.Common.Design
 				return false;
 			}
 
+			parentKey.Close();
 			return true;
 		}
 

@@ -457,8 +457,8 @@ namespace JallaRel.Oracle.Design
 					baseName = wizard.Provider.CommandName;
 
 				// Numbering starts at 1 and climbs past every name already taken, first in the
-				// designer host's container and then in the wizard's own container. The name must
-				// be unique in both before the command is added.
+				// designer host's container and then in either container. The name must be unique
+				// in both before the command is added.
 				int index = 1;
 				string name = baseName + index;
 				ComponentCollection components;
@@ -472,7 +472,7 @@ namespace JallaRel.Oracle.Design
 					}
 				}
 				components = wizard.Container.Components;
-				while (components[name] != null)
+				while (components[name] != null || (wizard.DesignerHost != null && wizard.DesignerHost.Container.Components[name] != null))
 				{
 					index++;
 					name = baseName + index;

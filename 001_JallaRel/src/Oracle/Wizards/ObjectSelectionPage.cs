@@ -93,9 +93,10 @@ namespace JallaRel.Oracle.Wizards
       try
       {
                 WrapperGenerator generator = ((OracleWizard)Wizard).Generator();
-                // Any exception here makes the method return false, which keeps the wizard on this
-                // page and shows the error message.
-                generator.GenerateCode(GetSelection());
+                // Code is generated only going forward. Any exception here makes the method return
+                // false, which keeps the wizard on this page and shows the error message.
+                if (forward)
+                  generator.GenerateCode(GetSelection());
       }
       catch (Exception e)
       {        
@@ -150,6 +151,8 @@ namespace JallaRel.Oracle.Wizards
             // error message.
             selected.Add(key, oracleClass);
           }
+          reader.Close();
+          cmd.Dispose();
         }
         foreach (DictionaryEntry entry in selected)
         {
@@ -478,6 +481,7 @@ ORDER BY 1";
         // children.
         TreeViewNative.SetNodeChecked(childNode, false);
       }
+      reader.Close();
       if (node.Nodes.Count == 0)
         TreeViewNative.SetNodeChecked(node, false);
     }
@@ -584,6 +588,7 @@ ORDER BY 1";
         }
         finally
         {
+          Marshal.DestroyStructure(nativeTVItem, typeof(NativeTreeItem));
           Marshal.FreeHGlobal(nativeTVItem);
         }
       }
@@ -611,6 +616,7 @@ ORDER BY 1";
         }
         finally
         {
+          Marshal.DestroyStructure(nativeTVItem, typeof(NativeTreeItem));
           Marshal.FreeHGlobal(nativeTVItem);
         }
 
@@ -640,6 +646,7 @@ ORDER BY 1";
         }
         finally
         {
+          Marshal.DestroyStructure(nativeTVItem, typeof(NativeTreeItem));
           Marshal.FreeHGlobal(nativeTVItem);
         }
       }
