@@ -49,7 +49,8 @@ namespace JallaRel.Tests
             DbProviderManifest manifest = EntityJob.Manifest(new OracleConnection());
             Func<TypeUsage, string> store = t => { TypeUsage s = manifest.GetStoreType(t); return s.EdmType.Name + (s.Facets.Contains("MaxLength") && !s.Facets["MaxLength"].Description.IsConstant ? "(" + s.Facets["MaxLength"].Value + ")" : ""); };
             PrimitiveType text = PrimitiveType.GetEdmPrimitiveType(PrimitiveTypeKind.String), bytes = PrimitiveType.GetEdmPrimitiveType(PrimitiveTypeKind.Binary);
-            Assert.Equal("nchar(4000)", store(TypeUsage.CreateStringTypeUsage(text, true, false, 5000)));
+            Assert.Equal("nvarchar2(4000)", store(TypeUsage.CreateStringTypeUsage(text, true, false, 5000)));
+            Assert.Equal("nchar(10)", store(TypeUsage.CreateStringTypeUsage(text, true, true, 10)));
             Assert.Equal("varchar2(100)", store(TypeUsage.CreateStringTypeUsage(text, false, false, 100)));
             Assert.Equal("char(8000)", store(TypeUsage.CreateStringTypeUsage(text, false, true)));
             Assert.Equal("raw(500)", store(TypeUsage.CreateBinaryTypeUsage(bytes, false, 500)));

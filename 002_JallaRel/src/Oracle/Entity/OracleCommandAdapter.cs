@@ -249,30 +249,36 @@ namespace JallaRel.Oracle.Entity {
 					}
 				}
 
-				return new TypedDataReader(reader != null ? reader : InnerCommand.ExecuteReader(CommandBehavior.Default), ParameterPrefixes);
+				return new TypedDataReader(reader != null ? reader : InnerCommand.ExecuteReader(behavior), ParameterPrefixes);
 			}
 
 			protected override DbDataReader ExecuteDbDataReader(CommandBehavior behavior) {
-				// Restore runs only when execution returns normally. If it throws, the parameters
-				// keep their shortened names.
+				// Restore runs whether execution returns normally or throws, so the parameters get
+				// their full names back.
 				Dictionary<string, string> dictionary = TruncateParameterNames();
-				DbDataReader reader = CreateReader(behavior);
-				RestoreParameterNames(dictionary);
-				return reader;
+				try {
+					return CreateReader(behavior);
+				} finally {
+					RestoreParameterNames(dictionary);
+				}
 			}
 
 			public override int ExecuteNonQuery() {
 				Dictionary<string, string> dictionary = TruncateParameterNames();
-				int result = InnerCommand.ExecuteNonQuery();
-				RestoreParameterNames(dictionary);
-				return result;
+				try {
+					return InnerCommand.ExecuteNonQuery();
+				} finally {
+					RestoreParameterNames(dictionary);
+				}
 			}
 
 			public override object ExecuteScalar() {
 				Dictionary<string, string> dictionary = TruncateParameterNames();
-				object result = InnerCommand.ExecuteScalar();
-				RestoreParameterNames(dictionary);
-				return result;
+				try {
+					return InnerCommand.ExecuteScalar();
+				} finally {
+					RestoreParameterNames(dictionary);
+				}
 			}
 
 			/// <summary>

@@ -243,7 +243,7 @@ namespace JallaRel.Oracle.Entity
       }
 
       CollectionType expressionType = (CollectionType)expression.ResultType.EdmType;
-      bool isMultiset = expressionType.TypeUsage.EdmType.BuiltInTypeKind == BuiltInTypeKind.PrimitiveTypeKind;
+      bool isMultiset = expressionType.TypeUsage.EdmType.BuiltInTypeKind == BuiltInTypeKind.PrimitiveType;
       // Create text for MULTISET inline construction
       SqlBuilder result = new SqlBuilder();
       string sep = "";
@@ -253,7 +253,7 @@ namespace JallaRel.Oracle.Entity
       {
         result.Append(" SELECT");
         AppendCast(result, "null", expressionType.TypeUsage);
-        result.Append(") AS X FROM (SELECT 1 FROM DUAL) AS Y WHERE 1=0");
+        result.Append(" AS X FROM (SELECT 1 FROM DUAL) Y WHERE 1=0");
       }
       // Each element becomes one SELECT. The elements are joined with UNION ALL so duplicates are
       // kept, and every branch selects FROM DUAL. Only primitive element types get the X column
@@ -267,9 +267,9 @@ namespace JallaRel.Oracle.Entity
         {
           result.Append(" AS X ");
         }
+        result.Append(" FROM DUAL");
         sep = " UNION ALL ";
       }
-      result.Append(" FROM DUAL");
 
       return result;
     }
@@ -490,8 +490,8 @@ namespace JallaRel.Oracle.Entity
       switch (targetCspaceType.PrimitiveTypeKind)
       {
         // Binary and String use conversion functions instead of CAST. Integer kinds are cast to
-        // NUMBER and then floored, so 3.7 becomes 3 and -3.7 becomes -4. Guid throws; any other
-        // kind falls through with a null suffix.
+        // NUMBER and then floored, so 3.7 becomes 3 and -3.7 becomes -4. Guid and any other kind
+        // without a case throw.
         case PrimitiveTypeKind.Binary:
           sql.Append(" TO_BLOB(");
           sql.Append(value);
@@ -525,6 +525,8 @@ namespace JallaRel.Oracle.Entity
           break;
         case PrimitiveTypeKind.Guid:
           throw new NotSupportedException("'Guid' type is not supported.");
+        default:
+          throw new NotSupportedException(string.Format("'{0}' type is not supported.", targetCspaceType.PrimitiveTypeKind));
       }
 
       sql.Append(" CAST(");

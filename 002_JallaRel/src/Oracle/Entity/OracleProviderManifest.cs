@@ -334,9 +334,9 @@ namespace JallaRel.Oracle.Entity
               num3 = 0xfa0;
             }
             flag = true;
-            // Every Unicode string maps to "nchar", with the FixedLength facet passed through as
-            // the fixed-length flag.
-            return TypeUsage.CreateStringTypeUsage(base.StoreTypeNameToStorePrimitiveType["nchar"], flag, flag2, num3);
+            // A Unicode string maps to "nchar" when it is fixed length, and to "nvarchar2"
+            // otherwise.
+            return TypeUsage.CreateStringTypeUsage(base.StoreTypeNameToStorePrimitiveType[flag2 ? "nchar" : "nvarchar2"], flag, flag2, num3);
           }
           else
           {
