@@ -96,9 +96,9 @@ namespace JallaRel.Oracle.Vs
         {
             get
             {
-                // If the shell object has no solution, both it and the add-in are fetched and
-                // built again before use.
-                if (dte.Solution == null)
+                // If the shell object is missing or has no solution, both it and the add-in are
+                // fetched and built again before use.
+                if (dte == null || dte.Solution == null)
                 {
                     dte = GetService(typeof(EnvDTE.DTE)) as EnvDTE.DTE;
                     addin = new OracleAddin(dte);
