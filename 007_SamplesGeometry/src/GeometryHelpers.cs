@@ -15,9 +15,9 @@ namespace Samples.Geometry
 		public static GeometryCollection ReadGeometryCollection(JallaRel.Oracle.OracleDataReader reader, string fieldName)
 		{
 			var data = new GeometryCollection();
-			int field = reader.GetOrdinal(fieldName);
 			try
 			{      
+				int field = reader.GetOrdinal(fieldName);
 				while (reader.Read())
 				{
 					data.Add(ReadGeometryObject(reader.GetOracleObject(field)));
@@ -46,10 +46,10 @@ namespace Samples.Geometry
 			if ((obj["SDO_POINT"] != DBNull.Value) && !((JallaRel.Oracle.OracleObject)obj["SDO_POINT"]).IsNull)
 			{
 				JallaRel.Oracle.OracleObject sdoPointObj = (JallaRel.Oracle.OracleObject)obj["SDO_POINT"];
-				// A point stored without Z reads back with Z = 0, and UpdateDataBase then writes
-				// that 0 into Z rather than NULL.
+				// A point stored without Z reads back with a null Z, and UpdateDataBase writes it
+				// back as NULL.
 				if (sdoPointObj.GetOracleValue("Z") == DBNull.Value)
-					sdoPoint = new Point3D((decimal)sdoPointObj["X"], (decimal)sdoPointObj["Y"], 0);
+					sdoPoint = new Point3D((decimal)sdoPointObj["X"], (decimal)sdoPointObj["Y"], null);
 				else
 					sdoPoint = new Point3D(
 						(decimal)sdoPointObj["X"], (decimal)sdoPointObj["Y"], (decimal)sdoPointObj["Z"]);

@@ -31,7 +31,7 @@ namespace Samples.Geometry
 	/// <summary>A point as MDSYS.SDO_POINT_TYPE holds it.</summary>
 	public class Point3D
 	{
-		public Point3D(decimal x, decimal y, decimal z)
+		public Point3D(decimal x, decimal y, decimal? z)
 		{
 			X = x;
 			Y = y;
@@ -40,7 +40,7 @@ namespace Samples.Geometry
 
 		public decimal X { get; private set; }
 		public decimal Y { get; private set; }
-		public decimal Z { get; private set; }
+		public decimal? Z { get; private set; }
 	}
 
 	/// <summary>The figures read from a geometry column, one a row.</summary>

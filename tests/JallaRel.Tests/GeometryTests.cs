@@ -39,26 +39,37 @@ namespace JallaRel.Tests
         }
 
         [Fact]
-        public void NullSridAndMissingZReadAsZeroAndNullGeometryAsEmpty()
+        public void NullSridReadsAsZeroMissingZAsNullAndNullGeometryAsEmpty()
         {
             OracleConnection connection = Figures();
             GeometryCollection figures = GeometryJob.Read(connection);
-            Assert.Equal(0m, figures[1].SdoPoint.Z);
+            Assert.Null(figures[1].SdoPoint.Z);
             Assert.Equal(0m, figures[4].SdoSrid);
             SdoGeometry empty = figures[3];
             Assert.Equal(new object[] { 0m, 0m, null, null, null }, new object[] { empty.SdoGType, empty.SdoSrid, empty.SdoPoint, empty.SdoElemInfo, empty.SdoOrdinate });
 
-            // Written back, the SRID 0 becomes NULL again and the missing Z becomes 0.
+            // Written back, the SRID 0 becomes NULL again and the missing Z stays NULL.
             GeometryHelpers.UpdateDataBase(figures[1], connection, GeometryJob.Table, GeometryJob.Field, 2);
             GeometryHelpers.UpdateDataBase(figures[4], connection, GeometryJob.Table, GeometryJob.Field, 5);
             connection.Open();
             using (OracleDataReader reader = new OracleCommand("SELECT SHAPE FROM GEOMETRIES WHERE ID IN (2, 5) ORDER BY ID", connection).ExecuteReader())
             {
                 reader.Read();
-                Assert.Equal(0m, ((OracleObject)reader.GetOracleObject(0)["SDO_POINT"]).GetOracleValue("Z"));
+                Assert.Equal(DBNull.Value, ((OracleObject)reader.GetOracleObject(0)["SDO_POINT"]).GetOracleValue("Z"));
                 reader.Read();
                 Assert.Equal(DBNull.Value, reader.GetOracleObject(0).GetOracleValue("SDO_SRID"));
             }
+            connection.Close();
+        }
+
+        [Fact]
+        public void AFieldNotInTheResultFailsAndClosesTheCommandsReader()
+        {
+            OracleConnection connection = Figures();
+            connection.Open();
+            Assert.Throws<IndexOutOfRangeException>(() => GeometryHelpers.ReadGeometryCollection(new OracleCommand("SELECT ID FROM GEOMETRIES", connection), GeometryJob.Field));
+            // An open reader would keep the table locked.
+            Program.Execute(connection, "DROP TABLE GEOMETRIES");
             connection.Close();
         }
 
