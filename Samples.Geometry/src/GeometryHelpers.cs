@@ -132,13 +132,11 @@ namespace Samples.Geometry
 				else
 					geom["SDO_POINT"] = null;
 
-				Decimal checkNull;
 				if (figure.SdoElemInfo != null)
 				{
 					foreach(Decimal value in figure.SdoElemInfo)
 					{
-						checkNull = value;
-						elemInfoCol.Add(checkNull);
+						elemInfoCol.Add(value);
 					}
 					geom["SDO_ELEM_INFO"] = elemInfoCol;
 				}
@@ -149,8 +147,7 @@ namespace Samples.Geometry
 				{
 					foreach(Decimal value in figure.SdoOrdinate)
 					{
-						checkNull = value;
-						ordinateCol.Add(checkNull);
+						ordinateCol.Add(value);
 					}
 					geom["SDO_ORDINATES"] = ordinateCol;
 				}
