@@ -9,10 +9,10 @@ namespace JallaRel.Example
     public static class CryptoJob
     {
         /// <summary>Transforms the input one way with a fresh engine, and back with another on the same key and IV.</summary>
-        internal static byte[][] RoundTrip(SymmetricAlgorithm cipher, byte[] input, Func<g, ICryptoTransform> forward, Func<g, ICryptoTransform> back)
+        internal static byte[][] RoundTrip(SymmetricAlgorithm cipher, byte[] input, Func<BlockCipherEngine, ICryptoTransform> forward, Func<BlockCipherEngine, ICryptoTransform> back)
         {
-            byte[] there = forward(new g(cipher)).TransformFinalBlock(input, 0, input.Length);
-            byte[] again = back(new g(cipher)).TransformFinalBlock(there, 0, there.Length);
+            byte[] there = forward(new BlockCipherEngine(cipher)).TransformFinalBlock(input, 0, input.Length);
+            byte[] again = back(new BlockCipherEngine(cipher)).TransformFinalBlock(there, 0, there.Length);
             return new byte[][] { there, again };
         }
 
@@ -29,7 +29,7 @@ namespace JallaRel.Example
             Print(output, "counter", RoundTrip(cipher, input, e => new CounterTransform(e), e => new CounterTransform(e)));
             try
             {
-                new EncryptBlockTransform(new g(cipher)).TransformFinalBlock(new byte[12], 0, 12);
+                new EncryptBlockTransform(new BlockCipherEngine(cipher)).TransformFinalBlock(new byte[12], 0, 12);
             }
             catch (ArgumentException e)
             {

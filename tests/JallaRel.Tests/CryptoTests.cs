@@ -15,18 +15,18 @@ namespace JallaRel.Tests
         {
             byte[] input = new byte[16];
             new Random(1).NextBytes(input);
-            byte[] ecb = new EncryptBlockTransform(new g(Cipher)).TransformFinalBlock(input, 0, 16);
-            byte[] ofb = new FeedbackTransform(new g(Cipher)).TransformFinalBlock(input, 0, 16);
-            byte[] ctr = new CounterTransform(new g(Cipher)).TransformFinalBlock(input, 0, 16);
+            byte[] ecb = new EncryptBlockTransform(new BlockCipherEngine(Cipher)).TransformFinalBlock(input, 0, 16);
+            byte[] ofb = new FeedbackTransform(new BlockCipherEngine(Cipher)).TransformFinalBlock(input, 0, 16);
+            byte[] ctr = new CounterTransform(new BlockCipherEngine(Cipher)).TransformFinalBlock(input, 0, 16);
             Assert.NotEqual(input, ecb);
             Assert.NotEqual(ofb, ctr);
-            Assert.Equal(input, new DecryptBlockTransform(new g(Cipher)).TransformFinalBlock(ecb, 0, 16));
-            Assert.Equal(input, new FeedbackTransform(new g(Cipher)).TransformFinalBlock(ofb, 0, 16));
-            Assert.Equal(input, new CounterTransform(new g(Cipher)).TransformFinalBlock(ctr, 0, 16));
+            Assert.Equal(input, new DecryptBlockTransform(new BlockCipherEngine(Cipher)).TransformFinalBlock(ecb, 0, 16));
+            Assert.Equal(input, new FeedbackTransform(new BlockCipherEngine(Cipher)).TransformFinalBlock(ofb, 0, 16));
+            Assert.Equal(input, new CounterTransform(new BlockCipherEngine(Cipher)).TransformFinalBlock(ctr, 0, 16));
 
             // A stream of whole blocks ends with an empty final block.
             MemoryStream encrypted = new MemoryStream();
-            using (CryptoStream stream = new CryptoStream(encrypted, new EncryptBlockTransform(new g(Cipher)), CryptoStreamMode.Write))
+            using (CryptoStream stream = new CryptoStream(encrypted, new EncryptBlockTransform(new BlockCipherEngine(Cipher)), CryptoStreamMode.Write))
                 stream.Write(input, 0, 16);
             Assert.Equal(ecb, encrypted.ToArray());
         }
@@ -34,7 +34,7 @@ namespace JallaRel.Tests
         [Fact]
         public void ValidateInputRefusesPartBlocksAndRangesOutsideTheBuffer()
         {
-            ICryptoTransform transform = new EncryptBlockTransform(new g(Cipher));
+            ICryptoTransform transform = new EncryptBlockTransform(new BlockCipherEngine(Cipher));
             byte[] buffer = new byte[16];
             Assert.Equal(8, transform.InputBlockSize);
             Assert.Throws<ArgumentException>(() => transform.TransformBlock(buffer, 0, 12, buffer, 0));

@@ -5,9 +5,9 @@ namespace JallaRel.Cryptography
 {
   internal abstract partial class CryptoTransformBase : ICryptoTransform
   {
-    protected g cipherEngine;
+    protected BlockCipherEngine cipherEngine;
 
-    public CryptoTransformBase(g engine)
+    public CryptoTransformBase(BlockCipherEngine engine)
     {
       cipherEngine = engine;
     }
@@ -78,14 +78,14 @@ namespace JallaRel.Cryptography
 
   internal sealed class EncryptBlockTransform : CryptoTransformBase
   {
-    public EncryptBlockTransform(g engine) : base(engine)
+    public EncryptBlockTransform(BlockCipherEngine engine) : base(engine)
     {
     }
 
     public override int TransformBlock(byte[] inputBuffer, int inputOffset, int inputCount, byte[] outputBuffer, int outputOffset)
     {
       ValidateInput(inputBuffer, inputOffset, inputCount, outputBuffer, outputOffset);
-      cipherEngine.d(inputBuffer, inputOffset, inputCount, outputBuffer, outputOffset);
+      cipherEngine.EncryptBlocks(inputBuffer, inputOffset, inputCount, outputBuffer, outputOffset);
       // Output length always equals the validated input count.
       return inputCount;
     }
@@ -93,42 +93,42 @@ namespace JallaRel.Cryptography
 
   internal sealed class DecryptBlockTransform : CryptoTransformBase
   {
-    public DecryptBlockTransform(g engine) : base(engine)
+    public DecryptBlockTransform(BlockCipherEngine engine) : base(engine)
     {
     }
 
     public override int TransformBlock(byte[] inputBuffer, int inputOffset, int inputCount, byte[] outputBuffer, int outputOffset)
     {
       ValidateInput(inputBuffer, inputOffset, inputCount, outputBuffer, outputOffset);
-      cipherEngine.a(inputBuffer, inputOffset, inputCount, outputBuffer, outputOffset);
+      cipherEngine.DecryptBlocks(inputBuffer, inputOffset, inputCount, outputBuffer, outputOffset);
       return inputCount;
     }
   }
 
   internal sealed class FeedbackTransform : CryptoTransformBase
   {
-    public FeedbackTransform(g engine) : base(engine)
+    public FeedbackTransform(BlockCipherEngine engine) : base(engine)
     {
     }
 
     public override int TransformBlock(byte[] inputBuffer, int inputOffset, int inputCount, byte[] outputBuffer, int outputOffset)
     {
       ValidateInput(inputBuffer, inputOffset, inputCount, outputBuffer, outputOffset);
-      cipherEngine.b(inputBuffer, inputOffset, inputCount, outputBuffer, outputOffset);
+      cipherEngine.ApplyOutputFeedback(inputBuffer, inputOffset, inputCount, outputBuffer, outputOffset);
       return inputCount;
     }
   }
 
   internal sealed class CounterTransform : CryptoTransformBase
   {
-    public CounterTransform(g engine) : base(engine)
+    public CounterTransform(BlockCipherEngine engine) : base(engine)
     {
     }
 
     public override int TransformBlock(byte[] inputBuffer, int inputOffset, int inputCount, byte[] outputBuffer, int outputOffset)
     {
       ValidateInput(inputBuffer, inputOffset, inputCount, outputBuffer, outputOffset);
-      cipherEngine.c(inputBuffer, inputOffset, inputCount, outputBuffer, outputOffset);
+      cipherEngine.ApplyCounterMode(inputBuffer, inputOffset, inputCount, outputBuffer, outputOffset);
       return inputCount;
     }
   }

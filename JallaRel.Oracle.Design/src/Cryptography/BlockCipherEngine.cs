@@ -6,17 +6,18 @@ namespace JallaRel.Cryptography
   /// <summary>
   /// Block engine behind the transforms: 64-bit blocks (BlockSize in bits). The block work is handed
   /// to the framework's own cipher (DES, TripleDES or RC2, run block by block without padding);
-  /// d encrypts, a decrypts, b runs output feedback and c a counter over the cipher's IV, both of
-  /// which carry on from the previous call and are their own inverse.
+  /// EncryptBlocks encrypts, DecryptBlocks decrypts, ApplyOutputFeedback runs output feedback and
+  /// ApplyCounterMode a counter over the cipher's IV, both of which carry on from the previous call
+  /// and are their own inverse.
   /// </summary>
-  internal class g
+  internal class BlockCipherEngine
   {
     private readonly ICryptoTransform encryptor;
     private readonly ICryptoTransform decryptor;
     private readonly byte[] feedback;
     private readonly byte[] counter;
 
-    public g(SymmetricAlgorithm cipher)
+    public BlockCipherEngine(SymmetricAlgorithm cipher)
     {
       BlockSize = cipher.BlockSize;
       cipher.Mode = CipherMode.ECB;
@@ -29,17 +30,17 @@ namespace JallaRel.Cryptography
 
     public int BlockSize { get; private set; }
 
-    public void d(byte[] input, int inputOffset, int count, byte[] output, int outputOffset)
+    public void EncryptBlocks(byte[] input, int inputOffset, int count, byte[] output, int outputOffset)
     {
       encryptor.TransformBlock(input, inputOffset, count, output, outputOffset);
     }
 
-    public void a(byte[] input, int inputOffset, int count, byte[] output, int outputOffset)
+    public void DecryptBlocks(byte[] input, int inputOffset, int count, byte[] output, int outputOffset)
     {
       decryptor.TransformBlock(input, inputOffset, count, output, outputOffset);
     }
 
-    public void b(byte[] input, int inputOffset, int count, byte[] output, int outputOffset)
+    public void ApplyOutputFeedback(byte[] input, int inputOffset, int count, byte[] output, int outputOffset)
     {
       for (int i = 0; i < count; i += feedback.Length)
       {
@@ -48,7 +49,7 @@ namespace JallaRel.Cryptography
       }
     }
 
-    public void c(byte[] input, int inputOffset, int count, byte[] output, int outputOffset)
+    public void ApplyCounterMode(byte[] input, int inputOffset, int count, byte[] output, int outputOffset)
     {
       byte[] key = new byte[counter.Length];
       for (int i = 0; i < count; i += counter.Length)
