@@ -38,9 +38,9 @@ namespace JallaRel.Cryptography
         throw new ArgumentNullException("outputBuffer");
       if (inputOffset < 0)
         throw new ArgumentOutOfRangeException("Negative offset is invalid");
-      // The count must be positive and a multiple of c(); with 8, a count of 16 passes and 12
-      // throws.
-      if (inputCount <= 0 || inputCount % c() != 0 || inputCount > inputBuffer.Length)
+      // The count must be positive and a multiple of BlockSizeInBytes(); with 8, a count of 16
+      // passes and 12 throws.
+      if (inputCount <= 0 || inputCount % BlockSizeInBytes() != 0 || inputCount > inputBuffer.Length)
         throw new ArgumentException("Invalid input arguments");
       // The offset plus count must fit inside the input buffer. Output offset and length are not
       // checked here.
