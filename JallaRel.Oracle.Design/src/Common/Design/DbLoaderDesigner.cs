@@ -10,13 +10,13 @@ namespace JallaRel.Common.Design
     private DesignerVerbCollection verbs;
 
     /// <summary>Adds the designer's verbs.</summary>
-    protected abstract void a(DesignerVerbCollection A_0);
+    protected abstract void AddVerbs(DesignerVerbCollection verbs);
 
     /// <summary>Fills the loader's columns from its table.</summary>
     protected abstract void OnCreateColumns(object sender, EventArgs e);
 
-    /// <summary>The tables of the loader's connection, names quoted where they need it when A_0 is set.</summary>
-    public abstract ArrayList a(bool A_0);
+    /// <summary>The tables of the loader's connection, names quoted where they need it when quoteNames is set.</summary>
+    public abstract ArrayList GetTableNames(bool quoteNames);
 
     public override DesignerVerbCollection Verbs
     {
@@ -25,7 +25,7 @@ namespace JallaRel.Common.Design
         if (verbs == null)
         {
           verbs = new DesignerVerbCollection();
-          a(verbs);
+          AddVerbs(verbs);
         }
         return verbs;
       }

@@ -28,7 +28,7 @@ namespace JallaRel.Oracle.Design
       JallaRel.Common.Utils.DesignMode = true;
     }
 
-    protected override void a(System.ComponentModel.Design.DesignerVerbCollection A_0)
+    protected override void AddVerbs(System.ComponentModel.Design.DesignerVerbCollection A_0)
     {
       // Adds the "Create Columns" verb to the component's design-time menu.
       A_0.Add(new System.ComponentModel.Design.DesignerVerb("Create Columns", new EventHandler(this.OnCreateColumns)));
@@ -66,7 +66,7 @@ namespace JallaRel.Oracle.Design
       }
     }
 
-    public override System.Collections.ArrayList a(bool A_0)
+    public override System.Collections.ArrayList GetTableNames(bool A_0)
     {
       return OracleSchemaReader.GetTableNames(((OracleLoader)base.Component).Connection, A_0);
     }
