@@ -86,7 +86,7 @@ namespace JallaRel.Common.Design
             // 
             // dataGrid
             // 
-            this.dataGrid.Anchor = ((System.Windows.Forms.AnchorStyles) ((((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom) | System.Windows.Forms.AnchorStyles.Left) | System.Windows.Forms.AnchorStyles.Right)));
+            this.dataGrid.Anchor = System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left | System.Windows.Forms.AnchorStyles.Right;
             this.dataGrid.DataMember = "";
             this.dataGrid.Location = new System.Drawing.Point(8, 40);
             this.dataGrid.Name = "dataGrid";

@@ -67,7 +67,7 @@ namespace JallaRel.Common.Design
 			this.label1.TabIndex = 4;
 			this.label1.Text = "Select dataset and data table you want to fill";
 			// treeView
-			this.treeView.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom) | System.Windows.Forms.AnchorStyles.Left) | System.Windows.Forms.AnchorStyles.Right));
+			this.treeView.Anchor = System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left | System.Windows.Forms.AnchorStyles.Right;
       this.treeView.HideSelection = false;
       this.treeView.ImageList = this.imageList;
       this.treeView.Location = new System.Drawing.Point(8, 24);
@@ -81,14 +81,14 @@ namespace JallaRel.Common.Design
 			this.imageList.ImageStream = ((System.Windows.Forms.ImageListStreamer)(resources.GetObject("imageList.ImageStream")));
 			this.imageList.TransparentColor = System.Drawing.Color.Magenta;
       // edTableName
-      this.edTableName.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left) | System.Windows.Forms.AnchorStyles.Right));
+      this.edTableName.Anchor = System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left | System.Windows.Forms.AnchorStyles.Right;
       this.edTableName.Location = new System.Drawing.Point(8, 160);
       this.edTableName.Name = "edTableName";
       this.edTableName.Size = new System.Drawing.Size(224, 21);
       this.edTableName.TabIndex = 1;
       this.edTableName.Text = "";
       // lbTableName
-      this.lbTableName.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left)));
+      this.lbTableName.Anchor = System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left;
       this.lbTableName.AutoSize = true;
       this.lbTableName.Location = new System.Drawing.Point(8, 144);
       this.lbTableName.Name = "lbTableName";
