@@ -254,7 +254,7 @@ namespace JallaRel.Oracle.Design
           // A conversion error shows the message and puts the cell's current text back, so the
           // text and the native value stay in step.
           MessageBox.Show(Ex.Message, this.Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
-          ((DataColumnChangeEventArgs)e).ProposedValue = val.TextValue;
+          e.ProposedValue = val.TextValue;
         }
       }
     }

@@ -24,7 +24,7 @@ namespace JallaRel.Oracle.Design {
         new DesignConnection(((OracleConnection)value).ConnectionString,
           connSignature, connSignature, SourceType.Component,
           (System.Data.Common.DbConnection)value,
-          (System.CodeDom.CodePropertyReferenceExpression)null);
+          null);
 
       frmNewConnection.DesignConnection = designConnection;
 
@@ -256,7 +256,7 @@ namespace JallaRel.Oracle.Design {
 
     protected override ConnectionHelperService CreateConnectionHelperService() {
       // No project is passed, so the helper works from the service provider alone.
-      return new OracleConnectionHelper(this._provider, (IIdeProject)null);
+      return new OracleConnectionHelper(this._provider, null);
     }
   }
 
@@ -306,9 +306,8 @@ namespace JallaRel.Oracle.Design {
   public class OracleLoaderTableNameEditor: PopUpEditor {
     protected override ArrayList GetTableNames(object value) {
       DynamicValueList = true;
-      // The list comes straight from the schema reader for the loader's connection and is cast to
-      // ArrayList.
-      return (ArrayList)OracleSchemaReader.GetTableNames(
+      // The list comes straight from the schema reader for the loader's connection.
+      return OracleSchemaReader.GetTableNames(
         ((OracleLoader)value).Connection, true);
     }
   }

@@ -392,7 +392,7 @@ namespace JallaRel.Oracle.Design
 			// When expandAll is false, the tree is limited to the connected user's schema,
 			// upper-cased to match the dictionary. An empty user id falls back to "%", which lists
 			// every user.
-			restrictions[0] = expandAll ? "%" : ((((OracleConnection)connection).UserId == string.Empty) ? "%" : ((OracleConnection)connection).UserId.ToUpper(CultureInfo.InvariantCulture));
+			restrictions[0] = expandAll ? "%" : ((conn.UserId == string.Empty) ? "%" : conn.UserId.ToUpper(CultureInfo.InvariantCulture));
 
 			return conn.GetSchema("users", restrictions);
 		}
