@@ -16,7 +16,7 @@ namespace JallaRel.Oracle.Design
   {
     public static void ShowLicenseDialog(_DTE dte)
     {
-      LicenseDialogHelper.a(dte);
+      LicenseDialogHelper.ShowLicenseDialog(dte);
     }
   }
 }
