@@ -383,9 +383,9 @@ namespace JallaRel.Oracle.Design
         try 
         {
           // If listing fails, the list stays empty and the server name can still be typed.
-          string[] List = OracleConnection.GetServerList(connection == null ? "" : connection.Home);
-          for (int i = 0; i < List.Length; i++)
-            edServer.Items.Add(List[i]);
+          string[] servers = OracleConnection.GetServerList(connection == null ? "" : connection.Home);
+          for (int i = 0; i < servers.Length; i++)
+            edServer.Items.Add(servers[i]);
         }
         catch 
         {

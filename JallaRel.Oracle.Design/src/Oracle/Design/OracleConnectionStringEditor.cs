@@ -243,11 +243,11 @@ namespace JallaRel.Oracle.Design {
       return new OracleScript();
     }
 
-    protected override void CopyScript(JallaRel.Common.DbScript sourceProvDesignScriptHandler, JallaRel.Common.DbScript targetProvDesignScriptHandler) {
+    protected override void CopyScript(JallaRel.Common.DbScript source, JallaRel.Common.DbScript target) {
       // Both the script text and the connection are copied, so the target script runs against the
       // same connection as the source.
-      targetProvDesignScriptHandler.ScriptText = sourceProvDesignScriptHandler.ScriptText;
-      ((OracleScript)targetProvDesignScriptHandler).Connection = ((OracleScript)sourceProvDesignScriptHandler).Connection;
+      target.ScriptText = source.ScriptText;
+      ((OracleScript)target).Connection = ((OracleScript)source).Connection;
     }
 
     protected override string GetProviderGuid() {

@@ -34,7 +34,7 @@ namespace JallaRel.Oracle.Design
       A_0.Add(new System.ComponentModel.Design.DesignerVerb("Create Columns", new EventHandler(this.OnCreateColumns)));
     }
 
-    protected override void OnCreateColumns(object A_0, EventArgs A_1)
+    protected override void OnCreateColumns(object sender, EventArgs e)
     {
       try
       {

@@ -63,12 +63,12 @@ namespace JallaRel.Oracle.Wizards
 
       for (int i = 0 ; i < tvObjects.Nodes.Count ; i++)
       {
-        TreeNode procNode = tvObjects.Nodes[i];
-        if (!procNode.Checked)
+        TreeNode typeNode = tvObjects.Nodes[i];
+        if (!typeNode.Checked)
           continue;
-        DbObjectTag oracleClass = (DbObjectTag)procNode.Tag;
+        DbObjectTag oracleClass = (DbObjectTag)typeNode.Tag;
 
-        selection.Add(oracleClass.ToString(), procNode.Tag);
+        selection.Add(oracleClass.ToString(), typeNode.Tag);
         
         if (oracleClass.SelectedAttributes == null)
           oracleClass.SelectedAttributes = new ArrayList();
@@ -77,11 +77,11 @@ namespace JallaRel.Oracle.Wizards
         // empty list.
         oracleClass.SelectedAttributes.Clear();
         
-        for (int j = 0 ; j < procNode.Nodes.Count ; j++)
+        for (int j = 0 ; j < typeNode.Nodes.Count ; j++)
         {
-          if (!procNode.Nodes[j].Checked)
+          if (!typeNode.Nodes[j].Checked)
             continue;
-          oracleClass.SelectedAttributes.Add(procNode.Nodes[j].Text);
+          oracleClass.SelectedAttributes.Add(typeNode.Nodes[j].Text);
         }  
       }
 
