@@ -28,10 +28,10 @@ namespace JallaRel.Oracle.Design
       JallaRel.Common.Utils.DesignMode = true;
     }
 
-    protected override void AddVerbs(System.ComponentModel.Design.DesignerVerbCollection A_0)
+    protected override void AddVerbs(System.ComponentModel.Design.DesignerVerbCollection verbs)
     {
       // Adds the "Create Columns" verb to the component's design-time menu.
-      A_0.Add(new System.ComponentModel.Design.DesignerVerb("Create Columns", new EventHandler(this.OnCreateColumns)));
+      verbs.Add(new System.ComponentModel.Design.DesignerVerb("Create Columns", new EventHandler(this.OnCreateColumns)));
     }
 
     protected override void OnCreateColumns(object sender, EventArgs e)
@@ -66,9 +66,9 @@ namespace JallaRel.Oracle.Design
       }
     }
 
-    public override System.Collections.ArrayList GetTableNames(bool A_0)
+    public override System.Collections.ArrayList GetTableNames(bool quoteNames)
     {
-      return OracleSchemaReader.GetTableNames(((OracleLoader)base.Component).Connection, A_0);
+      return OracleSchemaReader.GetTableNames(((OracleLoader)base.Component).Connection, quoteNames);
     }
 
     protected override object GetService(System.Type serviceType)
