@@ -110,7 +110,7 @@ namespace JallaRel.Example
             output.WriteLine("  help topics shown: " + string.Join(", ", vs.Help.Topics.ToArray()));
             output.WriteLine("  database tools know the provider as " + addin.GetDbToolsHelper().DbToolsProviderGuid);
             using (Form form = addin.OpenHostForm())
-                output.WriteLine("  host form " + form.GetType().Name + " works in the DTE: " + (((d)form).Ide.Dte == vs.Dte));
+                output.WriteLine("  host form " + form.GetType().Name + " works in the DTE: " + (((HostForm)form).Ide.Dte == vs.Dte));
             Dialogs.CloseWhenOpen(() => addin.ShowLicenseDialog(), dialog => output.WriteLine("  licence dialog: " + dialog.Text));
         }
     }

@@ -175,7 +175,7 @@ namespace JallaRel.Tests
             addin.ShowHelp();
             Assert.Same(OracleDbToolsProviderHelper.Instance, addin.GetDbToolsHelper());
             using (Form form = new OracleAddin(vs.Dte).OpenHostForm())
-                Assert.Same(vs.Dte, ((d)form).Ide.Dte);
+                Assert.Same(vs.Dte, ((HostForm)form).Ide.Dte);
             Assert.Equal("License Information", Run(() => new OracleAddin(vs.Dte).ShowLicenseDialog()));
         }
     }

@@ -156,8 +156,8 @@ namespace JallaRel.Oracle.Addin
 
         protected override Form CreateHostForm()
         {
-            d form = new d();
-            form.a(VsIde.Create(ub));
+            HostForm form = new HostForm();
+            form.SetIde(VsIde.Create(ub));
             return form;
         }
 

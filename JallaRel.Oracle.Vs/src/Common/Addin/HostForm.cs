@@ -3,7 +3,7 @@ using System.Windows.Forms;
 namespace JallaRel.Common.Addin
 {
     /// <summary>The form that hosts the product's tools, bound to the environment they work in.</summary>
-    internal class d : Form
+    internal class HostForm : Form
     {
         private VsIde ide;
 
@@ -12,7 +12,7 @@ namespace JallaRel.Common.Addin
             get { return ide; }
         }
 
-        internal void a(VsIde ide)
+        internal void SetIde(VsIde ide)
         {
             this.ide = ide;
         }
