@@ -6,14 +6,14 @@ using JallaRel.Common.Design;
 
 namespace JallaRel.Common.Addin
 {
-    /// <summary>The add-in: what the product does in the development environment (ub) it runs in.</summary>
+    /// <summary>The add-in: what the product does in the development environment (dte) it runs in.</summary>
     internal abstract class AddinBase
     {
-        protected readonly EnvDTE._DTE ub;
+        protected readonly EnvDTE._DTE dte;
 
         protected AddinBase(EnvDTE._DTE dte)
         {
-            ub = dte;
+            this.dte = dte;
         }
 
         internal abstract AddinInfo GetAddinInfo();

@@ -69,7 +69,7 @@ namespace JallaRel.Oracle.Addin
         internal override void ShowHelp()
         {
             // Shows nothing when the IDE does not supply the help service.
-            Microsoft.VisualStudio.Help.Interop.IHelp h = ub.GetObject("Help") as Microsoft.VisualStudio.Help.Interop.IHelp;
+            Microsoft.VisualStudio.Help.Interop.IHelp h = dte.GetObject("Help") as Microsoft.VisualStudio.Help.Interop.IHelp;
             if (h != null)
             {
                 h.DisplayTopicFromURL("ms-help://JallaRel.Oracle/OraDirect/Overview.html");
@@ -87,7 +87,7 @@ namespace JallaRel.Oracle.Addin
                 IDesignerHost designer;
                 IIdeProject project;
                 string fileName;
-                VsIdeProject.GetCurrentProject(ub, out designer, out project, out fileName);
+                VsIdeProject.GetCurrentProject(dte, out designer, out project, out fileName);
 
                 // The wizard needs a current project. Without one, a warning is shown and nothing
                 // is opened.
@@ -97,7 +97,7 @@ namespace JallaRel.Oracle.Addin
                     return;
                 }
 
-                OracleMigrWizardLauncherService.ActivateMigrationWizard(ub, designer, project, fileName);
+                OracleMigrWizardLauncherService.ActivateMigrationWizard(dte, designer, project, fileName);
             }
             catch (Exception ex)
             {
@@ -106,7 +106,7 @@ namespace JallaRel.Oracle.Addin
         }
 
         /// <summary>
-        /// Follows the same steps as the migration wizard, but this launcher is not passed the ub
+        /// Follows the same steps as the migration wizard, but this launcher is not passed the dte
         /// object.
         /// </summary>
         internal void LaunchPackageWizard()
@@ -116,7 +116,7 @@ namespace JallaRel.Oracle.Addin
                 IDesignerHost designer;
                 IIdeProject project;
                 string fileName;
-                VsIdeProject.GetCurrentProject(ub, out designer, out project, out fileName);
+                VsIdeProject.GetCurrentProject(dte, out designer, out project, out fileName);
                 if (project == null)
                 {
                     System.Windows.Forms.MessageBox.Show("Unable to start wizard. No project selected.", GetAddinInfo().vz, System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Exclamation);
@@ -140,7 +140,7 @@ namespace JallaRel.Oracle.Addin
                 IDesignerHost designer;
                 IIdeProject project;
                 string fileName;
-                VsIdeProject.GetCurrentProject(ub, out designer, out project, out fileName);
+                VsIdeProject.GetCurrentProject(dte, out designer, out project, out fileName);
                 if (project == null)
                 {
                     System.Windows.Forms.MessageBox.Show("Unable to start wizard. No project selected.", GetAddinInfo().vz, System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Exclamation);
@@ -157,7 +157,7 @@ namespace JallaRel.Oracle.Addin
         protected override Form CreateHostForm()
         {
             HostForm form = new HostForm();
-            form.SetIde(VsIde.Create(ub));
+            form.SetIde(VsIde.Create(dte));
             return form;
         }
 
@@ -183,7 +183,7 @@ namespace JallaRel.Oracle.Addin
 
         private void OpenLicenseDialog()
         {
-            OracleLicenseDialogLauncherService.ShowLicenseDialog(ub);
+            OracleLicenseDialogLauncherService.ShowLicenseDialog(dte);
         }
 
         public override DbToolsProviderHelper GetDbToolsHelper()
