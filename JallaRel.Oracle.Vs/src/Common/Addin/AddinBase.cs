@@ -41,7 +41,7 @@ namespace JallaRel.Common.Addin
         internal void AddToolboxItems(IToolboxService toolbox)
         {
             AddinInfo info = GetAddinInfo();
-            foreach (string name in info.f)
+            foreach (string name in info.ToolboxTypeNames)
             {
                 Type componentType = Type.GetType(name, false);
                 if (componentType == null)
@@ -49,7 +49,7 @@ namespace JallaRel.Common.Addin
                 ToolboxItemAttribute attribute = (ToolboxItemAttribute)TypeDescriptor.GetAttributes(componentType)[typeof(ToolboxItemAttribute)];
                 if (attribute == null || attribute.ToolboxItemType == null)
                     continue;
-                toolbox.AddToolboxItem(CreateToolboxItem(attribute.ToolboxItemType, componentType), info.vz);
+                toolbox.AddToolboxItem(CreateToolboxItem(attribute.ToolboxItemType, componentType), info.ProductName);
             }
         }
 

@@ -4,21 +4,21 @@ namespace JallaRel.Common.Addin
     internal class AddinInfo
     {
         /// <summary>The feedback page's address.</summary>
-        public string e;
+        public string FeedbackUrl;
         /// <summary>The names of the database the product is for.</summary>
         public string g;
         public string h;
         /// <summary>The product's version.</summary>
-        public string i;
+        public string Version;
         /// <summary>The product's name, the caption of its messages.</summary>
-        public string vz;
+        public string ProductName;
         /// <summary>The product's registry key under HKEY_CURRENT_USER.</summary>
-        public string b;
+        public string RegistryKey;
         /// <summary>The caption of the product's menu.</summary>
-        public string c;
+        public string MenuCaption;
         /// <summary>The product's short name.</summary>
-        public string d;
+        public string ShortName;
         /// <summary>The components the add-in puts on the toolbox, as "Type, Assembly" names.</summary>
-        public string[] f;
+        public string[] ToolboxTypeNames;
     }
 }

@@ -35,16 +35,16 @@ namespace JallaRel.Oracle.Addin
         {
             const string version = "4.70.35.0";
             AddinInfo info = new AddinInfo();
-            info.e = String.Format("http://feedback.example/oranet/feedback/?pn=OraDirect%20.NET&pv={0}&pe=Professional&pt=yes&pp=FW2.0&s=2", version.Substring(0, version.IndexOf('.', 3)));
+            info.FeedbackUrl = String.Format("http://feedback.example/oranet/feedback/?pn=OraDirect%20.NET&pv={0}&pe=Professional&pt=yes&pp=FW2.0&s=2", version.Substring(0, version.IndexOf('.', 3)));
             info.g = "Oracle";
             info.h = "Oracle";
-            info.i = version;
-            info.vz = "OraDirect .NET";
-            info.b = @"Software\JallaRel\OraDirect";
-            info.c = "O&racle";
-            info.d = "OraDirect";
+            info.Version = version;
+            info.ProductName = "OraDirect .NET";
+            info.RegistryKey = @"Software\JallaRel\OraDirect";
+            info.MenuCaption = "O&racle";
+            info.ShortName = "OraDirect";
             // Assembly-qualified names of the components listed for the toolbox.
-            info.f = new String[] {
+            info.ToolboxTypeNames = new String[] {
 				"JallaRel.Oracle.OracleConnection, JallaRel.Oracle",
 				"JallaRel.Oracle.OracleCommand, JallaRel.Oracle",
 				"JallaRel.Oracle.OracleDataAdapter, JallaRel.Oracle",
@@ -69,10 +69,10 @@ namespace JallaRel.Oracle.Addin
         internal override void ShowHelp()
         {
             // Shows nothing when the IDE does not supply the help service.
-            Microsoft.VisualStudio.Help.Interop.IHelp h = dte.GetObject("Help") as Microsoft.VisualStudio.Help.Interop.IHelp;
-            if (h != null)
+            Microsoft.VisualStudio.Help.Interop.IHelp help = dte.GetObject("Help") as Microsoft.VisualStudio.Help.Interop.IHelp;
+            if (help != null)
             {
-                h.DisplayTopicFromURL("ms-help://JallaRel.Oracle/OraDirect/Overview.html");
+                help.DisplayTopicFromURL("ms-help://JallaRel.Oracle/OraDirect/Overview.html");
             }
         }
 
@@ -93,7 +93,7 @@ namespace JallaRel.Oracle.Addin
                 // is opened.
                 if (project == null)
                 {
-                    System.Windows.Forms.MessageBox.Show("Unable to start wizard. No project selected.", GetAddinInfo().vz, System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Exclamation);
+                    System.Windows.Forms.MessageBox.Show("Unable to start wizard. No project selected.", GetAddinInfo().ProductName, System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Exclamation);
                     return;
                 }
 
@@ -101,7 +101,7 @@ namespace JallaRel.Oracle.Addin
             }
             catch (Exception ex)
             {
-                System.Windows.Forms.MessageBox.Show(ex.Message, GetAddinInfo().vz, System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);
+                System.Windows.Forms.MessageBox.Show(ex.Message, GetAddinInfo().ProductName, System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);
             }
         }
 
@@ -119,14 +119,14 @@ namespace JallaRel.Oracle.Addin
                 VsIdeProject.GetCurrentProject(dte, out designer, out project, out fileName);
                 if (project == null)
                 {
-                    System.Windows.Forms.MessageBox.Show("Unable to start wizard. No project selected.", GetAddinInfo().vz, System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Exclamation);
+                    System.Windows.Forms.MessageBox.Show("Unable to start wizard. No project selected.", GetAddinInfo().ProductName, System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Exclamation);
                     return;
                 }
                 OraclePackWizardLauncherService.ActivatePackageWizard(designer, project, fileName);
             }
             catch (Exception ex)
             {
-                System.Windows.Forms.MessageBox.Show(ex.Message, GetAddinInfo().vz, System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);
+                System.Windows.Forms.MessageBox.Show(ex.Message, GetAddinInfo().ProductName, System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);
             }
         }
 
@@ -143,14 +143,14 @@ namespace JallaRel.Oracle.Addin
                 VsIdeProject.GetCurrentProject(dte, out designer, out project, out fileName);
                 if (project == null)
                 {
-                    System.Windows.Forms.MessageBox.Show("Unable to start wizard. No project selected.", GetAddinInfo().vz, System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Exclamation);
+                    System.Windows.Forms.MessageBox.Show("Unable to start wizard. No project selected.", GetAddinInfo().ProductName, System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Exclamation);
                     return;
                 }
                 OracleObjectsWizardLauncherService.ActivateObjectsWizard(designer, project, fileName);
             }
             catch (Exception ex)
             {
-                System.Windows.Forms.MessageBox.Show(ex.Message, GetAddinInfo().vz, System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);
+                System.Windows.Forms.MessageBox.Show(ex.Message, GetAddinInfo().ProductName, System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);
             }
         }
 
