@@ -6,14 +6,14 @@ using JallaRel.Common.Design;
 
 namespace JallaRel.Common.Addin
 {
-    /// <summary>The add-in: what the product does in the development environment (ub) it runs in.</summary>
+    /// <summary>The add-in: what the product does in the development environment (dte) it runs in.</summary>
     internal abstract class AddinBase
     {
-        protected readonly EnvDTE._DTE ub;
+        protected readonly EnvDTE._DTE dte;
 
         protected AddinBase(EnvDTE._DTE dte)
         {
-            ub = dte;
+            this.dte = dte;
         }
 
         internal abstract AddinInfo GetAddinInfo();
@@ -41,7 +41,7 @@ namespace JallaRel.Common.Addin
         internal void AddToolboxItems(IToolboxService toolbox)
         {
             AddinInfo info = GetAddinInfo();
-            foreach (string name in info.f)
+            foreach (string name in info.ToolboxTypeNames)
             {
                 Type componentType = Type.GetType(name, false);
                 if (componentType == null)
@@ -49,7 +49,7 @@ namespace JallaRel.Common.Addin
                 ToolboxItemAttribute attribute = (ToolboxItemAttribute)TypeDescriptor.GetAttributes(componentType)[typeof(ToolboxItemAttribute)];
                 if (attribute == null || attribute.ToolboxItemType == null)
                     continue;
-                toolbox.AddToolboxItem(CreateToolboxItem(attribute.ToolboxItemType, componentType), info.vz);
+                toolbox.AddToolboxItem(CreateToolboxItem(attribute.ToolboxItemType, componentType), info.ProductName);
             }
         }
 
