@@ -60,50 +60,50 @@ namespace JallaRel.Oracle.Entity
         throw new ArgumentException("ProviderDoesNotSupportType(key)");
       }
       PrimitiveType edmPrimitiveType = StoreTypeNameToEdmPrimitiveType[storeTypeName];
-      int num = 0;
+      int maxLength = 0;
           bool bIsUnicode = true;
-      bool flag = false;
+      bool fixedLength = false;
       // True here means no length is passed on, so the resulting type usage carries no MaxLength.
-      // False passes num.
-      bool maxLength = true;
+      // False passes maxLength.
+      bool isUnbounded = true;
       PrimitiveTypeKind typeKind;
       switch (storeTypeName)
       {
         case "char":
         case "nchar":
           typeKind = PrimitiveTypeKind.String;
-          maxLength = false;
+          isUnbounded = false;
           // TryGetMaxLength reports false for an unbounded or missing MaxLength, so a char or
           // nchar without a length gets 2000.
-          if (!TypeHelper.TryGetMaxLength(storeType, out num))
+          if (!TypeHelper.TryGetMaxLength(storeType, out maxLength))
           {
-            num = 2000;
+            maxLength = 2000;
           }
           bIsUnicode = true;
-          // flag is the fixed-length argument. It is true for char, nchar, rowid and urowid, and
-          // false for the rest.
-          flag = true;
+          // fixedLength is the fixed-length argument. It is true for char, nchar, rowid and urowid,
+          // and false for the rest.
+          fixedLength = true;
                     break;
 
         case "nvarchar2":
         case "varchar2":
           typeKind = PrimitiveTypeKind.String;
-          maxLength = false;
-          if (!TypeHelper.TryGetMaxLength(storeType, out num))
+          isUnbounded = false;
+          if (!TypeHelper.TryGetMaxLength(storeType, out maxLength))
           {
-            num = 4000;
+            maxLength = 4000;
           }
           bIsUnicode = true;
-          flag = false;
+          fixedLength = false;
                     break;
 
         case "long":
         case "nclob":
         case "clob":
           typeKind = PrimitiveTypeKind.String;
-          maxLength = true;
+          isUnbounded = true;
           bIsUnicode = true;
-          flag = false;
+          fixedLength = false;
                     break;
 
         case "date":
@@ -115,44 +115,44 @@ namespace JallaRel.Oracle.Entity
         case "blob":
         case "long raw":
           typeKind = PrimitiveTypeKind.Binary;
-          maxLength = true;
-          flag = false;
+          isUnbounded = true;
+          fixedLength = false;
           break;
 
         case "raw":
           typeKind = PrimitiveTypeKind.Binary;
-          maxLength = false;
-          if (!TypeHelper.TryGetMaxLength(storeType, out num))
+          isUnbounded = false;
+          if (!TypeHelper.TryGetMaxLength(storeType, out maxLength))
           {
-            num = 2000;
+            maxLength = 2000;
           }
-          flag = false;
+          fixedLength = false;
                     break;
 
         case "rowid":
           typeKind = PrimitiveTypeKind.String;
-          maxLength = false;
+          isUnbounded = false;
           // rowid and urowid ignore any MaxLength on the store type and always use 18 and 4000.
-          num = 18;
+          maxLength = 18;
           bIsUnicode = true;
-          flag = true;
+          fixedLength = true;
                     break;
 
         case "interval year to month":
         case "interval day to second":
           typeKind = PrimitiveTypeKind.String;
-          maxLength = false;
-          num = 40;
+          isUnbounded = false;
+          maxLength = 40;
           bIsUnicode = true;
-          flag = false;
+          fixedLength = false;
                     break;
 
         case "urowid":
           typeKind = PrimitiveTypeKind.String;
-          maxLength = false;
-          num = 4000;
+          isUnbounded = false;
+          maxLength = 4000;
           bIsUnicode = true;
-          flag = true;
+          fixedLength = true;
                     break;
 
         case "float":
@@ -182,23 +182,23 @@ namespace JallaRel.Oracle.Entity
       switch (typeKind)
       {
         case PrimitiveTypeKind.Binary:
-          if (!maxLength)
+          if (!isUnbounded)
           {
-            return TypeUsage.CreateBinaryTypeUsage(edmPrimitiveType, flag, num);
+            return TypeUsage.CreateBinaryTypeUsage(edmPrimitiveType, fixedLength, maxLength);
           }
           else
           {
-            return TypeUsage.CreateBinaryTypeUsage(edmPrimitiveType, flag);
+            return TypeUsage.CreateBinaryTypeUsage(edmPrimitiveType, fixedLength);
           }
 
         case PrimitiveTypeKind.String:
-          if (!maxLength)
+          if (!isUnbounded)
           {
-            return TypeUsage.CreateStringTypeUsage(edmPrimitiveType, bIsUnicode, flag, num);
+            return TypeUsage.CreateStringTypeUsage(edmPrimitiveType, bIsUnicode, fixedLength, maxLength);
           }
           else
           {
-            return TypeUsage.CreateStringTypeUsage(edmPrimitiveType, bIsUnicode, flag);
+            return TypeUsage.CreateStringTypeUsage(edmPrimitiveType, bIsUnicode, fixedLength);
           }
       }
       throw new NotSupportedException("ProviderDoesNotSupportType(key)");
@@ -254,22 +254,19 @@ namespace JallaRel.Oracle.Entity
       {
         case PrimitiveTypeKind.Binary:
         {
-          bool? nullable = (bool?) facets["FixedLength"].Value;
+          bool? fixedLength = (bool?) facets["FixedLength"].Value;
           Facet facet = facets["MaxLength"];
           // An unbounded, missing or over 0x7d0 (2000) length maps to blob, and anything else maps
           // to raw of that length. Example: MaxLength 500 gives raw(500), and 3000 gives blob.
-          bool flag2 = facet.IsUnbounded || (facet.Value == null) || (((int) facet.Value) > 0x7d0);
-          int maxLength = flag2 ? int.MinValue : ((int) facet.Value);
-          TypeUsage useFor;
-          if (flag2)
+          bool useBlob = facet.IsUnbounded || (facet.Value == null) || (((int) facet.Value) > 0x7d0);
+          int maxLength = useBlob ? int.MinValue : ((int) facet.Value);
+          if (useBlob)
           {
-            useFor = TypeUsage.CreateBinaryTypeUsage(base.StoreTypeNameToStorePrimitiveType["blob"], false);
-            return useFor;
+            return TypeUsage.CreateBinaryTypeUsage(base.StoreTypeNameToStorePrimitiveType["blob"], false);
           }
           else
           {
-            useFor = TypeUsage.CreateBinaryTypeUsage(base.StoreTypeNameToStorePrimitiveType["raw"], false, maxLength);
-            return useFor;
+            return TypeUsage.CreateBinaryTypeUsage(base.StoreTypeNameToStorePrimitiveType["raw"], false, maxLength);
           }
         }
         case PrimitiveTypeKind.DateTime:
@@ -292,17 +289,16 @@ namespace JallaRel.Oracle.Entity
           {
             scale = 0;
           }
-          PrimitiveType useFor;
+          PrimitiveType storeType;
           if (scale > 0)
           {
-            useFor = base.StoreTypeNameToStorePrimitiveType["float"];
+            storeType = base.StoreTypeNameToStorePrimitiveType["float"];
           }
           else
           {
-            useFor = base.StoreTypeNameToStorePrimitiveType["decimal"];
+            storeType = base.StoreTypeNameToStorePrimitiveType["decimal"];
           }
-          PrimitiveType primitiveType = useFor;
-          return TypeUsage.CreateDecimalTypeUsage(primitiveType, precision, scale);
+          return TypeUsage.CreateDecimalTypeUsage(storeType, precision, scale);
         }
         case PrimitiveTypeKind.Double:
         {
@@ -316,49 +312,45 @@ namespace JallaRel.Oracle.Entity
         }
         case PrimitiveTypeKind.String:
         {
-          bool flag;
           // A missing Unicode facet counts as Unicode, and a missing FixedLength facet counts as
           // variable length.
           bool isUnicode = (facets["Unicode"].Value == null) || ((bool)facets["Unicode"].Value);
-          bool flag2 = (facets["FixedLength"].Value != null) && ((bool)facets["FixedLength"].Value);
+          bool isFixedLength = (facets["FixedLength"].Value != null) && ((bool)facets["FixedLength"].Value);
           Facet facet = facets["MaxLength"];
           // The length limit is 0xfa0 (4000) for Unicode and 0x1f40 (8000) otherwise. A longer,
           // unbounded or missing length is replaced by that limit. Example: a Unicode MaxLength of
           // 5000 becomes 4000.
-          bool flag3 = facet.IsUnbounded || (facet.Value == null) || (((int) facet.Value) > (isUnicode ? 0xfa0 : 0x1f40));
-          int num3 = flag3 ? int.MinValue : ((int) facet.Value);
+          bool useLimit = facet.IsUnbounded || (facet.Value == null) || (((int) facet.Value) > (isUnicode ? 0xfa0 : 0x1f40));
+          int maxLength = useLimit ? int.MinValue : ((int) facet.Value);
           if (isUnicode)
           {
-            if (flag3)
+            if (useLimit)
             {
-              num3 = 0xfa0;
+              maxLength = 0xfa0;
             }
-            flag = true;
             // A Unicode string maps to "nchar" when it is fixed length, and to "nvarchar2"
             // otherwise.
-            return TypeUsage.CreateStringTypeUsage(base.StoreTypeNameToStorePrimitiveType[flag2 ? "nchar" : "nvarchar2"], flag, flag2, num3);
+            return TypeUsage.CreateStringTypeUsage(base.StoreTypeNameToStorePrimitiveType[isFixedLength ? "nchar" : "nvarchar2"], isUnicode, isFixedLength, maxLength);
           }
           else
           {
             // A non-Unicode string maps to "char" when it is fixed length, and to "varchar2"
             // otherwise.
-            if (flag2)
+            if (isFixedLength)
             {
-              if (flag3)
+              if (useLimit)
               {
-                num3 = 0x1f40;
+                maxLength = 0x1f40;
               }
-              flag = false;
-              return TypeUsage.CreateStringTypeUsage(base.StoreTypeNameToStorePrimitiveType["char"], flag, true, num3);
+              return TypeUsage.CreateStringTypeUsage(base.StoreTypeNameToStorePrimitiveType["char"], isUnicode, true, maxLength);
             }
             else
             {
-              if (flag3)
+              if (useLimit)
               {
-                num3 = 0x1f40;
+                maxLength = 0x1f40;
               }
-              flag = false;
-              return TypeUsage.CreateStringTypeUsage(base.StoreTypeNameToStorePrimitiveType["varchar2"], flag, false, num3);
+              return TypeUsage.CreateStringTypeUsage(base.StoreTypeNameToStorePrimitiveType["varchar2"], isUnicode, false, maxLength);
             }
           }
         }
@@ -374,8 +366,7 @@ namespace JallaRel.Oracle.Entity
 
     public override ReadOnlyCollection<FacetDescription> GetFacetDescriptions(EdmType edmType)
     {
-      var ret = base.GetFacetDescriptions(edmType);
-      return ret;
+      return base.GetFacetDescriptions(edmType);
     }
 
     public string Provider
