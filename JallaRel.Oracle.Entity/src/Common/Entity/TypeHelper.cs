@@ -329,14 +329,14 @@ namespace JallaRel.Common.Entity
       byte scale;
       // Precision and Scale are set through IDbDataParameter, which DbParameter implements. Each
       // one is set only when its facet is present.
-      IDbDataParameter parameter2 = (IDbDataParameter) parameter;
+      IDbDataParameter dataParameter = parameter;
       if (TryGetPrecision(type, out precision))
       {
-        parameter2.Precision = precision;
+        dataParameter.Precision = precision;
       }
       if (TryGetScale(type, out scale))
       {
-        parameter2.Scale = scale;
+        dataParameter.Scale = scale;
       }
     }
 

@@ -172,7 +172,7 @@ namespace JallaRel.Oracle.Entity {
 				// decimal throws on the cast.
 				ArrayList toBoolFields = new ArrayList(new int[] { 0, 4, 5, 6, 7 });
 
-				OracleDataTable dataTable = new OracleDataTable((OracleCommand)(object)InnerCommand, (OracleConnection)(object)Connection);
+				OracleDataTable dataTable = new OracleDataTable((OracleCommand)InnerCommand, (OracleConnection)Connection);
 				dataTable.FetchAll = true;
 				// FetchAll loads every row into memory before conversion, so the returned reader
 				// is detached from the connection.

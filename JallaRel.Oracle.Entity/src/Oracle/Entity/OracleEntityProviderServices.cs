@@ -204,7 +204,7 @@ namespace JallaRel.Oracle.Entity
       // Adds the fragment to the FROM list unless it is already the first entry, so re-entering
       // the same frame does not repeat the table. Its variable-name counter is reset to 0 either
       // way a new symbol is added.
-      if (frame.FromSymbols.Count == 0 || (object)fragment != (object)frame.FromSymbols[0])
+      if (frame.FromSymbols.Count == 0 || fragment != frame.FromSymbols[0])
       {
         frame.FromSymbols.Add(fragment);
         frame.FromExpression.Append(" ");
