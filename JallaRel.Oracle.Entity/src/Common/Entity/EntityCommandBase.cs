@@ -599,16 +599,16 @@ namespace JallaRel.Common.Entity
       /// <summary>A marker text the provider looks for in the command text.</summary>
       protected string magic;
 
-      public EntityCommand(DbCommand command, List<string> parameterPrefixes)
+      public EntityCommand(DbCommand command, List<string> columnTypes)
       {
         InnerCommand = command;
-        ParameterPrefixes = parameterPrefixes;
+        ColumnTypes = columnTypes;
       }
 
       public DbCommand InnerCommand { get; private set; }
 
       /// <summary>The type of each result column, as CreateCommandText gave them.</summary>
-      public List<string> ParameterPrefixes { get; private set; }
+      public List<string> ColumnTypes { get; private set; }
 
       public override string CommandText
       {
@@ -679,16 +679,16 @@ namespace JallaRel.Common.Entity
       /// <summary>Reads the inner reader's rows; a value that is not null is read by ReadTypedValue.</summary>
       public abstract class EntityDataReader : DbDataReader
       {
-        public EntityDataReader(DbDataReader reader, List<string> parameterPrefixes)
+        public EntityDataReader(DbDataReader reader, List<string> columnTypes)
         {
           InnerReader = reader;
-          Prefix = parameterPrefixes;
+          ColumnTypes = columnTypes;
         }
 
         public DbDataReader InnerReader { get; private set; }
 
         /// <summary>The type of each column, by ordinal.</summary>
-        public List<string> Prefix { get; private set; }
+        public List<string> ColumnTypes { get; private set; }
 
         protected abstract object ReadTypedValue(int ordinal);
 

@@ -10,8 +10,8 @@ namespace JallaRel.Oracle.Entity {
 			private class CommandResult : JallaRel.Common.Entity.EntityCommandBase.EntityCommand, ICloneable {
 			#region Constructors
 
-			public CommandResult(DbCommand command, List<string> parameterPrefixes)
-				: base(command, parameterPrefixes) {
+			public CommandResult(DbCommand command, List<string> columnTypes)
+				: base(command, columnTypes) {
 				magic = "{BFD32F32-EEE4-4826-9725-C489B0EE1ACC}";
 			}
 
@@ -249,7 +249,7 @@ namespace JallaRel.Oracle.Entity {
 					}
 				}
 
-				return new TypedDataReader(reader != null ? reader : InnerCommand.ExecuteReader(behavior), ParameterPrefixes);
+				return new TypedDataReader(reader != null ? reader : InnerCommand.ExecuteReader(behavior), ColumnTypes);
 			}
 
 			protected override DbDataReader ExecuteDbDataReader(CommandBehavior behavior) {
@@ -288,7 +288,7 @@ namespace JallaRel.Oracle.Entity {
 				ICloneable clonable = this.InnerCommand as ICloneable;
 
 				if (clonable != null) {
-					return new CommandResult((DbCommand)clonable.Clone(), ParameterPrefixes);
+					return new CommandResult((DbCommand)clonable.Clone(), ColumnTypes);
 				}
 				else {
 					return null;
@@ -302,8 +302,8 @@ namespace JallaRel.Oracle.Entity {
 			#endregion Methods
 
 			private class TypedDataReader : JallaRel.Common.Entity.EntityCommandBase.EntityCommand.EntityDataReader {
-				public TypedDataReader(DbDataReader reader, List<string> parameterPrefixes)
-					: base(reader, parameterPrefixes) {
+				public TypedDataReader(DbDataReader reader, List<string> columnTypes)
+					: base(reader, columnTypes) {
 				}
 
 				#region DbDataReader members
@@ -313,11 +313,11 @@ namespace JallaRel.Oracle.Entity {
 				}
 
 				protected override object ReadTypedValue(int ordinal) {
-					if (this.Prefix != null && ordinal < this.Prefix.Count) {
-						// The prefix entry for an ordinal picks the getter. Ordinals beyond the
-						// prefix list, or unknown tags, fall back to GetValue. With "int", a
+					if (this.ColumnTypes != null && ordinal < this.ColumnTypes.Count) {
+						// The ColumnTypes entry for an ordinal picks the getter. Ordinals beyond the
+						// ColumnTypes list, or unknown tags, fall back to GetValue. With "int", a
 						// decimal value is cast, so a fractional part is truncated (3.9 gives 3).
-						switch (this.Prefix[ordinal]) {
+						switch (this.ColumnTypes[ordinal]) {
 							case "decimal":
 								return InnerReader.GetDecimal(ordinal);
 							case "int":

@@ -341,9 +341,9 @@ namespace JallaRel.Oracle.Entity
           cmd.Parameters.Add(param);
         }
 
-        List<string> columnNames = null;
-        cmd.CommandText = new OracleCommandAdapter().CreateCommandText((DbQueryCommandTree)commandTree, out columnNames);
-        return new CommandResult(cmd, columnNames);
+        List<string> columnTypes = null;
+        cmd.CommandText = new OracleCommandAdapter().CreateCommandText((DbQueryCommandTree)commandTree, out columnTypes);
+        return new CommandResult(cmd, columnTypes);
       }
       else
       {
