@@ -21,7 +21,7 @@ namespace JallaRel.Common.Entity
   internal abstract class EntityCommandBase : DbExpressionVisitor<SqlFragment>
   {
     protected Dictionary<string, string> _canonicalFunctionsMap;
-    protected Dictionary<string, FunctionTranslator> _nonCanonicalFunctionHandlers;
+    protected Dictionary<string, FunctionTranslator> _canonicalFunctionHandlers;
     protected readonly Dictionary<string, int> _variableNames = new Dictionary<string, int>(StringComparer.OrdinalIgnoreCase);
     protected readonly SymbolTable _symbolTable = new SymbolTable();
     protected readonly Stack<SelectStatement> _selectStatementStack = new Stack<SelectStatement>();
@@ -515,7 +515,7 @@ namespace JallaRel.Common.Entity
       if (expression.Function.NamespaceName == "Edm")
       {
         FunctionTranslator handler;
-        if (_nonCanonicalFunctionHandlers.TryGetValue(name.ToLowerInvariant(), out handler))
+        if (_canonicalFunctionHandlers.TryGetValue(name.ToLowerInvariant(), out handler))
         {
           return handler(this, expression);
         }

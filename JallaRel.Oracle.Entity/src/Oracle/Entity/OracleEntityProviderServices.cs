@@ -78,12 +78,12 @@ namespace JallaRel.Oracle.Entity
       _canonicalFunctionsMap.Add("toupper", "UPPER");
       _canonicalFunctionsMap.Add("ceiling", "CEIL");
 
-      _nonCanonicalFunctionHandlers = new Dictionary<string, FunctionTranslator>();
-      _nonCanonicalFunctionHandlers.Add("right", new FunctionTranslator(TranslateSubstring));
-      _nonCanonicalFunctionHandlers.Add("indexof", new FunctionTranslator(TranslateIndexOf));
-      _nonCanonicalFunctionHandlers.Add("currentdatetime", new FunctionTranslator(TranslateCurrentDateTime));
-      _nonCanonicalFunctionHandlers.Add("currentutcdatetime", new FunctionTranslator(TranslateCurrentUtcDateTime));
-      _nonCanonicalFunctionHandlers.Add("day", new FunctionTranslator(TranslateDay));
+      _canonicalFunctionHandlers = new Dictionary<string, FunctionTranslator>();
+      _canonicalFunctionHandlers.Add("right", new FunctionTranslator(TranslateRight));
+      _canonicalFunctionHandlers.Add("indexof", new FunctionTranslator(TranslateIndexOf));
+      _canonicalFunctionHandlers.Add("currentdatetime", new FunctionTranslator(TranslateCurrentDateTime));
+      _canonicalFunctionHandlers.Add("currentutcdatetime", new FunctionTranslator(TranslateCurrentUtcDateTime));
+      _canonicalFunctionHandlers.Add("day", new FunctionTranslator(TranslateDay));
     }
 
     private void AppendFunctionArguments(EntityCommandBase visitor, DbFunctionExpression functionExpr, SqlBuilder result, int minArgCount)
@@ -109,7 +109,7 @@ namespace JallaRel.Oracle.Entity
     /// start counts from the end, so for "abcdef" and 2 it yields SUBSTR('abcdef', -(2), 2) = 'ef'.
     /// The length argument is written twice, so it must be an expression that can be repeated.
     /// </summary>
-    private SqlFragment TranslateSubstring(EntityCommandBase visitor, DbFunctionExpression functionExpr)
+    private SqlFragment TranslateRight(EntityCommandBase visitor, DbFunctionExpression functionExpr)
     {
       SqlBuilder expr = new SqlBuilder();
       expr.Append("SUBSTR(");
@@ -243,7 +243,7 @@ namespace JallaRel.Oracle.Entity
       }
 
       CollectionType expressionType = (CollectionType)expression.ResultType.EdmType;
-      bool isMultiset = expressionType.TypeUsage.EdmType.BuiltInTypeKind == BuiltInTypeKind.PrimitiveType;
+      bool isPrimitiveElement = expressionType.TypeUsage.EdmType.BuiltInTypeKind == BuiltInTypeKind.PrimitiveType;
       // Create text for MULTISET inline construction
       SqlBuilder result = new SqlBuilder();
       string sep = "";
@@ -263,7 +263,7 @@ namespace JallaRel.Oracle.Entity
         result.Append(sep);
         result.Append(" SELECT ");
         result.Append(element.Accept(this));
-        if (isMultiset)
+        if (isPrimitiveElement)
         {
           result.Append(" AS X ");
         }
@@ -397,14 +397,14 @@ namespace JallaRel.Oracle.Entity
     /// </summary>
     public override SqlFragment VisitSkip(DbSkipExpression expression)
     {
-      Symbol frame;
-      SelectStatement result = VisitInputExpression(expression.Input.Expression, expression.Input.VariableName, expression.Input.VariableType, out frame);
+      Symbol fromSymbol;
+      SelectStatement result = VisitInputExpression(expression.Input.Expression, expression.Input.VariableName, expression.Input.VariableType, out fromSymbol);
 
       // Skip can only be added to SqlSelectStatement. So we will wrap the input if
       // It has not already been wrapped.
       if (!EnsureSqlFragment(result, expression.ExpressionKind))
       {
-        result = VisitInputExpressionEnsureSqlStatement(result, expression.Input.VariableName, expression.Input.VariableType, out frame);
+        result = VisitInputExpressionEnsureSqlStatement(result, expression.Input.VariableName, expression.Input.VariableType, out fromSymbol);
       }
 
       // The inner statement and a fresh scope must be active while its FROM symbol and key columns
@@ -412,7 +412,7 @@ namespace JallaRel.Oracle.Entity
       _selectStatementStack.Push(result);
       _symbolTable.EnterScope();
 
-      AddFromSymbol(result, expression.Input.VariableName, frame);
+      AddFromSymbol(result, expression.Input.VariableName, fromSymbol);
       List<Symbol> sortKeys = WriteKeyColumnsAndPopulateColumnSource(result);
 
       // Add row number over the previous order by expression.
