@@ -256,9 +256,9 @@ namespace JallaRel.Oracle.Entity
         {
           bool? fixedLength = (bool?) facets["FixedLength"].Value;
           Facet facet = facets["MaxLength"];
-          // An unbounded, missing or over 0x7d0 (2000) length maps to blob, and anything else maps
+          // An unbounded, missing or over 2000 length maps to blob, and anything else maps
           // to raw of that length. Example: MaxLength 500 gives raw(500), and 3000 gives blob.
-          bool useBlob = facet.IsUnbounded || (facet.Value == null) || (((int) facet.Value) > 0x7d0);
+          bool useBlob = facet.IsUnbounded || (facet.Value == null) || (((int) facet.Value) > 2000);
           int maxLength = useBlob ? int.MinValue : ((int) facet.Value);
           if (useBlob)
           {
@@ -280,10 +280,10 @@ namespace JallaRel.Oracle.Entity
           byte scale;
           if (!TypeHelper.TryGetPrecision(edmType, out precision))
           {
-            // A missing precision defaults to 0x12 (18) and a missing scale to 0. A positive scale
+            // A missing precision defaults to 18 and a missing scale to 0. A positive scale
             // selects the "float" store type and a zero scale the "decimal" store type, and precision
             // and scale are carried to either.
-            precision = 0x12;
+            precision = 18;
           }
           if (!TypeHelper.TryGetScale(edmType, out scale))
           {
@@ -317,16 +317,16 @@ namespace JallaRel.Oracle.Entity
           bool isUnicode = (facets["Unicode"].Value == null) || ((bool)facets["Unicode"].Value);
           bool isFixedLength = (facets["FixedLength"].Value != null) && ((bool)facets["FixedLength"].Value);
           Facet facet = facets["MaxLength"];
-          // The length limit is 0xfa0 (4000) for Unicode and 0x1f40 (8000) otherwise. A longer,
+          // The length limit is 4000 for Unicode and 8000 otherwise. A longer,
           // unbounded or missing length is replaced by that limit. Example: a Unicode MaxLength of
           // 5000 becomes 4000.
-          bool useLimit = facet.IsUnbounded || (facet.Value == null) || (((int) facet.Value) > (isUnicode ? 0xfa0 : 0x1f40));
+          bool useLimit = facet.IsUnbounded || (facet.Value == null) || (((int) facet.Value) > (isUnicode ? 4000 : 8000));
           int maxLength = useLimit ? int.MinValue : ((int) facet.Value);
           if (isUnicode)
           {
             if (useLimit)
             {
-              maxLength = 0xfa0;
+              maxLength = 4000;
             }
             // A Unicode string maps to "nchar" when it is fixed length, and to "nvarchar2"
             // otherwise.
@@ -340,7 +340,7 @@ namespace JallaRel.Oracle.Entity
             {
               if (useLimit)
               {
-                maxLength = 0x1f40;
+                maxLength = 8000;
               }
               return TypeUsage.CreateStringTypeUsage(base.StoreTypeNameToStorePrimitiveType["char"], isUnicode, true, maxLength);
             }
@@ -348,7 +348,7 @@ namespace JallaRel.Oracle.Entity
             {
               if (useLimit)
               {
-                maxLength = 0x1f40;
+                maxLength = 8000;
               }
               return TypeUsage.CreateStringTypeUsage(base.StoreTypeNameToStorePrimitiveType["varchar2"], isUnicode, false, maxLength);
             }
