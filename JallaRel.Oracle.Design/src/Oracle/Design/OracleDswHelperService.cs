@@ -456,22 +456,12 @@ namespace JallaRel.Oracle.Design
 				else
 					baseName = wizard.Provider.CommandName;
 
-				// Numbering starts at 1 and climbs past every name already taken, first in the
-				// designer host's container and then in either container. The name must be unique
-				// in both before the command is added.
+				// Numbering starts at 1 and climbs past every name already taken in the wizard's
+				// container or the designer host's. The name must be unique in both before the
+				// command is added.
 				int index = 1;
 				string name = baseName + index;
-				ComponentCollection components;
-				if (wizard.DesignerHost != null)
-				{
-					components = wizard.DesignerHost.Container.Components;
-					while (components[name] != null)
-					{
-						index++;
-						name = baseName + index;
-					}
-				}
-				components = wizard.Container.Components;
+				ComponentCollection components = wizard.Container.Components;
 				while (components[name] != null || (wizard.DesignerHost != null && wizard.DesignerHost.Container.Components[name] != null))
 				{
 					index++;

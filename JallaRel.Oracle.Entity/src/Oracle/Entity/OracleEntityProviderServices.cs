@@ -490,8 +490,8 @@ namespace JallaRel.Oracle.Entity
       switch (targetCspaceType.PrimitiveTypeKind)
       {
         // Binary and String use conversion functions instead of CAST. Integer kinds are cast to
-        // NUMBER and then floored, so 3.7 becomes 3 and -3.7 becomes -4. Guid and any other kind
-        // without a case throw.
+        // NUMBER and then floored, so 3.7 becomes 3 and -3.7 becomes -4. Any other kind, such as
+        // Guid, throws.
         case PrimitiveTypeKind.Binary:
           sql.Append(" TO_BLOB(");
           sql.Append(value);
@@ -523,8 +523,6 @@ namespace JallaRel.Oracle.Entity
         case PrimitiveTypeKind.Byte:
           convert = " AS NUMBER)";
           break;
-        case PrimitiveTypeKind.Guid:
-          throw new NotSupportedException("'Guid' type is not supported.");
         default:
           throw new NotSupportedException(string.Format("'{0}' type is not supported.", targetCspaceType.PrimitiveTypeKind));
       }
